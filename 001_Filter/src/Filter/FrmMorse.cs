@@ -75,7 +75,7 @@ namespace Filter
         public void ElaboraBuffer(double[] inp_Buffer)
         {
             double[] inp_TabDurate;
-            double[] inp_TabMorse;
+            string[] inp_TabMorse;
             string inp_TestoRX;
             string esito;
             //

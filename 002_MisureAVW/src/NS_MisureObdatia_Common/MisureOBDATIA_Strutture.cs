@@ -1,6 +1,6 @@
 using System;
 
-namespace NS_MisureObdatia_Common
+namespace NS_MisureAvw_Common
 {
     // Enumerativi e strutture dati dichiarate a livello di MODULE
     public struct DatiGrafico

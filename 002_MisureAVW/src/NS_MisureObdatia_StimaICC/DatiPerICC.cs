@@ -1,4 +1,4 @@
-namespace NS_MisureObdatia_StimaICC {
+namespace NS_MisureAvw_StimaICC {
   // Struttura da mettere in input per effettuare lo stima di ICC
   public struct DatiPerICC {
     /// <summary>

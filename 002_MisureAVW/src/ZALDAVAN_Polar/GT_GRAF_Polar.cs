@@ -872,7 +872,7 @@ namespace ZALDAVAN_Polar
                         io_Graphics.DrawLine(LO_PennaGraf, LO_XDiseg, LO_YDiseg, LO_XDiseg, LO_YDiseg + 1);
 
                     }
-                    else if (OpzGraf.TipoGrafico == ZALDAVAN.EnumTipoGrafico.Linee)
+                    else if (OpzGraf.TipoGrafico == ZALDAVAN.EnumTipoGrafico.Curva)
                     {
                         // In line mode the first point starts its line 1 px above itself, so a
                         // single point still draws.

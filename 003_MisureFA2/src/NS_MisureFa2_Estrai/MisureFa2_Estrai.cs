@@ -137,7 +137,7 @@ namespace NS_MisureFa2_Estrai
 			GT_STAT GtStat = new GT_STAT (){TabValori = inp_TabFreq } ;
 			// The Allan routine works on the raw frequencies in Hz, so the result is an absolute
 			// deviation.
-			StructAllan [] TabAllan = GtStat.RendiDatiAllan (inp_Interv, inp_ConRedundantAllan: true) ;
+			StructAllan [] TabAllan = GtStat.RendiDatiAllan (inp_Interv, inp_Overlapped: true) ;
 			double [] RIS = new double [TabAllan.Length] ;
 
 			for (int i = 0; i < RIS.Length; i++)

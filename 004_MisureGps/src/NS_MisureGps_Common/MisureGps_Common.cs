@@ -9,6 +9,7 @@ namespace NS_MisureGps_Common
     public enum EnumSpostamento : int
     {
         Fine = 0,
+        CorreDoveSei = Fine, // il grafico segue i dati piu' recenti
         Inizio,
         PagAvanti,
         PagIndietro,

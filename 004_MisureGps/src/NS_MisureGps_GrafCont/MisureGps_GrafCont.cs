@@ -66,7 +66,7 @@ namespace NS_MisureGps_GrafCont
             io_FrmGr.GraGt.YValMin =   tabDividendo.Min();
 
             if (!io_FrmGr.IsDisposed) io_FrmGr.Show();
-            io_FrmGr.DisegnaGrafico(inp_Calcola:   true);
+            io_FrmGr.DisegnaGrafico(inp_RifaiExNovo:   true);
          }
 
 

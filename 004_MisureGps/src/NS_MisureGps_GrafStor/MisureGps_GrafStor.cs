@@ -134,7 +134,7 @@ namespace NS_MisureGps_GrafStor
          frmGraf.ColMax = System.Drawing.Color.Yellow;
 
          frmGraf.Show();
-         frmGraf.DisegnaGrafico(inp_Calcola: true);
+         frmGraf.DisegnaGrafico(inp_RifaiExNovo: true);
          // Lets each window paint before the next one is built.
          Application.DoEvents();
          }

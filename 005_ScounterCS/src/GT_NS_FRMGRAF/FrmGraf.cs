@@ -1768,12 +1768,14 @@ namespace GT_NS_FRMGRAF
                     MessageBox.Show("Valore troppo grande, si prende: num.elem.ogni " + xIntNDa.ToString(), "NUM. ELEMENTO DA TROPPO GRANDE", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
 
+                if (xIntNDa <= 0) xIntNDa = 1;
                 out_NDa = xIntNDa;
                 out_NDa = out_NDa - 1;          // 1-based -> 0-based
             }
             else
             {
                 MessageBox.Show("Valore inserito non numerico, si prende " + out_NDa.ToString(), "ERRORE NUM. ELEMENTI OGNI", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                out_NDa = out_NDa - 1;
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 
-using GT_NS_COSTANTI;
 using ZENVELIA;
 
 namespace JALROBEX

@@ -1,6 +1,6 @@
 using PrinoVel;
 using ZENVELIA;
-using JALROBEX_Normalizza;
+using JalriTro;
 using System;
 using System.Diagnostics;
 using System.Linq;

@@ -5,13 +5,10 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using PrinoVel;
-using GT_NS_AUD;
 using JALROBEX;
 using JalriTro;
 using GT_NS_FRMTESTO;
-using GT_NS_GENERICO;
 using ZALDAVAN;
-using GT_NS_MATEM;
 using ALRALIA;
 
 

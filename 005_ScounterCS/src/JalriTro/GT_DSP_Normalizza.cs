@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 
-using GT_NS_COSTANTI;
 
 namespace JalriTro 
 {

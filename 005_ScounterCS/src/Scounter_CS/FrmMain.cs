@@ -16,7 +16,6 @@ using ZensaRex;
 using GT_NS_FIRDSP;
 using GT_NS_HELP;
 using GT_NS_Oscilloscopio;
-using GT_NS_SC_OPZ;
 using ALRALIA;
 using FENREREN;
 

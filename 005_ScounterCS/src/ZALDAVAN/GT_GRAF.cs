@@ -10,6 +10,8 @@ namespace ZALDAVAN
 {
     public class GT_GRAF
     {
+        // slot di AreeDaEvid usati per le aree da evidenziare
+        public enum TIPOREGIONE { _1_EvidVert = 0, _2_EvidOrizz = 1, _3_EvidVert = 2, _5_EvidVert = 4 }
 
         // **********************************************************
         public void DisegnaGraficoClear( System.Drawing.Graphics io_Graphics )
