@@ -5,6 +5,9 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 
+// The programs' forms share the message loop and the current folder: one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>An instrument stand-in of stubs/devices on a pseudo-terminal linked in a new folder, which
 /// becomes the current folder so that the program's SerialPort finds it by its port name.</summary>
 sealed class Device : IDisposable

@@ -2,7 +2,6 @@ using Xunit;
 
 /// <summary>Each program reads its instrument through its own FrmMain, the SerialPort stand-in and the
 /// device stand-in on a pseudo-terminal.</summary>
-[Collection("forms")]
 public class SerialTests
 {
     [Fact]
@@ -12,7 +11,7 @@ public class SerialTests
         using (var form = new MisureAVW.FrmMain())
         {
             form.Show();
-            Assert.True(Device.Pump(() => Device.Text(form, "TxtDati").Contains("229,000"), 15), Device.Text(form, "TxtDati"));
+            Assert.True(Device.Pump(() => Device.Text(form, "TxtDati").Contains("227,500"), 15), Device.Text(form, "TxtDati"));
         }
     }
 

@@ -8,7 +8,10 @@ import os, struct, sys
 if len(sys.argv) > 1 and sys.argv[1] != "--serve":
     os.execvp("socat", ["socat", "PTY,link=%s,raw,echo=0" % sys.argv[1], "EXEC:%s %s --serve" % (sys.executable, os.path.abspath(__file__))])
 
-READINGS = [(230.0, 2.00, 0.800, 50.00), (229.0, 10.00, 0.950, 49.98), (231.5, 5.50, 0.900, 50.02), (228.0, 12.00, 0.850, 49.95)]
+# A load that switches between a few tenths of an ampere and 10-12 A (the voltage drops with it), and one
+# reply out of the meter's range (275 V) that the program must count as failed.
+READINGS = [(230.0, 0.20, 0.800, 50.00), (227.5, 10.00, 0.950, 49.98), (230.2, 0.30, 0.900, 50.02),
+            (227.0, 12.00, 0.850, 49.95), (275.0, 1.00, 0.900, 50.00)]
 REQUEST = bytes([0x01, 0x03, 0x00, 0x0C, 0x00, 0x06, 0x05, 0xCB])
 
 

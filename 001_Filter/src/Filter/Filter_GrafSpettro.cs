@@ -127,7 +127,7 @@ namespace Filter
                 {
                     // Nothing happens before the first draw or while the picture box is hidden; in
                     // those cases the current bitmap stays as it is.
-                    MOD_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                    MOD_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
                     MOD_Graphics = Graphics.FromImage(MOD_Bmp);
                 }
             }
@@ -190,7 +190,7 @@ namespace Filter
                 return; //==============================================================
             }
             //
-            io_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            io_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
             io_Graphics = Graphics.FromImage(io_Bmp);
         }
 

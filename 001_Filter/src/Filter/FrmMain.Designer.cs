@@ -850,6 +850,8 @@ namespace Filter
             MOD_GrafSpettro.AggiustaAscisseMassime(MOD_GtDsp);
             MOD_GtDsp.DspDutAA.FreqDutNom = MOD_GtDsp.OpzDsp.FreqDutNomAA;
             MOD_GtDsp.FreqDutNom = MOD_GtDsp.OpzDsp.FreqDutNomAA;
+            JalriTro.GT_DSP_Normalizza.NomeDeviceInp = MOD_WIn.Capabilities.Name;
+            JalriTro.GT_DSP_Normalizza.SampleRateNom = MOD_GtDsp.SRNom;
     
             if (MOD_GtDsp.OpzDsp.BandaMax < MOD_GtDsp.RendiMinimoValOKBandaMax())
             {

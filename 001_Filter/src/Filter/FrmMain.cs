@@ -215,8 +215,10 @@ namespace Filter
             }
             else
             {
-                // The field is set to null so FormClosing and B01 know the Morse form is gone.
+                // The field is set to null so FormClosing and B01 know the Morse form is gone;
+                // if the user cancels the closing, the form stays and keeps getting audio.
                 MOD_FrmMorse.Close();
+                if (!MOD_FrmMorse.IsDisposed) { menuStrumentiMorse.Checked = true; return; }
                 MOD_FrmMorse = null;
             }
         }

@@ -347,7 +347,7 @@ namespace Morse_NS_Digit
 
             // Cerco se ci sono blocchi di buco "LOW" troppo piccoli rispetto alla
             // linea minima che si aspetta, limite "inf"
-            int wk_EliminoFino = -999;
+            int wk_EliminoFino = (wk_TabTolto.Length / 2) - 1;
             for (int ww = wk_TabTolto.Length / 2; ww < wk_TabTolto.Length; ++ww)
             {                
                 // Scan the new half until enough consecutive low samples follow the last tone; the

@@ -17,7 +17,7 @@ namespace NS_MisureAvw_GrafMain
     {
 
         // bytes per pixel
-        private const int BYTE_PER_PIXEL = 3;
+        private const int BYTE_PER_PIXEL = 4;
 
         // bitmap grafica principale
         Bitmap MOD_Bmp = null;
@@ -85,7 +85,7 @@ namespace NS_MisureAvw_GrafMain
             if (MOD_Bmp != null)
             {
                 // Does nothing when no bitmap exists yet; the first draw creates it instead.
-                MOD_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, PixelFormat.Format24bppRgb);
+                MOD_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, PixelFormat.Format32bppRgb);
                 MOD_Graph = Graphics.FromImage(MOD_Bmp);
             }
         }
@@ -101,7 +101,7 @@ namespace NS_MisureAvw_GrafMain
         {
             if (MOD_Bmp == null)
             {
-                io_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, PixelFormat.Format24bppRgb);
+                io_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, PixelFormat.Format32bppRgb);
                 io_Graph = Graphics.FromImage(io_Bmp);
             }
         }
@@ -217,10 +217,10 @@ namespace NS_MisureAvw_GrafMain
             // se stiamo aggiornando non dobbiamo perdere l'inizio del grafico per cui rinuncio alla visualizzazione dei 
             // secondi grezzi appena immagazzinati come funziona la funzione standard del grafico inp_Spostamento==E_SPO_DANT
             out_KDa = inp_KDaPrec;
-            // While staying put, the window follows new data: once the last sample is more than
-            // 97% of the width past the start, the start jumps so the last sample sits at 75%.
-            // Example: width 800, start 0, last 780 > 776 gives start 780 - 600 = 180.
-            if (io_Spost == EnumSpostamento.RestaDoveSei)// resta dove sei
+            // While staying put or at the end, the window follows new data: once the last sample is
+            // more than 97% of the width past the start, the start jumps so the last sample sits at
+            // 75%. Example: width 800, start 0, last 780 > 776 gives start 780 - 600 = 180.
+            if (io_Spost == EnumSpostamento.RestaDoveSei || io_Spost == EnumSpostamento.Fine)// resta dove sei
             {// niente va bene così
                 out_KDa = inp_KDaPrec;
                 // porto avanti se la distanza è troppa
@@ -472,7 +472,7 @@ namespace NS_MisureAvw_GrafMain
 
             // creazione bitmap tramite puntatori
             BitmapData bmpData = io_Bmp.LockBits(new Rectangle(0, 0, io_Bmp.Width, io_Bmp.Height), ImageLockMode.ReadWrite, io_Bmp.PixelFormat);
-            // Writes bytes in BGR order with 3 bytes per pixel, which holds only for 24bpp bitmaps
+            // Writes bytes in BGR order with 4 bytes per pixel, which holds only for 32bpp bitmaps
             // like the one this class creates.
             byte* ptr = (byte*)(void*)bmpData.Scan0;
             int bmpStride = Math.Abs(bmpData.Stride);

@@ -734,6 +734,7 @@ namespace MisureFA2
             MOD_IndUltElemTabMisSec = -1;
             MOD_TabMis = new NS_MisureFa2_Common.DatiMis[1024];
             MOD_TabMisSec = new NS_MisureFa2_Common.DatiMis[1024];
+            MOD_DatiGra = new NS_MisureFa2_Common.DatiGrafico();
 
             MOD_W06_NumMis = 0;
             MOD_W06_Somma = 0.0;
@@ -908,12 +909,8 @@ namespace MisureFA2
                 W33_ApriSeriale(MOD_Opzioni.PortNameSec, MOD_Opzioni.BaudRate, ref PortaSerialeSec);
             }
 
+            // The reset in W23 reopens the ports and attaches one DataReceived handler to each.
             W23_ForzaCoerenzaOpzioni(MOD_Opzioni);
-            // The handler is attached here after the reset above, which already attached one, so
-            // more than one handler may run per port.
-            PortaSeriale.DataReceived += PortaSeriale_DataReceived;
-            if (MOD_Opzioni.PortNameSec != "")
-                PortaSerialeSec.DataReceived += PortaSerialeSec_DataReceived;
 
             W23_ForzaCoerenzaOpzioni(MOD_Opzioni);
         }

@@ -14,7 +14,7 @@ namespace NS_MisureFa2_GrafMain
 	class MisureFa2_GrafMain
 	{
 		//================
-		private const int BYTE_PER_PIXEL = 3;
+		private const int BYTE_PER_PIXEL = 4;
 		//----
 		private Bitmap MOD_Bmp;
 		private Graphics MOD_Graph;
@@ -69,7 +69,7 @@ namespace NS_MisureFa2_GrafMain
 				// B_PredisponiGrafica.
 				MOD_Bmp = new Bitmap(inp_PicMain.Width,
 												inp_PicMain.Height,
-												System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+												System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 				MOD_Graph = Graphics.FromImage(MOD_Bmp);
 			}
 		}
@@ -83,7 +83,7 @@ namespace NS_MisureFa2_GrafMain
 			}
 			io_Bmp = new Bitmap(inp_PicMain.Width,
 											inp_PicMain.Height,
-											System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+											System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 			io_Graph = Graphics.FromImage(io_Bmp);
 			//-----
 		}

@@ -589,6 +589,7 @@ namespace MisureGps
 			MOD_W06_NumMis = 0;
 			MOD_W06_Somma = 0;
 			MOD_TabMis = new DatiGps[1024];
+			MisureGps_Prosp.ResetDatiMedie();
 			W21_ResetSeriale(MOD_Opzioni);
 		}
 		#endregion

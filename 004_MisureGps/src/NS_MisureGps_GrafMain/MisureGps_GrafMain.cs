@@ -15,10 +15,10 @@ namespace NS_MisureGps_GrafMain
     class MisureGps_GrafMain
     {
         /// <summary>
-        /// Must match Format24bppRgb used to create the bitmap, since the pixel writes in the
+        /// Must match Format32bppRgb used to create the bitmap, since the pixel writes in the
         /// overlay step index bytes with it.
         /// </summary>
-        const int BYTE_PER_PIXEL = 3;
+        const int BYTE_PER_PIXEL = 4;
         Bitmap MOD_Bmp;
         Graphics MOD_Graph;
         /// <summary>
@@ -60,7 +60,7 @@ namespace NS_MisureGps_GrafMain
         {
             if (MOD_Bmp != null)
             {
-                MOD_Bmp = new Bitmap(width: inp_PicMain.Width, height: inp_PicMain.Height, format: PixelFormat.Format24bppRgb);
+                MOD_Bmp = new Bitmap(width: inp_PicMain.Width, height: inp_PicMain.Height, format: PixelFormat.Format32bppRgb);
                 MOD_Graph = Graphics.FromImage(image: MOD_Bmp);
             }
         }
@@ -77,7 +77,7 @@ namespace NS_MisureGps_GrafMain
             // an existing bitmap.
             if (MOD_Bmp != null) return;
 
-            io_Bmp = new Bitmap(width: inp_PicMain.Width, height: inp_PicMain.Height, format: PixelFormat.Format24bppRgb);
+            io_Bmp = new Bitmap(width: inp_PicMain.Width, height: inp_PicMain.Height, format: PixelFormat.Format32bppRgb);
             io_Graph = Graphics.FromImage(image: io_Bmp);
         }
 
@@ -432,7 +432,7 @@ namespace NS_MisureGps_GrafMain
 
 
         /// <summary>
-        /// Writes yellow pixels straight into the locked bitmap. Assumes 24bpp BGR byte order and
+        /// Writes yellow pixels straight into the locked bitmap. Assumes 32bpp BGR byte order and
         /// positive row order from Scan0.
         /// </summary>
         unsafe void C11_SovrapponiGraficoLockBitsWithPtr(double[] inp_tabY, double inp_ValYMin, double inp_ValYMax, ref Graphics io_Graphic,

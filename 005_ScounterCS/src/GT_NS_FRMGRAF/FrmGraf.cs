@@ -1497,7 +1497,7 @@ namespace GT_NS_FRMGRAF
             gtfTesto.ReadOnly = false;
             // The stats file name reuses the data file pattern with "_STAT_" in place of "_DATI_".
             gtfTesto.NomeFileSalva = W13A_RendiNomeFileDati().Replace("_DATI_", "_STAT_");
-            gtfTesto.Text = Title + inp_AddTitle;
+            gtfTesto.Titolo = Title + inp_AddTitle;
             gtfTesto.StartPosition = FormStartPosition.CenterScreen;
             gtfTesto.Testo = TestoStat.ToString();
             gtfTesto.ColoreSfondo = GraGt.OpzGraf.ColSfondo;
@@ -1904,9 +1904,9 @@ namespace GT_NS_FRMGRAF
             StreamReader FsDati = new StreamReader(inp_NomeFileDati, System.Text.Encoding.ASCII);
 
             string TuttoIlFile = FsDati.ReadToEnd();
-            // Lines are split only on CRLF, the terminator StreamWriter.WriteLine gives on
-            // Windows.
-            String[] RigheSuArray = TuttoIlFile.Split(new string[] { CRLF }, StringSplitOptions.None);
+            // Lines are split on CRLF, the terminator StreamWriter.WriteLine gives on Windows, or on
+            // LF, the one it gives elsewhere.
+            String[] RigheSuArray = TuttoIlFile.Split(new string[] { CRLF, "\n" }, StringSplitOptions.None);
 
             W90A_MettiDatiInTabXXIndicata(RigheSuArray, 1, ref io_TabY);
             W90A_MettiDatiInTabXXIndicata(RigheSuArray, 2, ref io_TabY_2);

@@ -303,6 +303,7 @@ namespace JALROBEX
 			MOD_DspDutAA = new GT_DSP_DUT();
 
 			DspDutAA.BloccaIReset = BloccaIReset;
+			DspDutAA.OpzDsp = OpzDsp;
 
 			DspDutAA.NomeDut = "AA";
 			DspDutAA.SRNom = SRNom;
@@ -325,6 +326,7 @@ namespace JALROBEX
 				MOD_DspDutBB = new GT_DSP_DUT();
 
 				DspDutBB.BloccaIReset = BloccaIReset;
+				DspDutBB.OpzDsp = OpzDsp;
 
 				DspDutBB.NomeDut = "BB";
 				DspDutBB.FreqDutNom = OpzDsp.FreqDutNomBB;
@@ -337,6 +339,7 @@ namespace JALROBEX
 				MOD_DspDutCC = new GT_DSP_DUT();
 
 				DspDutCC.BloccaIReset = BloccaIReset;
+				DspDutCC.OpzDsp = OpzDsp;
 
 				DspDutCC.NomeDut = "CC";
 				DspDutCC.FreqDutNom = OpzDsp.FreqDutNomCC;

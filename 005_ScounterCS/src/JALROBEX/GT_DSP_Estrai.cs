@@ -164,7 +164,7 @@ namespace JALROBEX
 
                 case EnumDatoVoluto.TabStTime:
                     {
-                        VL_TabVal = (double[])inp_DspDut.TabStTime.Clone();
+                        VL_TabVal = Array.ConvertAll(inp_DspDut.TabStTime, t => (t - inp_DspDut.TabStTime[0]).TotalSeconds);
                         break;
                     }
 

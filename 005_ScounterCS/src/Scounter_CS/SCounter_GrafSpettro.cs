@@ -100,7 +100,7 @@ namespace Scounter_CS
             if (MOD_Bmp is object && inp_PicMain.Visible)
             {
                 // The previous bitmap and Graphics are replaced without being disposed here.
-                MOD_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, PixelFormat.Format24bppRgb);
+                MOD_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, PixelFormat.Format32bppRgb);
                 MOD_Graphics = Graphics.FromImage(MOD_Bmp);
             }
         }
@@ -135,7 +135,7 @@ namespace Scounter_CS
         {
 
             if (MOD_Bmp is object) { return; }
-            io_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, PixelFormat.Format24bppRgb);
+            io_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, PixelFormat.Format32bppRgb);
             io_Graphics = Graphics.FromImage(io_Bmp);
         }
 
