@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -13,16 +15,17 @@ using System.Windows.Forms;
 sealed class Device : IDisposable
 {
     readonly Process _process;
-    public readonly string Folder;
+    readonly string _folder;
 
-    public Device(string script, string port, string args = "")
+    /// <summary>A second device (same folder) is given the first.</summary>
+    public Device(string script, string port, string args = "", Device beside = null)
     {
-        Folder = Path.Combine(Path.GetTempPath(), "gt-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(Folder);
+        string folder = _folder = beside?._folder ?? Path.Combine(Path.GetTempPath(), "gt-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
         _process = Process.Start(new ProcessStartInfo("python3", $"{Path.Combine(Repo(), "stubs", "devices", script)} {port} {args}")
-            { WorkingDirectory = Folder, UseShellExecute = false });
-        for (int i = 0; i < 50 && !File.Exists(Path.Combine(Folder, port)); i++) { Thread.Sleep(100); }
-        Environment.CurrentDirectory = Folder;
+            { WorkingDirectory = folder, UseShellExecute = false });
+        for (int i = 0; i < 50 && !File.Exists(Path.Combine(folder, port)); i++) { Thread.Sleep(100); }
+        Environment.CurrentDirectory = folder;
     }
 
     public static string Repo([CallerFilePath] string here = "") => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), ".."));
@@ -41,5 +44,54 @@ sealed class Device : IDisposable
     {
         try { _process.Kill(); } catch (InvalidOperationException) { }
         _process.WaitForExit();
+    }
+}
+
+/// <summary>Reaches a form's private handlers and fields the way its own events do.</summary>
+static class Priv
+{
+    const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+    public static object Call(object target, string method, params object[] args)
+    {
+        var type = target as Type ?? target.GetType();
+        try { return type.GetMethod(method, All).Invoke(target is Type ? null : target, args); }
+        catch (TargetInvocationException e) { throw e.InnerException; }
+    }
+
+    public static T Get<T>(object target, string field)
+    {
+        var type = target as Type ?? target.GetType();
+        return (T)type.GetField(field, All).GetValue(target is Type ? null : target);
+    }
+
+    /// <summary>Clicks the menu item as the user does (its shortcut runs the same handler).</summary>
+    public static void Menu(Form form, string item) => Get<ToolStripMenuItem>(form, item).PerformClick();
+
+    /// <summary>Runs the action and answers each dialog it opens (MessageBox, InputBox) with its default button.</summary>
+    public static void AcceptDialogs(Action act)
+    {
+        using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    if (f.Modal && f.AcceptButton != null) { f.AcceptButton.PerformClick(); }
+            };
+            timer.Start();
+            act();
+        }
+    }
+
+    /// <summary>The options files the programs keep beside the running executable (here the test host).</summary>
+    public static void ForgetOptions()
+    {
+        string exe = Application.ExecutablePath;
+        foreach (string f in Directory.GetFiles(Path.GetDirectoryName(exe), Path.GetFileNameWithoutExtension(exe) + "_*.cfg")) { File.Delete(f); }
+    }
+
+    public static void CloseOthers(Form keep)
+    {
+        foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f != keep) { f.Dispose(); }
     }
 }
