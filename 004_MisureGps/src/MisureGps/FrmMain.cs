@@ -146,9 +146,10 @@ namespace MisureGps
 				return;//esco... E' tutto asincrono!!!!
 			}
 			PortaSeriale.ReadTimeout = 0;
-			A_MainLoopProcedurale(MOD_Opzioni, ref MOD_IndUltElemTabMis, ref MOD_TabMis);
-			// This is reached only after the polling loop has ended.
-			WindowState = FormWindowState.Normal;			
+			// The loop starts once Load has returned, so the window is already shown (a Show inside
+			// Load does not map it on Mono); the state is set only after the polling loop has ended.
+			BeginInvoke((Action)(() => { A_MainLoopProcedurale(MOD_Opzioni, ref MOD_IndUltElemTabMis, ref MOD_TabMis);
+			                             WindowState = FormWindowState.Normal; }));
 		}
 		private void FrmMain_Resize(System.Object sender, System.EventArgs e)
 		{ //tanto e' event driven anche nel caso loop procedurale
