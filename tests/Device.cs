@@ -90,6 +90,18 @@ static class Priv
         foreach (string f in Directory.GetFiles(Path.GetDirectoryName(exe), Path.GetFileNameWithoutExtension(exe) + "_*.cfg")) { File.Delete(f); }
     }
 
+    /// <summary>Runs a test on a thread of its own, as a new start of the program: Filter's Load names its thread,
+    /// which can be done once a thread.</summary>
+    public static void OnOwnThread(Action test)
+    {
+        Exception failure = null;
+        var t = new Thread(() => { try { test(); } catch (Exception e) { failure = e; } });
+        t.SetApartmentState(ApartmentState.STA);
+        t.Start();
+        t.Join();
+        if (failure != null) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw(); }
+    }
+
     public static void CloseOthers(Form keep)
     {
         foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f != keep) { f.Dispose(); }
