@@ -68,15 +68,19 @@ static class Priv
     /// <summary>Clicks the menu item as the user does (its shortcut runs the same handler).</summary>
     public static void Menu(Form form, string item) => Get<ToolStripMenuItem>(form, item).PerformClick();
 
-    /// <summary>Runs the action and answers each dialog it opens (MessageBox, InputBox) with its default button.</summary>
-    public static void AcceptDialogs(Action act)
+    /// <summary>Runs the action and answers each dialog it opens (MessageBox, InputBox) with OK, typing the
+    /// answer if one is given, once the milliseconds have passed.</summary>
+    public static void AcceptDialogs(Action act, string answer = null, int afterMs = 200)
     {
-        using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+        using (var timer = new System.Windows.Forms.Timer { Interval = afterMs })
         {
             timer.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                    if (f.Modal && f.AcceptButton != null) { f.AcceptButton.PerformClick(); }
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray().Where(f => f.Modal))
+                {
+                    if (answer != null) foreach (TextBox t in f.Controls.OfType<TextBox>()) t.Text = answer;
+                    (f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "OK") ?? f.AcceptButton as Button)?.PerformClick();
+                }
             };
             timer.Start();
             act();
