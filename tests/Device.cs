@@ -106,6 +106,23 @@ static class Priv
         if (failure != null) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw(); }
     }
 
+    /// <summary>Starts a sound program (on a thread of its own) with the WAV files as its sound card, runs the
+    /// test, then closes the audio as the program does on exit.</summary>
+    public static void RunSound(string wavIn, string wavOut, Func<Form> start, Action test) => OnOwnThread(() =>
+    {
+        Environment.SetEnvironmentVariable("WINMM_WAVEIN", wavIn);
+        Environment.SetEnvironmentVariable("WINMM_WAVEOUT", wavOut);
+        Form form = start();
+        form.Show();
+        try { test(); }
+        finally
+        {
+            Call(form, "W03_ChiudiAudioWinMM");
+            CloseOthers(form);
+            form.Dispose();
+        }
+    });
+
     public static void CloseOthers(Form keep)
     {
         foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f != keep) { f.Dispose(); }

@@ -20,22 +20,8 @@ public class FilterTests
         Filtri_GestioneOpz.MettiOpzioniDiDefault();
     }
 
-    /// <summary>Starts the program on the WAV file (on a thread of its own: Load names its thread), runs the test,
-    /// then closes the audio as the program does on exit.</summary>
-    void Run(string wav, Action test) => Priv.OnOwnThread(() =>
-    {
-        Environment.SetEnvironmentVariable("WINMM_WAVEIN", wav);
-        Environment.SetEnvironmentVariable("WINMM_WAVEOUT", _out);
-        _form = new FrmMain();
-        _form.Show();
-        try { test(); }
-        finally
-        {
-            Priv.Call(_form, "W03_ChiudiAudioWinMM");
-            Priv.CloseOthers(_form);
-            _form.Dispose();
-        }
-    });
+    /// <summary>Starts the program on the WAV file, runs the test, closes the audio as on exit.</summary>
+    void Run(string wav, Action test) => Priv.RunSound(wav, _out, () => _form = new FrmMain(), test);
 
     int Cycles => Priv.Get<int>(_form, "MOD_B01_Ctr");
 

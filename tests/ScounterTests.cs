@@ -17,21 +17,8 @@ public class ScounterTests
 
     public ScounterTests() { Priv.ForgetOptions(); }
 
-    /// <summary>Starts the program (on a thread of its own: Load names its thread), runs the test, closes the audio.</summary>
-    void Run(Action test) => Priv.OnOwnThread(() =>
-    {
-        Environment.SetEnvironmentVariable("WINMM_WAVEIN", Dut);
-        Environment.SetEnvironmentVariable("WINMM_WAVEOUT", null);
-        _form = new FrmMain();
-        _form.Show();
-        try { test(); }
-        finally
-        {
-            Priv.Call(_form, "W03_ChiudiAudioWinMM");
-            Priv.CloseOthers(_form);
-            _form.Dispose();
-        }
-    });
+    /// <summary>Starts the program, runs the test, closes the audio as on exit.</summary>
+    void Run(Action test) => Priv.RunSound(Dut, null, () => _form = new FrmMain(), test);
 
     GT_DSP Dsp => Priv.Get<GT_DSP>(_form, "MOD_GtDsp");
 
