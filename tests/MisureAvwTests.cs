@@ -59,6 +59,7 @@ public class MisureAvwTests : IDisposable
         Assert.Contains("229,000", text);            // mean voltage since reset
         Assert.Contains("820,800", text);            // real power 228 V * 4 A * 0.9
         Assert.Equal(2, Readings);
+        Assert.Equal(_form.ClientSize.Height, _form.Controls.Find("TxtDati", true)[0].Bottom);   // the view fills the window
     }
 
     [Fact]

@@ -65,6 +65,7 @@ public class MisureFa2Tests : IDisposable
         Assert.Equal(1, Priv.Get<DatiGrafico>(_form, "MOD_DatiGra").NumRisposteKO);
         Assert.Equal(1.0, Last.Errore, 6);
         Assert.Contains("10.000.000,010", Device.Text(_form, "TxtDati"));
+        Assert.Equal(_form.ClientSize.Height, _form.Controls.Find("TxtDati", true)[0].Bottom);   // the view fills the window
     }
 
     [Fact]

@@ -512,6 +512,8 @@ namespace MisureAVW {
                     Font F02 = new Font (F01.Name, 12.0f, F01.Style);
                     TxtDati.Font = (Font)F02.Clone ();
                 }
+                // On Mono a new font gives the docked text box back its designer height: dock it again.
+                PerformLayout ();
                 TxtDati.Text = NS_MisureAvw_Prosp.MisureAvw_Prosp.RendiProspDatiAvw (MOD_TabMis[MOD_IndUltElemTabMis]);
                 return;
             }

@@ -166,6 +166,8 @@ namespace MisureFA2
                         TxtDati.Font = (Font)new Font(withBlock1.Name, 12, withBlock1.Style).Clone();
                     }
                 }
+                // On Mono a new font gives the docked text box back its designer height: dock it again.
+                PerformLayout();
 
                 // Shows the reading at inp_IndUltElem, so this must be called only after a valid
                 // reading has been stored.
