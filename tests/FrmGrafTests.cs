@@ -97,11 +97,23 @@ public class FrmGrafTests : IDisposable
     }
 
     [Fact]
-    public void PolarDiagramOfTheSeries()
+    public void PolarDiagramOfTheSeriesIsDrawnAndSaved()
     {
         Priv.Menu(_graf, "MenuStrumentiPolare");
         var polar = Application.OpenForms.OfType<FrmGrafPolar>().Single();
-        Assert.True(polar.Visible);
+        Priv.Menu(polar, "MenuVediSfondoChiaro");
+        Priv.Menu(polar, "MenuFileSalva");
+        Assert.Single(Directory.GetFiles(ExeDir, Path.GetFileNameWithoutExtension(Application.ExecutablePath) + "_*.png"));
+    }
+
+    [Fact]
+    public void MovingMeansAverageNeighboursUntilSwitchedOff()
+    {
+        Priv.Menu(_graf, "MenuVediMedieMobili");                                      // 2 elements
+        Assert.Equal((81 + 100 + 121) / 3.0, _graf.TabY[10], 9);                     // centred on each element
+        Assert.Equal(0.5, _graf.TabY_2[0], 9);                                        // the first has one neighbour
+        foreach (int i in Enumerable.Range(0, 3)) Priv.Menu(_graf, "MenuVediMedieMobili");   // 4, then 8 is past a quarter: off
+        Assert.Equal(Enumerable.Range(0, 21).Select(x => (double)x), _graf.TabY_2);
     }
 
     [Fact]
