@@ -43,7 +43,7 @@ public class MisureFa2Tests : IDisposable
     {
         new MisureFa2_Opzioni { FreqNominale = 10000000, PortNameSec = "COM6" }.ScriviOpzioniSuFile();
         using (var first = new Device("counter.py", "COM4"))
-        using (new Device("counter.py", "COM6", "5000000", first))
+        using (var second = new Device("counter.py", "COM6", "5000000", first))
         {
             _form = new MisureFA2.FrmMain();
             _form.Show();
@@ -52,6 +52,8 @@ public class MisureFa2Tests : IDisposable
             Assert.InRange(Priv.Get<DatiMis[]>(_form, "MOD_TabMisSec")[0].Freq, 4999999.9, 5000000.1);
             foreach (string port in new[] { "PortaSeriale", "PortaSerialeSec" })
                 Assert.Single(Priv.Get<Delegate>(Priv.Get<object>(_form, port), "DataReceived").GetInvocationList());
+            first.Dispose();   // the instruments stop before the window goes
+            second.Dispose();
         }
     }
 
