@@ -10,13 +10,7 @@ using System.Threading;
 
 namespace System.IO.Ports
 {
-    public enum SerialData { Chars = 1, Eof = 2 }
-
-    public class SerialDataReceivedEventArgs : EventArgs
-    {
-        public SerialData EventType { get; }
-        internal SerialDataReceivedEventArgs(SerialData eventType) { EventType = eventType; }
-    }
+    public class SerialDataReceivedEventArgs : EventArgs { }
 
     public delegate void SerialDataReceivedEventHandler(object sender, SerialDataReceivedEventArgs e);
 
@@ -144,7 +138,7 @@ namespace System.IO.Ports
                     for (int i = 0; i < n; i++) { _in.Add(chunk[i]); }
                     Monitor.PulseAll(_in);
                 }
-                ThreadPool.QueueUserWorkItem(_ => { lock (_eventLock) { if (IsOpen) { DataReceived?.Invoke(this, new SerialDataReceivedEventArgs(SerialData.Chars)); } } });
+                ThreadPool.QueueUserWorkItem(_ => { lock (_eventLock) { if (IsOpen) { DataReceived?.Invoke(this, new SerialDataReceivedEventArgs()); } } });
             }
         }
     }
