@@ -5,6 +5,7 @@
 // own threads when bytes arrive.
 using System.ComponentModel;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 
@@ -52,10 +53,15 @@ namespace System.IO.Ports
             if (!File.Exists(path)) { throw new IOException("The port '" + PortName + "' does not exist."); }
             _reader = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
             _writer = new FileStream(path, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
+            // A serial line keeps nothing for a closed port; a pseudo-terminal keeps what the device sent meanwhile.
+            tcflush((int)_reader.SafeFileHandle.DangerousGetHandle(), 0);   // TCIFLUSH
             lock (_in) { _in.Clear(); }
             var thread = new Thread(ReadLoop) { IsBackground = true, Name = "SerialPort " + PortName };
             thread.Start(_reader);
         }
+
+        [DllImport("libc")]
+        private static extern int tcflush(int fd, int queue);
 
         public void Close()
         {
