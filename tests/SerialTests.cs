@@ -30,8 +30,8 @@ public class SerialTests
     /// it in, and the sheet shows the last complete fix, so while the program keeps up this is under 2.</summary>
     static double SheetLag(Form form)
     {
-        var ora = Regex.Match(Device.Text(form, "txtDati"), @"Ora UTC\s+(\d\d)\.(\d\d)\.(\d\d)").Groups;
-        double lag = (DateTime.UtcNow.TimeOfDay - new TimeSpan(int.Parse(ora[1].Value), int.Parse(ora[2].Value), int.Parse(ora[3].Value))).TotalSeconds;
+        var ora = TimeSpan.ParseExact(Regex.Match(Device.Text(form, "txtDati"), @"Ora UTC\s+(\S+)").Groups[1].Value, @"hh\.mm\.ss", null);
+        double lag = (DateTime.UtcNow.TimeOfDay - ora).TotalSeconds;
         return lag < 0 ? lag + 86400 : lag;
     }
 
