@@ -55,9 +55,8 @@ namespace GT_NS_HELP
         //
         private string W01_RendiNomeFileHelp()
         {
-            // Replaces every ".exe" in the path, not just the extension, and is case sensitive: an
-            // ".EXE" path is left unchanged.
-            return System.Windows.Forms.Application.ExecutablePath.Replace(".exe", "_HELP.txt");
+            // Replaces only the extension of the executable path, whatever its case.
+            return Path.ChangeExtension(System.Windows.Forms.Application.ExecutablePath, null) + "_HELP.txt";
         }
     }
     //++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++
