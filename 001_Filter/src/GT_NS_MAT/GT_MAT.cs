@@ -56,9 +56,9 @@ namespace GT_NS_MAT
                 }
             }
 
-            // First index past the computed range. Each later element copies it, to fill the tail
+            // Last index of the computed range. Each later element copies it, to fill the tail
             // the difference cannot reach.
-            W05 = checked((int)(W03.Length - inp_DeltaPunti + (inp_ParteDaElemZero ? 0 : +1)));
+            W05 = checked((int)(W03.Length - inp_DeltaPunti - 1 + (inp_ParteDaElemZero ? 0 : +1)));
             if (W05 < 0)
                 W05 = 0;
 
@@ -162,7 +162,7 @@ namespace GT_NS_MAT
 
             }
 
-            W05 = checked((int)(W03.Length - inp_DeltaPunti + (inp_ParteDaElemZero ? 0 : 1)));
+            W05 = checked((int)(W03.Length - inp_DeltaPunti - 1 + (inp_ParteDaElemZero ? 0 : 1)));
 
             if (W05 < 0)
                 W05 = 0;
