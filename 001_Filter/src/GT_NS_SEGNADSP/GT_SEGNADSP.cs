@@ -631,8 +631,8 @@ public class GT_SEGNADSP
 
 	}
 	/// <summary>
-	/// Unlike the other generators, this saved offset is only read and never updated, so each
-	/// buffer restarts at sample offset 0 for its slot.
+	/// The saved value is the accumulated phase of each slot, so each buffer continues from the
+	/// phase where the previous one stopped.
 	/// </summary>
 	private double[] W92_RendiSinusModulFreq(double inp_FreqCentrale, double inp_Ampiezza,
 							double inp_DevMax, double inp_SampleRate, int inp_LenBuffer,
@@ -656,11 +656,13 @@ public class GT_SEGNADSP
 		for (int I03 = 0; I03 < W02.Length; I03++)
 		{
             double W01 = inp_FreqCentrale + (inp_BuffModulante[I03] * inp_DevMax);
-            // Phase is frequency times absolute sample index, so a change in W01 also shifts all
-            // the phase accumulated before it.
-            double W04 = 2 * Math.PI * W01 * (I03 + W03) / inp_SampleRate;
+            // Phase is the running sum of the instantaneous frequency, kept within one turn.
+            W03 = (W03 + 2 * Math.PI * W01 / inp_SampleRate) % (2 * Math.PI);
+            double W04 = W03;
             W02[I03] = inp_Ampiezza * Math.Sin(W04);
         }
+
+		MOD_W92_TabSave[inp_Num] = W03;
 
 		return W02;
 
