@@ -79,6 +79,9 @@ public class FilterTests
     public void MorseDecoderFollowsAKeyedToneAndKeepsDecoding() =>
         Run(Wav.Keyed(Rate, 10, "10111011101000101110001011101000101000101010000000", 0.08, (700, 12000)), () =>
     {
+        // the decoder reads its code table beside the program, where Filter's build puts it
+        System.IO.File.Copy(System.IO.Path.Combine(Device.Repo(), "001_Filter", "Morse_Codice.txt"),
+                            System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), "Morse_Codice.txt"), true);
         Priv.Menu(_form, "menuStrumentiMorse");
         var morse = Application.OpenForms.OfType<FrmMorse>().Single();
         Assert.True(Device.Pump(() => Cycles > 150, 40));

@@ -87,9 +87,9 @@ namespace Morse_NS_Code
         // ****************************
         static string W01A1_RendiNomeFileCodice()
         {
-            // The code file is looked up beside the executable by replacing the product-named
-            // executable file name.
-            string out_NomeFileCodice = Application.ExecutablePath.Replace(Application.ProductName + ".exe", "Morse_Codice.txt");
+            // The code file is looked up beside the executable, in the folder that holds the
+            // executable file.
+            string out_NomeFileCodice = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Morse_Codice.txt");
 
             if (!File.Exists(out_NomeFileCodice))
             {
