@@ -122,7 +122,8 @@ namespace Morse_NS_Opzioni
             // The file has one value per line in a fixed order, each padded into the first 25
             // characters as written by W08.
             StreamReader wk_FIn = new StreamReader(wk_NomeFile, Encoding.ASCII);
-
+            try
+            {
             string wk_Riga = wk_FIn.ReadLine();
             FrequenzaTX    = Convert.ToDouble(wk_Riga.Substring(0, 25));
 
@@ -140,7 +141,11 @@ namespace Morse_NS_Opzioni
             wk_Riga = wk_FIn.ReadLine();
             VelocitaCarMin = Convert.ToDouble(wk_Riga.Substring(0, 25));
 
-            wk_FIn.Close();  wk_FIn.Dispose();
+            }
+            catch (Exception)
+            {  W06_MettiOpzioniDiDefault();  }
+            finally
+            {  wk_FIn.Close();  wk_FIn.Dispose();  }
         }
 
         // **********************************************************
