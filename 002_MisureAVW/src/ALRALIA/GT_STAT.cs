@@ -99,6 +99,7 @@ built if necessary
             // they stay the same length.
             W02_SeServeRidimensionaArray(ref MOD_TabValori, ref MOD_AETabDevStd, ref MOD_AETabMedia, ref MOD_AETabVarianza, MOD_IndUltElemOK);
             MOD_TabValori[MOD_IndUltElemOK] = inp_NewElem;
+            Array.Clear(MOD_TabValoriSel, 0, MOD_TabValoriSel.Length);
             // Running statistics are updated from the value just stored; they depend on the sums
             // kept across calls.
             W01_AggiornaProprAE(MOD_TabValori, MOD_IndUltElemOK);
@@ -141,6 +142,7 @@ built if necessary
             MOD_TabValori = new double[LEN_TAB];	//array for adding values for cicle aggiungi elem
             MOD_AEMediaSomma = 0;
             MOD_AEVarianzaSomma = 0;
+            Array.Clear(MOD_TabValoriSel, 0, MOD_TabValoriSel.Length);
             MOD_AETabDevStd = new double[LEN_TAB];	//array for adding values for cicle aggiungi elem
             MOD_AETabMedia = new double[LEN_TAB];	//array for adding values for cicle aggiungi elem
             MOD_AETabVarianza = new double[LEN_TAB];	//array for adding values for cicle aggiungi elem	
@@ -159,6 +161,7 @@ built if necessary
             // Every element of the new table is treated as valid, so the count becomes its full
             // length.
             MOD_IndUltElemOK = MOD_TabValori.Length - 1;
+            Array.Clear(MOD_TabValoriSel, 0, MOD_TabValoriSel.Length);
         }
 
         /// <summary>Method RendiDatiAllan to which pass request interval</summary>
@@ -631,13 +634,13 @@ built if necessary
                 Array.Copy(io_TabValori, Somma2, io_TabValori.Length);
                 io_TabValori = Somma2;
                 double[] Somma3 = new double[2 * inp_IndUltElemOk];
-                Array.Copy(io_TabAEDevStd, Somma3, io_TabAEMedia.Length);
+                Array.Copy(io_TabAEDevStd, Somma3, Math.Min(io_TabAEDevStd.Length, Somma3.Length));
                 io_TabAEDevStd = Somma3;
                 double[] Somma4 = new double[2 * inp_IndUltElemOk];
-                Array.Copy(io_TabAEMedia, Somma4, io_TabAEMedia.Length);
+                Array.Copy(io_TabAEMedia, Somma4, Math.Min(io_TabAEMedia.Length, Somma4.Length));
                 io_TabAEMedia = Somma4;
                 double[] Somma5 = new double[2 * inp_IndUltElemOk];
-                Array.Copy(io_TabAEVarianza, Somma5, io_TabAEVarianza.Length);
+                Array.Copy(io_TabAEVarianza, Somma5, Math.Min(io_TabAEVarianza.Length, Somma5.Length));
                 io_TabAEVarianza = Somma5;
 
 
@@ -831,9 +834,9 @@ built if necessary
             io_Testo.Append(string.Format("Mediana:              {0, -30:0.### ### ### ### #0 E+0}", RendiMediana()) + CRLF);
             io_Testo.Append(string.Format("Media quadratica:     {0, -30:0.### ### ### ### #0 E+0}", RendiMediaQuadratica()) + CRLF);
             io_Testo.Append(CRLF);
-            io_Testo.Append(string.Format("Minimo:               {0, -30:0.### ### ### ### #0 E+0}", TabValori.Min()) + CRLF);
-            io_Testo.Append(string.Format("Massimo:              {0, -30:0.### ### ### ### #0 E+0}", TabValori.Max()) + CRLF);
-            io_Testo.Append(string.Format("Campo di variazione:  {0, -30:0.### ### ### ### #0 E+0}", TabValori.Max() - TabValori.Min()) + CRLF);
+            io_Testo.Append(string.Format("Minimo:               {0, -30:0.### ### ### ### #0 E+0}", TabValori.Take(MOD_IndUltElemOK + 1).Min()) + CRLF);
+            io_Testo.Append(string.Format("Massimo:              {0, -30:0.### ### ### ### #0 E+0}", TabValori.Take(MOD_IndUltElemOK + 1).Max()) + CRLF);
+            io_Testo.Append(string.Format("Campo di variazione:  {0, -30:0.### ### ### ### #0 E+0}", TabValori.Take(MOD_IndUltElemOK + 1).Max() - TabValori.Take(MOD_IndUltElemOK + 1).Min()) + CRLF);
         }
         /// <summary>Metto prospetto con quantili </summary>
         private void W11C_MettiProspettoUnQuartile(double inp_XDa, double inp_XA, int inp_Ragione,
@@ -892,7 +895,7 @@ built if necessary
         {
             io_Testo.Append(CRLF + CRLF + "Dati su cui sono state calcolate le statistiche:" + CRLF);
             io_Testo.Append("Num.dato                          Ascissa                       Ordinata               Ordinata cresc Num.dato" + CRLF);
-            int TabValoriLen = TabValori.Length;
+            int TabValoriLen = MOD_IndUltElemOK + 1;
             for (int k = 0; k < TabValoriLen; k++)
             {	//mostro valori k da 1 a DimTab
                 io_Testo.Append(String.Format("{0, 8:#,###,###,##0}  ", k + inp_ShifIndElem + 1));
@@ -955,11 +958,11 @@ built if necessary
             {
                 ampDelRange = 1;
             }
-            for (int i = 0; i < TabValori.Length; i++)
+            for (int i = 0; i <= MOD_IndUltElemOK; i++)
             {
-                // Scales by (bins - 1), so the maximum lands in the last bin. Example: 10 bins,
-                // min 0, max 9, value 4.5 gives bin 4.
-                int nElem = (int)Math.Floor((double)(ConteggioElemInQuanto.Length - 1) * (TabValori[i] - valMin) / ampDelRange);
+                // Scales by the number of bins, as the labels do; the maximum is put in the last
+                // bin. Example: 10 bins, min 0, max 10, value 4.5 gives bin 4.
+                int nElem = Math.Min(ConteggioElemInQuanto.Length - 1, (int)Math.Floor((double)ConteggioElemInQuanto.Length * (TabValori[i] - valMin) / ampDelRange));
                 ConteggioElemInQuanto[nElem]++;
             }
             return ConteggioElemInQuanto;
