@@ -333,6 +333,9 @@ namespace BRIDAVAN // ver. 1.0.0 2024.08.18
       // Maps the angle onto the sample index, rounding to nearest, so that index 0 is 0 rad and
       // the last index is 2π. With 361 samples, π rad gives (0.4999 + 180) → 180. An angle at or
       // beyond 2π would overrun the array.
+      if (TabY.Length == 0) {
+        return "";
+      }
       int indDato = (int)(0.4999 + angRad * (TabY.Length - 1) / (2 * Math.PI));
       double valY_1 = TabY[indDato];
       // X is interpolated linearly between XValMin and XValMax using the same index. With min 0,
