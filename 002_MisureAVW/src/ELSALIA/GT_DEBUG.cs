@@ -191,12 +191,11 @@ namespace ELSALIA
         private static string W02_RendiNomeFileTraccia()
         {
             // The timestamp has one-second resolution.
-            return Application.ExecutablePath.Replace(
-                ".exe",
+            return Path.ChangeExtension(Application.ExecutablePath, null) +
                 "_Traccia_" +
                 DateTime.Now.ToString(
                     "yyyy-MM-dd--HH-mm-ss") +
-                ".txt");
+                ".txt";
         }
         #endregion
     }
