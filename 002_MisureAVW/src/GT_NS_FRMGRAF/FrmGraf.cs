@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Resources;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Diagnostics;
@@ -336,37 +337,38 @@ namespace GT_NS_FRMGRAF
         private async void A02_DisegnaGraficoCompletoAsync()
         {
             // per convenzione disegno sempre il grafico primario qui
-            await Task.Run(() =>
+            var schedUI = TaskScheduler.FromCurrentSynchronizationContext();
+            await Task.Factory.StartNew(() =>
             {
                 AW01_DisegnaGraficoCompletoSincrono();
-            });
+            }, CancellationToken.None, TaskCreationOptions.None, schedUI);
 
-            // ci sono molti elementi, disegna un grafico sovrapposto in un thread esterno
+            // ci sono molti elementi, disegna un grafico sovrapposto in un passo separato
             int saveNumColoreSovrappForzato = GraGt.NumColoreSovrappForzato;
             int cumColSovrForz = GraGt.NumColoreSovrappForzato;
             if (TabY_2 != null)
             {
                 GraGt.NumColoreSovrappForzato = ++cumColSovrForz;
-                await Task.Run(() =>
+                await Task.Factory.StartNew(() =>
                 {
                     AW02SovrapponiGraficoSincrono(TabY_2);
-                });
+                }, CancellationToken.None, TaskCreationOptions.None, schedUI);
             }
             if (TabY_3 != null)
             {
                 GraGt.NumColoreSovrappForzato = ++cumColSovrForz;
-                await Task.Run(() =>
+                await Task.Factory.StartNew(() =>
                 {
                     AW02SovrapponiGraficoSincrono(TabY_3);
-                });
+                }, CancellationToken.None, TaskCreationOptions.None, schedUI);
             }
             if (TabY_4 != null)
             {
                 GraGt.NumColoreSovrappForzato = ++cumColSovrForz;
-                await Task.Run(() =>
+                await Task.Factory.StartNew(() =>
                 {
                     AW02SovrapponiGraficoSincrono(TabY_4);
-                });
+                }, CancellationToken.None, TaskCreationOptions.None, schedUI);
             }
             GraGt.NumColoreSovrappForzato = saveNumColoreSovrappForzato;
 
