@@ -68,7 +68,7 @@ namespace GT_NS_MAT
             }
             // First tail index that got no computed value, less one; clamped to 0 when
             // inp_DeltaPunti exceeds the array length.
-            int LO_PrimoElFinale = LO_TabDerivata.Length - inp_DeltaPunti + (inp_ParteDaElemZero ? 0 : 1);
+            int LO_PrimoElFinale = LO_TabDerivata.Length - inp_DeltaPunti - 1 + (inp_ParteDaElemZero ? 0 : 1);
             if (LO_PrimoElFinale < 0)
             {
                 LO_PrimoElFinale = 0;
@@ -166,7 +166,7 @@ namespace GT_NS_MAT
                     LO_TabPerc[LI_Cont + 1] = 100 * LO_ValY / LO_ValYDenom;
                 }
             }
-            int LO_PrimoElFinale = LO_TabPerc.Length - inp_DeltaPunti + (inp_ParteDaElemZero ? 0 : 1);
+            int LO_PrimoElFinale = LO_TabPerc.Length - inp_DeltaPunti - 1 + (inp_ParteDaElemZero ? 0 : 1);
             if (LO_PrimoElFinale < 0)
             {
                 LO_PrimoElFinale = 0;
