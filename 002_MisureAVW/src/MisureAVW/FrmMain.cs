@@ -1077,6 +1077,11 @@ namespace MisureAVW {
             MOD_W06_NumMis = 0;
             MOD_W06_Somma = 0;
             MOD_TabMis = new NS_MisureAvw_Common.DatiMis[1024];
+            MOD_StatDaA.IndElemDa = 0;
+            MOD_StatDaA.IndElemA = 0;
+            MOD_StatDaA.DaRicalcolare = false;
+            MOD_DatiGra.IndTabMisDa = 0;
+            MOD_DatiGra.IndTabMisA = 0;
             // Zeroing the cycle count makes the next parsed frame set a new time origin.
             MOD_A01_NumCicli = 0;
             W21_ResetSeriale (MOD_Opzioni);
