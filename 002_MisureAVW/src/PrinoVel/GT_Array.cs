@@ -37,7 +37,7 @@ namespace PrinoVel
             MOD_NumElemMedia = inp_NumElemMedia;
         }
 
-        public GT_Array() { }
+        public GT_Array() { MOD_ArrayConSomme = new double[0]; }
 
         #endregion
 
