@@ -979,7 +979,7 @@ namespace ZALDAVAN
                 rctf.X = W14_RendiXGrafDaValX(inp_AreaEvid.Valore, false);
                 rctf.Y = DimGraf.hTN;
                 rctf.Height = DimGraf.hY;
-                rctf.Width = DimGraf.wX * (float)(inp_AreaEvid.BandaX / (((XValMax) * XRelMax) - ((XValMax) * XRelMin)));
+                rctf.Width = DimGraf.wX * (float)(inp_AreaEvid.BandaX / (W31_RendiMaxValXVisibile() - W30_RendiMinValXVisibile()));
                 if ((rctf.Width < 2) && inp_AreaEvid.Valore != 0) { rctf.Width = 2; }
                 rctf.X = rctf.X - rctf.Width / 2;
             }
