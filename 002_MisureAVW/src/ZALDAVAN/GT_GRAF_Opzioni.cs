@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
+using System.Globalization;
 
 namespace ZALDAVAN
 {
@@ -327,19 +328,19 @@ namespace ZALDAVAN
             // is only there for a person reading the file. The order of these reads must match the
             // order of the writes in W08_ScriviOpzioniSuFile line for line. A line shorter than 25
             // characters makes Substring throw, and a missing line makes ss null.
-            ss = r.ReadLine(); ColAreaEvid[0] = Color.FromName(ss.Substring(0,25).Trim() );
-            ss = r.ReadLine(); ColAreaEvid[1] = Color.FromName(ss.Substring(0,25).Trim() );
-            ss = r.ReadLine(); ColAreaEvid[2] = Color.FromName(ss.Substring(0,25).Trim() );
-            ss = r.ReadLine(); ColAreaEvid[3] = Color.FromName(ss.Substring(0,25).Trim() );
-            ss = r.ReadLine(); ColAreaEvid[4] = Color.FromName(ss.Substring(0,25).Trim() );
-            ss = r.ReadLine(); ColAreaEvid[5] = Color.FromName(ss.Substring(0,25).Trim() );
-            ss = r.ReadLine(); ColAreaEvid[6] = Color.FromName(ss.Substring(0,25).Trim() );
-            ss = r.ReadLine(); ColLegNoteTit  = Color.FromName(ss.Substring(0,25).Trim() );
-            ss = r.ReadLine(); ColMax         = Color.FromName(ss.Substring(0,25).Trim() );
-            ss = r.ReadLine(); ColMed         = Color.FromName(ss.Substring(0,25).Trim() );
-            ss = r.ReadLine(); ColMin         = Color.FromName(ss.Substring(0,25).Trim() );
-            ss = r.ReadLine(); ColScale       = Color.FromName(ss.Substring(0,25).Trim() );
-            ss = r.ReadLine(); ColSfondo      = Color.FromName(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColAreaEvid[0] = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColAreaEvid[1] = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColAreaEvid[2] = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColAreaEvid[3] = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColAreaEvid[4] = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColAreaEvid[5] = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColAreaEvid[6] = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColLegNoteTit  = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColMax         = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColMed         = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColMin         = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColScale       = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
+            ss = r.ReadLine(); ColSfondo      = W10_ColoreDaNome(ss.Substring(0,25).Trim() );
             // Convert.ToBoolean accepts the padded text because Boolean parsing trims white space
             // around "True" or "False".
             ss = r.ReadLine(); MostraMax      = Convert.ToBoolean(ss.Substring(0,25));
@@ -381,8 +382,8 @@ namespace ZALDAVAN
             // characters.
             StreamWriter w; w = new StreamWriter(inp_NomeFile, false, System.Text.Encoding.ASCII );
             // The colour is stored by Name. Named colours read back through Color.FromName. A
-            // colour built from ARGB stores a hex name, which FromName does not map back to the
-            // same colour.
+            // colour built from ARGB stores a hex name, which the reader parses back to the
+            // same ARGB value.
             w.WriteLine(string.Format("{0,-25} ColAreaEvid[0]", ColAreaEvid[0].Name));
             w.WriteLine(string.Format("{0,-25} ColAreaEvid[1]", ColAreaEvid[1].Name));
             w.WriteLine(string.Format("{0,-25} ColAreaEvid[2]", ColAreaEvid[2].Name));
@@ -431,6 +432,14 @@ namespace ZALDAVAN
             // path.
             return Application.ExecutablePath.Replace(".exe","_GT_GRAF_Opzioni.cfg").
                                               Replace(".cfg","_" + inp_NumIstanza.ToString("000") + ".cfg");
+        }
+        // W10_ColoreDaNome:
+        private static Color W10_ColoreDaNome( string inp_Nome ) {
+            Color c = Color.FromName(inp_Nome);
+            int argb;
+            if (!c.IsKnownColor && int.TryParse(inp_Nome, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out argb))
+                c = Color.FromArgb(argb);
+            return c;
         }
     }
 }
