@@ -373,7 +373,9 @@ namespace ZALDAVAN_Polar
             if (OpzGraf.XEstremiAuto)
             {
                 StructIniFin LO_Struct = T02A_RendiXEstremiAscisseDIPartenza();
-                T02C_RendiEstremiAutomatici(LO_Struct.Ini, LO_Struct.Fin);
+                StructDAP LO_StructDAPX = T02C_RendiEstremiAutomatici(LO_Struct.Ini, LO_Struct.Fin);
+                XValMin = LO_StructDAPX.Da;
+                XValMax = LO_StructDAPX.A;
             }
             if (OpzGraf.YEstremiAuto)
             {
@@ -628,7 +630,7 @@ namespace ZALDAVAN_Polar
 
             LO_PuntoXTesto.Y = (int)(MOD_DimGraf.hTN + MOD_DimGraf.hY + 3);
             float LO_ValX = LO_ValXIniz;
-            while (LO_ValX <= LO_ValXFin)
+            while (LO_ValXNumScala > 0 && LO_ValX <= LO_ValXFin)
             {
                 LO_PuntoXTesto.X = (int)LO_ValX - 4;
                 // Maps pixel position linearly onto XValMin..XValMax.
@@ -673,7 +675,7 @@ namespace ZALDAVAN_Polar
             LO_PuntoXTesto.Y = (int)(MOD_DimGraf.hTN + MOD_DimGraf.hY + 3) - 12;
             int LO_GradiAttuali = 0;
             float LO_ValX = LO_ValXIniz;
-            while (LO_ValX <= LO_ValXFin)
+            while (LO_ValXNumScala > 0 && LO_ValX <= LO_ValXFin)
             {
                 LO_PuntoXTesto.X = (int)LO_ValX - 4;
 
@@ -804,7 +806,7 @@ namespace ZALDAVAN_Polar
             float LO_ValYNumScala = (LO_ValYFin - LO_ValYIniz) / 8;
 
             float LO_ValY = LO_ValYIniz;
-            while (LO_ValY <= LO_ValYFin)
+            while (LO_ValYNumScala > 0 && LO_ValY <= LO_ValYFin)
             {
                 // The top row shows YValMax and the centre shows YValMin.
                 double LO_YValForm = YValMax - (LO_ValY - LO_ValYIniz) * (YValMax - YValMin) / (LO_ValYFin - LO_ValYIniz);
@@ -849,9 +851,8 @@ namespace ZALDAVAN_Polar
 
             double LO_YValSpan = YValMax - YValMin;
             double LO_Mod = W18_RendiMaxModulo();
-            // The radius is taken from the trace minimum, not from YValMin, so the lowest sample
-            // sits at the base offset.
-            double LO_MinY = inp_TabY.Min();
+            // The radius is taken from YValMin, so the centre matches the Y legend.
+            double LO_MinY = YValMin;
 
             for (int LI_Cont = 0; LI_Cont < inp_TabY.Length; LI_Cont++)
             {
