@@ -117,37 +117,46 @@ namespace NS_MisureFa2_Opzioni
 			StreamReader SR = new StreamReader(NomeFile, Encoding.ASCII);
 
 			StrgTemp = SR.ReadLine();
+			if (StrgTemp == null) { SR.Close(); return; }
 			// Each line holds the value in its first 25 characters, padded by the writer's
 			// {0,-25}, followed by a label. The read order must match the write order in
 			// W08_ScriviOpzioniSuFile.
 			BaudRate = Convert.ToInt32 (StrgTemp.Substring (0, 25));
 
 			StrgTemp = SR.ReadLine();
+			if (StrgTemp == null) { SR.Close(); return; }
 			// The number is written and parsed with the current culture, so the decimal separator
 			// follows the machine settings.
 			FattCalibPerm = Convert.ToDouble(StrgTemp.Substring(0, 25));
 
 			StrgTemp = SR.ReadLine();
+			if (StrgTemp == null) { SR.Close(); return; }
 			FreqNominale = Convert.ToDouble(StrgTemp.Substring(0, 25));
 
 			StrgTemp = SR.ReadLine();
+			if (StrgTemp == null) { SR.Close(); return; }
 			MostraToolTip = Convert.ToBoolean (StrgTemp.Substring (0, 25));
 
 			StrgTemp = SR.ReadLine();
+			if (StrgTemp == null) { SR.Close(); return; }
 			PortName = StrgTemp.Substring(0, 25).Trim();
 
       StrgTemp = SR.ReadLine();
+      if (StrgTemp == null) { SR.Close(); return; }
       PortNameSec = StrgTemp.Substring(0, 25).Trim();
 
       StrgTemp = SR.ReadLine();
+      if (StrgTemp == null) { SR.Close(); return; }
       IntTemp = Convert.ToInt16(StrgTemp.Substring (0, 25));
       TipoMisPri = (EnumTipoMisura)IntTemp;
 
       StrgTemp = SR.ReadLine();
+      if (StrgTemp == null) { SR.Close(); return; }
       IntTemp = Convert.ToInt16(StrgTemp.Substring (0, 25));
       TipoMisSec = (EnumTipoMisura)IntTemp;
 
       StrgTemp = SR.ReadLine();
+      if (StrgTemp == null) { SR.Close(); return; }
 			UsaScalaUnica = Convert.ToBoolean(StrgTemp.Substring (0, 25));
 
 			// CHIUDE IL FILE
