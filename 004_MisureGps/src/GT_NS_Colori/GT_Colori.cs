@@ -176,11 +176,11 @@ namespace GT_NS_Colori
             wREDa = W01_Rendi_Componente_Da_Colore(DAMMI_RED, inp_col_a);
             for (int indice = inp_ind_da; indice <= inp_ind_a; indice++)
             {
-                // Linear interpolation per channel; if start and end index coincide (fewer entries
-                // than pairs) this divides by zero.
-                wRED = wREDda + ((wREDa - wREDda) * Math.Abs(indice - inp_ind_da)) / Math.Abs(inp_ind_a - inp_ind_da);
-                wGREEN = wGREENda + ((wGREENa - wGREENda) * Math.Abs(indice - inp_ind_da)) / Math.Abs(inp_ind_a - inp_ind_da);
-                wBLU = wBLUda + ((wBLUa - wBLUda) * Math.Abs(indice - inp_ind_da)) / Math.Abs(inp_ind_a - inp_ind_da);
+                // Linear interpolation per channel; if start and end index coincide the entry
+                // takes the start colour.
+                wRED = wREDda + ((wREDa - wREDda) * Math.Abs(indice - inp_ind_da)) / Math.Max(1, Math.Abs(inp_ind_a - inp_ind_da));
+                wGREEN = wGREENda + ((wGREENa - wGREENda) * Math.Abs(indice - inp_ind_da)) / Math.Max(1, Math.Abs(inp_ind_a - inp_ind_da));
+                wBLU = wBLUda + ((wBLUa - wBLUda) * Math.Abs(indice - inp_ind_da)) / Math.Max(1, Math.Abs(inp_ind_a - inp_ind_da));
 
                 // Repacks the channels as 0xRRGGBB; each channel stays within 0..255 because it
                 // lies between its two endpoints.
