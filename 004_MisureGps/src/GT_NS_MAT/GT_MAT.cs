@@ -62,7 +62,7 @@ namespace GT_NS_MAT
                 }
             }
             // Clamped to zero so that a step longer than the table still gives a valid index.
-            int ixult = rOut0.Length - inp_DeltaPunti + (inp_ParteDaElemZero ? 0 : 1);
+            int ixult = rOut0.Length - inp_DeltaPunti - 1 + (inp_ParteDaElemZero ? 0 : 1);
             if (ixult < 0)
             { ixult = 0; }
             // Every slot after ixult receives the value held at ixult.
@@ -166,7 +166,7 @@ namespace GT_NS_MAT
                     rOut0[i0 + 1] = 100 * numer / denom;
                 }
             }
-            int ixult = rOut0.Length - inp_DeltaPunti + (inp_ParteDaElemZero ? 0 : 1);
+            int ixult = rOut0.Length - inp_DeltaPunti - 1 + (inp_ParteDaElemZero ? 0 : 1);
             if (ixult < 0)
             { ixult = 0; }
             for (int i1 = ixult + 1; i1 < rOut0.Length; i1++)
