@@ -69,6 +69,26 @@ public class MisureGpsTests : IDisposable
         }
     }
 
+    [Fact]
+    public void PollingModeReadsOnceASerialResetOpensTheRightPort()
+    {
+        new MisureGps_Opzioni { SerialeEventDriven = false, PortName = "COM7" }.ScriviOpzioniSuFile();   // no device there
+        using (new Device("gps.py", "COM5"))
+        using (var reset = new Timer { Interval = 1000 })
+        using (var stop = new Timer { Interval = 4000 })
+        {
+            _form = new MisureGps.FrmMain();
+            // as the error box says: the port in the options, then Reset seriale
+            reset.Tick += (s, e) => { reset.Stop(); Priv.Get<MisureGps_Opzioni>(_form, "MOD_Opzioni").PortName = "COM5"; Priv.Menu(_form, "menuFileResetSeriale"); };
+            stop.Tick += (s, e) => { stop.Stop(); typeof(MisureGps.FrmMain).GetField("MOD_ChiestaFine", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(_form, true); };
+            reset.Start();
+            stop.Start();
+            Priv.AcceptDialogs(() => _form.Show());
+            Device.Pump(() => !stop.Enabled, 10);
+            Assert.True(Fixes >= 2, Device.Text(_form, "txtDati"));
+        }
+    }
+
     string MeanAltitude => Device.Text(_form, "txtDati").Split('\n').Single(l => l.Contains("Alt.media")).Trim();
 
     [Fact]
@@ -91,7 +111,7 @@ public class MisureGpsTests : IDisposable
         Priv.AcceptDialogs(() => Priv.Menu(_form, "menuStrumentiResetCompleto"));
         Feed(Nmea.Skip(12).Concat(Nmea.Take(8)).ToArray());   // fixes 3, 0, 1
         Assert.Equal(3, Fixes);
-        Assert.EndsWith("121,40", MeanAltitude);               // fix 0 alone
+        Assert.EndsWith("121,65", MeanAltitude);               // fixes 3 and 0, the first two after the reset
     }
 
     [Fact]

@@ -47,6 +47,7 @@ namespace MisureGps
 		private static readonly Stopwatch MOD_W20_sWatch = new Stopwatch();
 		private bool MOD_W23_PrimaCall = true;
 		private bool MOD_W23_SerEvenDrivPrec;
+		private bool MOD_SerEvenDrivAvvio;
 
 		#endregion
 
@@ -127,6 +128,7 @@ namespace MisureGps
 			txtDati.Dock = DockStyle.Fill;
 			PortaSeriale.PortName = MOD_Opzioni.PortName;
 			PortaSeriale.BaudRate = MOD_Opzioni.BaudRate;
+			MOD_SerEvenDrivAvvio = MOD_Opzioni.SerialeEventDriven;
 			try
 			{ PortaSeriale.Open(); }
 			catch (Exception eee)
@@ -135,7 +137,7 @@ namespace MisureGps
 				foreach (string nome in new ArrayList(SerialPort.GetPortNames())) mess += $"{nome}{CRLF}";
 				mess += $"SCEGLI, DAI OK, CAMBIA IN OPZIONI, DAI RESET SERIALE{CRLF}";
 				MessageBox.Show(mess, "ERRORE IN OPEN SERIALE");
-				return;
+				if (MOD_Opzioni.SerialeEventDriven) return;
 			}
 			// The read mode is chosen only here, at load. A change made later in the options takes
 			// effect on the next start.
@@ -298,8 +300,9 @@ namespace MisureGps
 					if (MOD_ChiestaFine) continue;
 					rigaLetta = PortaSeriale.ReadLine();
 				}
-				catch (TimeoutException)
+				catch (Exception eLett) when (eLett is TimeoutException || eLett is InvalidOperationException || eLett is IOException)
 				{
+					// A closed or lost port waits the same way until a serial reset reopens it.
 					rigaLetta = "";
 					// With ReadTimeout at 0, ReadLine times out at once when no full line is
 					// waiting. The sleep then doubles each time, 20, 40, 80, 160 ms, and stays at
@@ -462,7 +465,7 @@ namespace MisureGps
 			{
 				// The handler is removed before closing and added again only after a successful
 				// open. This keeps DataReceived from being subscribed twice.
-				if (MOD_Opzioni.SerialeEventDriven) PortaSeriale.DataReceived -= PortaSeriale_DataReceived;
+				if (MOD_SerEvenDrivAvvio) PortaSeriale.DataReceived -= PortaSeriale_DataReceived;
 				PortaSeriale.DiscardInBuffer();
 				PortaSeriale.DiscardOutBuffer();
 				PortaSeriale.Close();
@@ -474,7 +477,7 @@ namespace MisureGps
 				// here.
 				if (inp_Opz.PortName != PortaSeriale.PortName) PortaSeriale.PortName = inp_Opz.PortName;
 				PortaSeriale.Open();
-				if (MOD_Opzioni.SerialeEventDriven) PortaSeriale.DataReceived += PortaSeriale_DataReceived;
+				if (MOD_SerEvenDrivAvvio) PortaSeriale.DataReceived += PortaSeriale_DataReceived;
 			}
 			catch (Exception e)
 			{
@@ -586,6 +589,7 @@ namespace MisureGps
 		{
 			// -1 means the table holds no entries yet. The new table again holds 1024 entries.
 			MOD_IndUltElemTabMis = -1;
+			MOD_B_IndElemPrec = 0;
 			MOD_W06_MaxDurata = 0;
 			MOD_W06_NumMis = 0;
 			MOD_W06_Somma = 0;
