@@ -166,6 +166,10 @@ public class MisureGpsTests : IDisposable
         Assert.Equal(9.190833, tab[0].lonFix, 6);
         Assert.Equal('W', tab[0].lonEstWest);
         Assert.Equal(new DateTime(2000, 1, 1, 12, 0, 0), tab[0].oraUTC);
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");   // a dot for decimals, a comma for thousands
+        try { Assert.Equal(45.502, Parse(Nmea[0]).tab[0].latFix, 6); }
+        finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Text;
 using PrinoVel;
 using NS_MisureGps_Common;
@@ -226,9 +227,10 @@ namespace NS_MisureGps_Nmea
            Dati_GGA     wDatiGGA;
 
            // Commas become the field separator, then dots become commas, so TryParse with the
-           // current culture expects a comma as the decimal separator.
+           // format below expects a comma as the decimal separator.
            inp_RigaLetta = inp_RigaLetta.Replace(',', '@');
            inp_RigaLetta = inp_RigaLetta.Replace('.', ',');
+           NumberFormatInfo wNfi = new NumberFormatInfo { NumberDecimalSeparator = "," };
 
            wDatiGGA = new Dati_GGA();
            wTabStr  = inp_RigaLetta.Split(wArSep);
@@ -254,7 +256,7 @@ namespace NS_MisureGps_Nmea
            wDatiGGA.oraUTC     = new DateTime(2000, 1, 1, wHH, wMM, wSS);
 
            double wLat, wLon;
-           if (double.TryParse(wTabStr[2], out wLat))    // Conversione da decimal degree + decimal minute in decimal degree
+           if (double.TryParse(wTabStr[2], NumberStyles.Float, wNfi, out wLat))    // Conversione da decimal degree + decimal minute in decimal degree
              {
                // NMEA gives ddmm.mmmm. For example, 4807.038 splits into 48 degrees and 7.038
                // minutes, which gives 48 + 7.038/60 = 48.1173.
@@ -265,7 +267,7 @@ namespace NS_MisureGps_Nmea
                wDatiGGA.latNordSud = (wTabStr[3] == "N") ? 'N' : 'S';
              }
 
-           if (double.TryParse(wTabStr[4], out wLon))    // Conversione da decimal degree + decimal minute in decimal degree
+           if (double.TryParse(wTabStr[4], NumberStyles.Float, wNfi, out wLon))    // Conversione da decimal degree + decimal minute in decimal degree
              {
                double wInt     = Math.Floor(wLon / 100.0);
                wDatiGGA.lonFix = wInt  +  ( (wLon - 100.0 * wInt) / 60.0);
@@ -280,10 +282,10 @@ namespace NS_MisureGps_Nmea
                wDatiGGA.numSatTracked = wByte;
 
            float wFloat;
-           if (float.TryParse(wTabStr[8], out wFloat))
+           if (float.TryParse(wTabStr[8], NumberStyles.Float, wNfi, out wFloat))
                wDatiGGA.horDOP = wFloat;
 
-           if (float.TryParse(wTabStr[9], out wFloat))
+           if (float.TryParse(wTabStr[9], NumberStyles.Float, wNfi, out wFloat))
                wDatiGGA.altSLM = wFloat;
 
            return wDatiGGA;
