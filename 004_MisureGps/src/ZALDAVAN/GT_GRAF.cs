@@ -255,19 +255,18 @@ namespace ZALDAVAN {
       locGrOpz.ColAreaEvid[6] = System.Drawing.Color.FromName(selStr.Substring(0, 25).Trim());
       selStr = locStream.ReadLine();
       // Color.FromName gives a colour with zero ARGB for an unknown name rather than throwing.
-      // Colours made with FromArgb save their hex Name, which FromName does not turn back into the
-      // same colour.
-      locGrOpz.ColLegNoteTit = System.Drawing.Color.FromName(selStr.Substring(0, 25).Trim());
+      // Colours made with FromArgb save their hex Name, which the lines below read back as ARGB.
+      locGrOpz.ColLegNoteTit = W10_RendiColoreDaNome(selStr.Substring(0, 25).Trim());
       selStr = locStream.ReadLine();
-      locGrOpz.ColMax = System.Drawing.Color.FromName(selStr.Substring(0, 25).Trim());
+      locGrOpz.ColMax = W10_RendiColoreDaNome(selStr.Substring(0, 25).Trim());
       selStr = locStream.ReadLine();
-      locGrOpz.ColMed = System.Drawing.Color.FromName(selStr.Substring(0, 25).Trim());
+      locGrOpz.ColMed = W10_RendiColoreDaNome(selStr.Substring(0, 25).Trim());
       selStr = locStream.ReadLine();
-      locGrOpz.ColMin = System.Drawing.Color.FromName(selStr.Substring(0, 25).Trim());
+      locGrOpz.ColMin = W10_RendiColoreDaNome(selStr.Substring(0, 25).Trim());
       selStr = locStream.ReadLine();
-      locGrOpz.ColScale = System.Drawing.Color.FromName(selStr.Substring(0, 25).Trim());
+      locGrOpz.ColScale = W10_RendiColoreDaNome(selStr.Substring(0, 25).Trim());
       selStr = locStream.ReadLine();
-      locGrOpz.ColSfondo = System.Drawing.Color.FromName(selStr.Substring(0, 25).Trim());
+      locGrOpz.ColSfondo = W10_RendiColoreDaNome(selStr.Substring(0, 25).Trim());
       selStr = locStream.ReadLine();
       locGrOpz.MostraMax = Convert.ToBoolean(selStr.Substring(0, 25).Trim());
       selStr = locStream.ReadLine();
@@ -381,6 +380,16 @@ namespace ZALDAVAN {
     private string W09_RendiNomeFileOpzioni(int inp_NumIstanza) {
       //{{{
       return System.Windows.Forms.Application.ExecutablePath.Replace(".exe", "_" + "GT_GRAF_Opzioni" + ".cfg").Replace(".cfg", "_" + inp_NumIstanza.ToString("000") + ".cfg");
+      //}}}
+    }
+    private static System.Drawing.Color W10_RendiColoreDaNome(string inp_Nome) {
+      //{{{
+      System.Drawing.Color locCol = System.Drawing.Color.FromName(inp_Nome);
+      int locArgb;
+      if ( !locCol.IsKnownColor && int.TryParse(inp_Nome, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out locArgb) ) {
+        return System.Drawing.Color.FromArgb(locArgb);
+      }
+      return locCol;
       //}}}
     }
     #endregion "Funzioni di Lavoro => Private"
