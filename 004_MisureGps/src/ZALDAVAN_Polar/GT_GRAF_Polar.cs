@@ -240,7 +240,9 @@ namespace ZALDAVAN_Polar
             if (OpzGraf.XEstremiAuto)
             {
                 StructIniFin ovalori = this.T02A_RendiXEstremiAscisseDIPartenza();
-                this.T02C_RendiEstremiAutomatici(ovalori.Ini, ovalori.Fin);
+                StructDAP wXEstremi = this.T02C_RendiEstremiAutomatici(ovalori.Ini, ovalori.Fin);
+                this.XValMin = wXEstremi.Da;
+                this.XValMax = wXEstremi.A;
             }
             if (OpzGraf.YEstremiAuto)
             {
