@@ -11,12 +11,12 @@ namespace ZaldaVanLockBits
         {
             int lenXx = inp_XxA - inp_XxDa;
             int lenYy = inp_YyA - inp_YyDa;
-            // The comparison is signed, and each loop runs only from the start coordinate upward.
-            // A line whose end coordinate is below its start therefore draws nothing along that
-            // axis.
-            if (lenXx > lenYy)
+            // The comparison uses absolute lengths, and each loop steps from the start coordinate
+            // toward the end coordinate in either direction. The end coordinate itself is not
+            // drawn.
+            if (System.Math.Abs(lenXx) > System.Math.Abs(lenYy))
             {
-                for (int ix = inp_XxDa; ix < inp_XxA; ix++)
+                for (int ix = inp_XxDa; ix != inp_XxA; ix += System.Math.Sign(lenXx))
                 {
                     // Y is interpolated along the X run and truncated toward zero. Example: from
                     // (0,0) to (10,3), x = 5 gives y = 1.
@@ -36,7 +36,7 @@ namespace ZaldaVanLockBits
             }
             else
             {
-                for (int iY = inp_YyDa; iY < inp_YyA; iY++)
+                for (int iY = inp_YyDa; iY != inp_YyA; iY += System.Math.Sign(lenYy))
                 {
                     int iX = inp_XxDa + (int)(lenXx * ((iY - inp_YyDa) / (double)lenYy));
                     int indiceDiratta = inp_ByteXPixel * iX + inp_BmpStride * iY;
@@ -59,9 +59,9 @@ namespace ZaldaVanLockBits
             int lenXx = inp_XxA - inp_XxDa;
             int lenYy = inp_YyA - inp_YyDa;
 
-            if (lenXx > lenYy)
+            if (System.Math.Abs(lenXx) > System.Math.Abs(lenYy))
             {
-                for (int ix = inp_XxDa; ix < inp_XxA; ix++)
+                for (int ix = inp_XxDa; ix != inp_XxA; ix += System.Math.Sign(lenXx))
                 {
                     int iY = inp_YyDa + (int)(lenYy * ((ix - inp_XxDa) / (double)lenXx));
                     int indiceDiratta = inp_ByteXPixel * ix + inp_BmpStride * iY;
@@ -75,7 +75,7 @@ namespace ZaldaVanLockBits
             }
             else
             {
-                for (int iY = inp_YyDa; iY < inp_YyA; iY++)
+                for (int iY = inp_YyDa; iY != inp_YyA; iY += System.Math.Sign(lenYy))
                 {
                     int iX = inp_XxDa + (int)(lenXx * ((iY - inp_YyDa) / (double)lenYy));
                     int indiceDiratta = inp_ByteXPixel * iX + inp_BmpStride * iY;
