@@ -127,6 +127,10 @@ namespace ALRALIA
             Array.Copy(inp_NewTabVal, TabVal, TabVal.Length);
             MOD_TabValori = TabVal;
             MOD_IndUltElemOK = MOD_TabValori.Length - 1;
+            MOD_AEMediaSomma = 0;
+            MOD_AEVarianzaSomma = 0;
+            for (int k = 0; k <= MOD_IndUltElemOK; k++)
+                W01_AggiornaProprAE(MOD_TabValori, k);
         }
 
         public StructAllan[] RendiDatiAllan(double inp_Interval, bool inp_Overlapped = true)
@@ -211,16 +215,16 @@ namespace ALRALIA
         }
 
         /// <summary>
-        /// This uses the whole array length rather than the valid count, so a table grown by
-        /// AEAddElem also walks through its unused zero tail.
+        /// This uses the valid count rather than the whole array length, so the unused tail of a
+        /// table grown by AEAddElem is not read.
         /// </summary>
         public double[] RendiTabDevStd(bool inp_InPpb = true)
         {
             double aa_TotQuad = 0;
             double aa_Tot = 0;
-            double[] aa_TabOut = new double[TabValori.Length];
+            double[] aa_TabOut = new double[MOD_IndUltElemOK + 1];
 
-            for (int n = 0; n < TabValori.Length; n++)
+            for (int n = 0; n <= MOD_IndUltElemOK; n++)
             {
                 aa_Tot += TabValori[n];
                 double aa_Media = aa_Tot / (n + 1);
@@ -241,8 +245,8 @@ namespace ALRALIA
         /// </summary>
         public double[] RendiTabErroriDaTabValoriENominale(double inp_ValNominale)
         {
-            double[] aa_TabOut = new double[TabValori.Length];
-            for (int n = 0; n < TabValori.Length; n++)
+            double[] aa_TabOut = new double[MOD_IndUltElemOK + 1];
+            for (int n = 0; n <= MOD_IndUltElemOK; n++)
             {
                 aa_TabOut[n] = TabValori[n] - inp_ValNominale;
             }
@@ -255,9 +259,9 @@ namespace ALRALIA
         public double[] RendiTabMediaDaInizio()
         {
             double aa_Tot = 0;
-            double[] aa_TabOut = new double[TabValori.Length];
+            double[] aa_TabOut = new double[MOD_IndUltElemOK + 1];
 
-            for (int n = 0; n < TabValori.Length; n++)
+            for (int n = 0; n <= MOD_IndUltElemOK; n++)
             {
                 aa_Tot += TabValori[n];
                 double aa_Media = aa_Tot / (n + 1);
@@ -279,22 +283,22 @@ namespace ALRALIA
             int aa_NumInMedia = inp_NumInMed / 2;
             // The loop bound runs half a group past the end, so the last partial group, cut off by
             // the breaks below, is still written.
-            int aa_Num = TabValori.Length + aa_NumInMedia;
-            double[] aa_TabRet = new double[TabValori.Length];
+            int aa_Num = (MOD_IndUltElemOK + 1) + aa_NumInMedia;
+            double[] aa_TabRet = new double[MOD_IndUltElemOK + 1];
             for (int n = aa_NumInMedia; n < aa_Num; n += inp_NumInMed)
             {
                 int aa_ElementiSommati = 0;
                 double aa_Tot = 0;
                 for (int k = 0 - aa_NumInMedia; k <= aa_NumInMedia; k++)
                 {
-                    if (n + k >= TabValori.Length)
+                    if (n + k >= MOD_IndUltElemOK + 1)
                         break;
                     aa_Tot += TabValori[n + k];
                     aa_ElementiSommati++;
                 }
                 for (int k = 0 - aa_NumInMedia; k <= aa_NumInMedia; k++)
                 {
-                    if (n + k >= TabValori.Length)
+                    if (n + k >= MOD_IndUltElemOK + 1)
                         break;
                     aa_TabRet[n + k] = aa_Tot / aa_ElementiSommati;
                 }
@@ -308,7 +312,9 @@ namespace ALRALIA
         /// </summary>
         public double[] RendiTabMedieMobili(int inp_NumInMed)
         {
-            return RendiTabMedieMobili(TabValori, inp_NumInMed);
+            double[] aa_TabVal = new double[MOD_IndUltElemOK + 1];
+            Array.Copy(TabValori, aa_TabVal, MOD_IndUltElemOK + 1);
+            return RendiTabMedieMobili(aa_TabVal, inp_NumInMed);
         }
         public static double[] RendiTabMedieMobili(double[] inp_TabVal, int inp_NumInMed)
         {
@@ -426,17 +432,17 @@ namespace ALRALIA
                 io_TabValori = aa_Temp;
 
                 double[] aa_TempDev = new double[2 * inp_IndUltElemOk];
-                // This copies the length of the mean table, which is the same as the deviation
-                // table because all of them grow together.
-                Array.Copy(io_TabAEDevStd, aa_TempDev, io_TabAEMedia.Length);
+                // This copies no more than fits in the new table, since the AE tables may be
+                // longer than the value table.
+                Array.Copy(io_TabAEDevStd, aa_TempDev, Math.Min(io_TabAEDevStd.Length, aa_TempDev.Length));
                 io_TabAEDevStd = aa_TempDev;
 
                 double[] aa_TempMedie = new double[2 * inp_IndUltElemOk];
-                Array.Copy(io_TabAEMedia, aa_TempMedie, io_TabAEMedia.Length);
+                Array.Copy(io_TabAEMedia, aa_TempMedie, Math.Min(io_TabAEMedia.Length, aa_TempMedie.Length));
                 io_TabAEMedia = aa_TempMedie;
 
                 double[] aa_TempVarianza = new double[2 * inp_IndUltElemOk];
-                Array.Copy(io_TabAEVarianza, aa_TempVarianza, io_TabAEVarianza.Length);
+                Array.Copy(io_TabAEVarianza, aa_TempVarianza, Math.Min(io_TabAEVarianza.Length, aa_TempVarianza.Length));
                 io_TabAEVarianza = aa_TempVarianza;
             }
         }
@@ -552,8 +558,8 @@ namespace ALRALIA
                 aa_Ind1 += inp_NumInCluster;
                 aa_Ind2++;
             } while (aa_Ind1 < aa_Ind2Max);
-            aa_Ind = 2 * (aa_Ind2 - 1);
-            // With only one pair, aa_Ind2 is 1 and this divides by zero.
+            aa_Ind = 2 * aa_Ind2;
+            // Each of the aa_Ind2 pairs adds one squared difference to the total.
             return aa_VarianzaTotale / aa_Ind;
         }
     }
