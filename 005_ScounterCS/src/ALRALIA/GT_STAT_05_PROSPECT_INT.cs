@@ -106,8 +106,7 @@ namespace ALRALIA
 
             for (int i = 0; i < aa_TabQuantile.Length; i++)
             {
-                // These bounds split the range evenly by inp_Ragione, but W13 sorts values using
-                // inp_Ragione - 1 intervals, so the printed edges do not match the bins exactly.
+                // These bounds split the range evenly by inp_Ragione, matching the bins used by W13.
                 double aa_Da = aa_Min + aa_Amp * i / aa_TabQuantile.Length;
                 double aa_A = aa_Min + aa_Amp * (i + 1) / aa_TabQuantile.Length;
                 aa_Tot = aa_Tot + aa_TabQuantile[i];
@@ -194,9 +193,9 @@ namespace ALRALIA
 
             for (int n = 0; n < TabValori.Length; n++)
             {
-                // Scaling by inp_Ragione - 1 maps the maximum exactly into the last bin. With 10
-                // bins, a value halfway through the range gives floor(4.5) = bin 4.
-                int aa_Ind = (int)Math.Floor((aa_TabDist.Length - 1) * (TabValori[n] - aa_Min) / aa_Amp);
+                // Scaling by inp_Ragione gives bins of equal width; the maximum is placed in the
+                // last bin. With 10 bins, a value halfway through the range gives floor(5) = bin 5.
+                int aa_Ind = Math.Min(aa_TabDist.Length - 1, (int)Math.Floor(aa_TabDist.Length * (TabValori[n] - aa_Min) / aa_Amp));
                 aa_TabDist[aa_Ind]++;
             }
             return aa_TabDist;
