@@ -15,14 +15,14 @@ namespace ALRALIA
                                                         bool inp_OKSoloSeMaggiori)
         {
             double[] aa_TabRet = new double[inp_TabDaModif.Length];
-            // The start index is the first index the guide accepts, so a leading run of accepted
+            // The start index is the first index the guide does not accept, so a leading run of accepted
             // elements takes that element's value.
             int aa_k = 0;
             for (int i = 0; i < inp_TabDaModif.Length; i++)
             {
                 // The guide table is indexed with the same index as the table being modified, so
                 // it must be at least as long.
-                if (W20A_RendiSeElemTabGuidaOK(inp_TabGuida, i, inp_ValGuidaLimite, inp_OKSoloSeMaggiori))
+                if (!W20A_RendiSeElemTabGuidaOK(inp_TabGuida, i, inp_ValGuidaLimite, inp_OKSoloSeMaggiori))
                 {
                     aa_k = i;
                     break;
