@@ -63,6 +63,10 @@ public class FrmGrafTests : IDisposable
         Assert.Equal(_graf.TabY.Select(y => y * y), combined.TabY);
         Priv.AcceptDialogs(() => Priv.Call(combined, "W40_CombinaDueFileDati", file, file), "-");
         Assert.All(combined.TabY, y => Assert.Equal(0, y));
+        _graf.TabY = _graf.TabY.Select(y => 2 * y).ToArray();
+        string doubled = SavedData();                                               // a wider range than the first file
+        Priv.AcceptDialogs(() => Priv.Call(combined, "W40_CombinaDueFileDati", file, doubled), "-");
+        Assert.Equal(_graf.TabY.Select(y => -y / 2), combined.TabY);
     }
 
     [Fact]

@@ -778,6 +778,12 @@ namespace GT_NS_FRMGRAF
         {
             try
             {
+                if (PicBGraf.InvokeRequired)
+                {
+                    PicBGraf.Invoke((MethodInvoker)AW01_DisegnaGraficoCompletoSincrono);
+                    return;
+                }
+
                 GraGt.DisegnaGraficoCompleto(TabY, MOD_Graphics, null);
                 PicBGraf.Image = MOD_Bmp;
             }
@@ -791,6 +797,12 @@ namespace GT_NS_FRMGRAF
         {
             try
             {
+                if (PicBGraf.InvokeRequired)
+                {
+                    PicBGraf.Invoke((MethodInvoker)(() => AW02SovrapponiGraficoSincrono(inp_TabY)));
+                    return;
+                }
+
                 GraGt.DisegnaGraficoSovrapposto(inp_TabY, MOD_Graphics, null);
                 PicBGraf.Image = MOD_Bmp;
             }
@@ -1064,7 +1076,7 @@ namespace GT_NS_FRMGRAF
 
             // The mouse X is turned into a 0..1 fraction of the full X range, the same unit as
             // XRelMin and XRelMax.
-            double ValXMouseRel = GraGt.RendiValXDaXGraf(inp_AscMouse, true) / (XValMax - XValMin);
+            double ValXMouseRel = (GraGt.RendiValXDaXGraf(inp_AscMouse, true) - XValMin) / (XValMax - XValMin);
             // The window has width inp_FattZoom and is centred on the mouse, then clamped to
             // [0,1]. Mouse at 0.3 and zoom 0.5 give 0.05..0.55. Mouse at 0.9 gives 0.65..1, which
             // is narrower than 0.5.
@@ -1185,11 +1197,12 @@ namespace GT_NS_FRMGRAF
             // The Y zoom is measured against the initial range, not the current one. A factor of
             // 0.5 on an initial span of 10 gives a window of ±2.5 around the mouse Y.
             double SemiRange = (GraGt.OpzGraf.YValMaxIniziale - GraGt.OpzGraf.YValMinIniziale) / 2 * inp_FattZoom;
+            double vecchioRange = GraGt.YValMax - GraGt.YValMin;
             GraGt.YValMax = ValYMouse + SemiRange;
             GraGt.YValMin = ValYMouse - SemiRange;
             if (!(GraGt.OpzGraf.YEstremiAuto))
             {
-                GraGt.YStep = GraGt.YStep * inp_FattZoom;
+                GraGt.YStep = GraGt.YStep * (2 * SemiRange) / vecchioRange;
             }
         }
 
@@ -1595,7 +1608,9 @@ namespace GT_NS_FRMGRAF
             double[] TabUno = new double[1]; double[] TabDue = new double[1];
             W90_LeggiTutteTabYeDatiDaFile(inp_NomeFileUno, true, ref TabUno, ref dummy, ref dummy, ref dummy);
             W90_LeggiTutteTabYeDatiDaFile(inp_NomeFileDue, false, ref TabDue, ref dummy, ref dummy, ref dummy);
+            double[] TabUnoOrig = (double[])TabUno.Clone();
             W91_UniformaDueTabelle(ref TabUno, ref TabDue);
+            Array.Copy(TabUnoOrig, TabUno, Math.Min(2, TabUno.Length));
             TabY = W40B_RendiTabRisultOper(TabUno, TabDue, valOper);
             TabY_2 = null; TabY_3 = null; TabY_4 = null;
             W16_SalvaContenutiTabelle();
