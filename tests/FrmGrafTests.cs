@@ -81,7 +81,7 @@ public class FrmGrafTests : IDisposable
     public void DerivedGraphsOfAKnownSeries()
     {
         Assert.Equal(21, Derived("MenuStrumentiDerivata", "1")[10]);                  // (11² - 10²) / 1
-        Assert.Equal(100.0 * (121 - 100) / 121, Derived("MenuStrumentiDeltaPC", "1")[10], 6);   // change on the later value
+        Assert.Equal(100.0 * (121 - 100) / 100, Derived("MenuStrumentiDeltaPC", "1")[10], 6);   // change on the previous value
         double[] integral = Derived("MenuStrumentiIntegrale", "0");
         Assert.InRange(integral[20], 2600, 2750);                                    // ∫ x² dx from 0 to 20 = 2667
         Assert.Equal(5.0 / 3, Derived("MenuStrumentiMediaDaIni")[2], 9);              // (0 + 1 + 4) / 3

@@ -125,17 +125,17 @@ namespace GT_NS_MAT
             for (int k = 0; k < inp_TabVal.Length - inp_DeltaPunti; k += 1)
             {
                 double C_Temp = inp_TabVal[k + inp_DeltaPunti] - inp_TabVal[k];
-                // Despite the name this is the later sample; its absolute value is the divisor,
+                // This is the previous sample; its absolute value is the divisor,
                 // and a zero is replaced by 1 to avoid dividing by zero.
-                double C_VlnPrecedente = inp_TabVal[k + inp_DeltaPunti];
+                double C_VlnPrecedente = inp_TabVal[k];
                 if (C_VlnPrecedente == 0)
                     C_VlnPrecedente = 1;
                 else
                     C_VlnPrecedente = Math.Abs(C_VlnPrecedente);
                 if (inp_ParteDaElemZero)
                 {
-                    // e.g. from 50 to 100 the change is 100 * 50 / 100 = 50, measured against the
-                    // later value.
+                    // e.g. from 50 to 100 the change is 100 * 50 / 50 = 100, measured against the
+                    // previous value.
                     C_TabResult[k] = 100 * C_Temp / C_VlnPrecedente;
                 }
                 else
