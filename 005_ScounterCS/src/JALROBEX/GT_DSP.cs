@@ -190,13 +190,15 @@ namespace JALROBEX
 			MOD_SRVero = DspDutAA.SRVero;
 
 			//----   Campo BB
-			if (OpzDsp.FreqDutNomBB > 0)
+			if (    DspDutBB != null
+				  &&OpzDsp.FreqDutNomBB > 0)
 			{
 				DspDutBB.ElaboraDatiFFTPerDSP(DspFft, OpzDsp);
 			}
 
 			//----   Campo CC
-			if (OpzDsp.FreqDutNomCC > 0)
+			if (    DspDutCC != null
+				  &&OpzDsp.FreqDutNomCC > 0)
 			{
 				DspDutCC.ElaboraDatiFFTPerDSP(DspFft, OpzDsp);
 			}
