@@ -18,8 +18,7 @@ namespace JALROBEX
         private int MOD_NumBit = 16;
         /// <summary>
         /// Only 8, 16 and 24 are accepted; any other value is ignored and the previous setting
-        /// stays. A value of 8 is stored, but the scaling in W00_SeServeDaShortADoubleMen1Piu1 has
-        /// no full scale for it and asserts.
+        /// stays.
         /// </summary>
         public int NumBit
         {
@@ -206,6 +205,7 @@ namespace JALROBEX
         /// </summary>
         private void W00_SeServeDaShortADoubleMen1Piu1(ref double[] io_TabRealFFT)
         {
+            const double C_FULLCALEBYTEAUDIO = 127;
             const double C_FULLCALESHORTAUDIO = 32767;
             // 32768 * 256 - 1 = 8388607, the largest signed 24-bit value.
             const double C_FULLCALEAPPROSSDOUBLEAUDIO = (32768 * 256) - 1;
@@ -224,10 +224,14 @@ namespace JALROBEX
                 {
                     VL_FullScale = C_FULLCALEAPPROSSDOUBLEAUDIO;
                 }
+                else if (this.NumBit == 8)
+                {
+                    VL_FullScale = C_FULLCALEBYTEAUDIO;
+                }
                 else
                 {
-                    // With NumBit 8 the assert fires; if execution continues, dividing by zero
-                    // fills the buffer with infinities and NaN.
+                    // With an unexpected NumBit the assert fires; if execution continues, dividing
+                    // by zero fills the buffer with infinities and NaN.
                     Trace.Assert(false,
                                     "GT_DSP_FFT, W00_SeServeDaShortADoubleMen1Piu1, NumBit non previsto " + this.NumBit);
                     VL_FullScale = 0;
