@@ -86,5 +86,8 @@ public class ScounterTests
         Assert.Equal(EnumDatoVoluto.TabStSinad, new SC_Opzioni().DatoInGrafCont);
         Assert.Equal(12, new GT_DSP_Opzioni().PicchiMinSuNoise);
         Assert.Equal(1000, new GT_DSP_Opzioni().FreqDutNomAA);
+        string dsp = System.IO.Path.ChangeExtension(Application.ExecutablePath, null) + "_GT_DSP_Opzioni.cfg";
+        System.IO.File.WriteAllLines(dsp, System.IO.File.ReadAllLines(dsp).Take(4));   // a cut file: the rest keeps its defaults
+        Assert.Equal(1000, new GT_DSP_Opzioni().FreqDutNomAA);
     }
 }

@@ -325,10 +325,12 @@ namespace JALROBEX
             
             // The format is fixed: one value per line, in exactly the order written by
             // W08_ScriviOpzioniSuFile, with the value in the first 25 characters. A shorter line,
-            // a missing line or text that does not parse throws, and the reader is then not
-            // closed. Numbers are parsed with the current culture, just as they are written.
+            // a missing line or text that does not parse stops the reading, and the values not
+            // yet read keep their defaults. Numbers are parsed with the current culture, just as they are written.
             var vl_streamReader = new StreamReader(VL_NomeFile, Encoding.ASCII);
             string vl_RigaLetta;
+            try
+            {
 
             vl_RigaLetta = vl_streamReader.ReadLine();
             // Each value passes through its property setter, so values outside the allowed range
@@ -388,8 +390,16 @@ namespace JALROBEX
             // existing files are read.
             this.TipoFinestra = (TALROTIX.TipoFinestra)Convert.ToInt16(vl_RigaLetta.Substring(0, 25));
 
-            vl_streamReader.Close();
-            vl_streamReader.Dispose();
+            }
+            catch (Exception)
+            {
+                // I valori non letti restano ai valori di default
+            }
+            finally
+            {
+                vl_streamReader.Close();
+                vl_streamReader.Dispose();
+            }
 
         }
 
