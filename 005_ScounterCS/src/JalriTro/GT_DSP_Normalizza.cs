@@ -176,7 +176,20 @@ namespace JalriTro
 				}
 			}
 
-			// An empty table (no "SR-F-A" lines) throws here on index 0.
+			// An empty table (no "SR-F-A" lines) is reported as an error before index 0 is read.
+			if (inp_TabBase.Length == 0)
+			{
+				MessageBox.Show(
+						 "ATTENZIONE: \r\n\r\n"
+						+ "Il file \r\n" + inp_NomeFileBaseNorm + CRLF
+						+ "non contiene righe SR-F-A. \r\n\r\n"
+						+ "CONTROLLA, CORREGGI IL FILE E RILANCIA IL PROGRAMMA\r\n",
+						 "ERRORE FILE NORMALIZZAZIONE",
+						  MessageBoxButtons.OK,
+						  MessageBoxIcon.Error);
+				return true;
+			}
+
 			if (A3F_RendiSe1FreqNonZero(inp_SRNominale, inp_NomeFileBaseNorm, inp_TabBase[0]))
 			{
 				ret = true;
