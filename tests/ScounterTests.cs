@@ -78,6 +78,17 @@ public class ScounterTests
     });
 
     [Fact]
+    public void AudioOutputPlaysTheInputBack()
+    {
+        new SC_Opzioni { AudioOutputON = true }.ScriviOpzioniSuFile();
+        string played = System.IO.Path.GetTempFileName();
+        Priv.RunSound(Dut, played, () => _form = new FrmMain(), () => Measure(2));
+        short[] back = Wav.Samples(played);
+        Assert.NotEmpty(back);
+        Assert.Equal(Wav.Samples(Dut).Take(back.Length), back);               // negative samples too, down to -12300
+    }
+
+    [Fact]
     public void OptionsAreKeptInTheirFiles()
     {
         new SC_Opzioni { SRPerWindows = 44100, DatoInGrafCont = EnumDatoVoluto.TabStSinad }.ScriviOpzioniSuFile();

@@ -160,12 +160,12 @@ namespace MelviTec
             for (int wIx = 0; wIx < inp_Buffer.Length; wIx++)
             {
                 int wTemp = (int)inp_Buffer[wIx];
-                if (inp_Buffer[wIx] < 0)
+                if (wTemp < 0)
                 {
 
-                    // Negatives use the ones' complement of the magnitude, which is one below
-                    // two's complement: -1 gives FE FF, not FF FF.
-                    wTemp = System.Math.Abs(wTemp);
+                    // Negatives use the ones' complement of the magnitude minus one, which is
+                    // two's complement: -1 gives FF FF.
+                    wTemp = System.Math.Abs(wTemp) - 1;
 
                     byte wT255 = (byte)System.Math.Floor(wTemp / 256.0);
                     byte wT255Diff = (byte)(wTemp % 256);
@@ -192,7 +192,7 @@ namespace MelviTec
 
         /// <summary>
         /// Same packing as W05_RendiTabByte, but from Int16 samples, so no truncation occurs. The
-        /// same ones' complement rule applies to negatives.
+        /// same two's complement rule applies to negatives.
         /// </summary>
         private byte[] W06_RendiTabByteDaShort(Int16[] inp_Buffer)
         {
@@ -214,7 +214,7 @@ namespace MelviTec
 
                 if (inp_Buffer[wIx] < 0)
                 {
-                    wTemp = System.Math.Abs(wTemp);
+                    wTemp = System.Math.Abs(wTemp) - 1;
 
                     byte wT255 = (byte)System.Math.Floor(wTemp / 256.0);
                     byte wT255Diff = (byte)(wTemp % 256);
@@ -233,8 +233,8 @@ namespace MelviTec
 
 
         /// <summary>
-        /// Reverses the packing in pairs: a high byte above 127 marks a negative. Subtracting 65535
-        /// undoes the ones' complement, so FE FF becomes -1 again.
+        /// Reverses the packing in pairs: a high byte above 127 marks a negative. Subtracting 65536
+        /// undoes the two's complement, so FF FF becomes -1 again.
         /// </summary>
         private double[] W90_RendiTabDoubleDaByte16Bit(byte[] inp_TabByte)
         {
@@ -246,7 +246,7 @@ namespace MelviTec
 
                 if (inp_TabByte[wIx + 1] > 127) //potrebbe essere negativo
                 {
-                    wTemp = inp_TabByte[wIx] + 256 * inp_TabByte[wIx + 1] - 65535;
+                    wTemp = inp_TabByte[wIx] + 256 * inp_TabByte[wIx + 1] - 65536;
                 }
 
                 else
