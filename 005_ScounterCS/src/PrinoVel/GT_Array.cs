@@ -37,7 +37,7 @@ namespace PrinoVel
 
         public GT_Array()
         {
-
+            MOD_ArrayConSomme = new double[0];
         }
 
 
