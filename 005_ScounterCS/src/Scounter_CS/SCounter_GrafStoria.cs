@@ -93,6 +93,7 @@ namespace Scounter_CS
 			// the length of the plotted series. An empty history would leave no element at index
 			// 0.
 			var tmpDateBBb = PrinoVel.GT_Array.RendiPreserveArrayGenRedim(localInp_DspDut.TabStTime, localInp_DspDut.NumCicliDaResetStorici); //preservo informazioni solo fino a indice giusto
+			if (tmpDateBBb == null || tmpDateBBb.Length == 0) return; // nessun campione storico
 			int indUltimo = tmpDateBBb.Length - 1; // indice ultimo elemento
 			// The X span is the last time stamp minus the first. For example, stamps 10 s apart
 			// over 61 samples give 600 s.
