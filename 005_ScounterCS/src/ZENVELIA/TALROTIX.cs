@@ -316,9 +316,8 @@ namespace ZENVELIA
 
             for (int i = 0; i < inp_TabAmpLin.Length; i++)
             {
-                // The reference is always 1.0 here; the optional inp_Opt_ValRif argument does not
-                // reach the conversion.
-                out_TabAmpInDb[i] = RendiAmpLogInDbDaAmpLin(inp_TabAmpLin[i], (1.0));
+                // The optional inp_Opt_ValRif argument is passed on as the reference level.
+                out_TabAmpInDb[i] = RendiAmpLogInDbDaAmpLin(inp_TabAmpLin[i], inp_Opt_ValRif);
             }
 
             return;
