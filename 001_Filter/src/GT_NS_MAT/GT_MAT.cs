@@ -145,9 +145,9 @@ namespace GT_NS_MAT
             {
                 W04 = inp_TabVal[W06 + inp_DeltaPunti] - inp_TabVal[W06];
 
-                double W07 = inp_TabVal[W06 + inp_DeltaPunti];
+                double W07 = inp_TabVal[W06];
 
-                // Divides by the absolute value of the later sample, and by 1 when that sample is
+                // Divides by the absolute value of the previous sample, and by 1 when that sample is
                 // 0, to avoid dividing by zero.
                 W07 = (W07 == 0 ? 1 : Math.Abs(W07));
 

@@ -153,9 +153,9 @@ namespace GT_NS_MAT
             for (int LI_Cont = 0; LI_Cont < inp_TabVal.Length - inp_DeltaPunti; LI_Cont++)
             {
                 double LO_ValY =inp_TabVal[LI_Cont + inp_DeltaPunti] - inp_TabVal[LI_Cont];
-                double LO_ValYDenom = inp_TabVal[LI_Cont + inp_DeltaPunti];
-                // A zero later sample becomes 1, and the absolute value keeps the sign set by the
-                // difference: 50 to -100 gives 100*(-150)/100 = -150.
+                double LO_ValYDenom = inp_TabVal[LI_Cont];
+                // A zero previous sample becomes 1, and the absolute value keeps the sign set by the
+                // difference: 50 to -100 gives 100*(-150)/50 = -300.
                 LO_ValYDenom = (LO_ValYDenom == 0) ? 1 : Math.Abs(LO_ValYDenom);
                 if (inp_ParteDaElemZero)
                 {

@@ -149,10 +149,10 @@ namespace GT_NS_MAT
             for (int i0 = 0; i0 < inp_TabVal.Length - inp_DeltaPunti; i0++)
             {
                 double numer = inp_TabVal[i0 + inp_DeltaPunti] - inp_TabVal[i0];
-                double denom = inp_TabVal[i0 + inp_DeltaPunti];
+                double denom = inp_TabVal[i0];
                 // A zero denominator is replaced by 1 to avoid dividing by zero. The absolute
                 // value keeps the sign of the change. Example: 50 followed by 40 gives 100 * (40 -
-                // 50) / 40 = -25.
+                // 50) / 50 = -20.
                 if (denom == 0)
                 { denom = 1; }
                 else
