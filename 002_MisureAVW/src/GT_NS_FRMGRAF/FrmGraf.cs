@@ -2614,7 +2614,7 @@ namespace GT_NS_FRMGRAF
             // 
             this.MenuStrumentiPolare.Name = "MenuStrumentiPolare";
             this.MenuStrumentiPolare.ShortcutKeys = ((System.Windows.Forms.Keys)(((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Shift) 
-            | System.Windows.Forms.Keys.P)));
+            | System.Windows.Forms.KeysO)));
             this.MenuStrumentiPolare.Size = new System.Drawing.Size(328, 22);
             this.MenuStrumentiPolare.Text = "Diagramma polare";
             this.MenuStrumentiPolare.Click += new System.EventHandler(this.MenuStrumentiPolare_Click);
