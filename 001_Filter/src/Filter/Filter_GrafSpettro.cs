@@ -386,7 +386,7 @@ namespace Filter
             string MioNomeDir = Application.ExecutablePath;
             //
             string NomeFile = "_" + DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff") + "_Spettro.png";
-            string NomeTutti = MioNomeDir.Replace(".exe", NomeFile);
+            string NomeTutti = Path.ChangeExtension(MioNomeDir, null) + NomeFile;
             //
             return NomeTutti;
         }

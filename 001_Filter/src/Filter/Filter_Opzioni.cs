@@ -154,8 +154,8 @@ namespace Filter
         {
             string MioNomeDir = Application.ExecutablePath;
             string NomeFile = "_Opzioni.cfg";
-            // Same naming rule as the PNG: ".exe" in the executable path becomes "_Opzioni.cfg".
-            string NomeTutti = MioNomeDir.Replace(".exe", NomeFile);
+            // Same naming rule as the PNG: the extension of the executable path becomes "_Opzioni.cfg".
+            string NomeTutti = Path.ChangeExtension(MioNomeDir, null) + NomeFile;
             //
             return NomeTutti;
         }

@@ -1975,9 +1975,8 @@ namespace Filter
         private static string F_E_RendiNomeFileOpzioni()
             {
             // The settings file sits beside the executable. For example, C:\radio\sdr.exe becomes
-            // C:\radio\sdr_Opzioni_Filtri.cfg. Replace acts on every ".exe" in the path and is
-            // case-sensitive.
-            return Application.ExecutablePath.Replace(".exe", "_Opzioni_Filtri.cfg");
+            // C:\radio\sdr_Opzioni_Filtri.cfg.
+            return Path.ChangeExtension(Application.ExecutablePath, null) + "_Opzioni_Filtri.cfg";
             }
         }
     }

@@ -152,8 +152,8 @@ namespace Morse_NS_Opzioni
         string W07A_W08A_RendiNomeFileOpzioni()
         {
             // The settings file sits beside the executable, named after it with
-            // "_Morse_Opzioni.cfg" in place of ".exe".
-            string out_NomeFile = Application.ExecutablePath.Replace(".exe", "_Morse_Opzioni.cfg");
+            // "_Morse_Opzioni.cfg" in place of its extension.
+            string out_NomeFile = Path.ChangeExtension(Application.ExecutablePath, null) + "_Morse_Opzioni.cfg";
             return out_NomeFile;
         }
 

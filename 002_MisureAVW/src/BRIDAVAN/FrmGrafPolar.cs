@@ -238,7 +238,7 @@ namespace BRIDAVAN // ver. 1.0.0 2024.08.18
 
       suff = "_" + DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff") + "_" + suff + ".png";
 
-      nome = nome.Replace(".exe", suff);
+      nome = Path.ChangeExtension(nome, null) + suff;
 
       return nome;
     }

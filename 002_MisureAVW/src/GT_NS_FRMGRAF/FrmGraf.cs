@@ -569,12 +569,12 @@ namespace GT_NS_FRMGRAF
         private string W11A_RendiNomeFilePng()
         {
             String nomeFile = Application.ExecutablePath;
-            // The file name is the executable path with ".exe" replaced by a timestamp and the
+            // The file name is the executable path with its extension replaced by a timestamp and the
             // title. Dots become underscores so that they do not look like extensions.
             var charsToReplace = Title.Replace(".", "_").TrimEnd();
             var datetime = DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff");
             charsToReplace = "_" + datetime + "_" + charsToReplace + ".png";
-            nomeFile = nomeFile.Replace(".exe", charsToReplace);
+            nomeFile = Path.ChangeExtension(nomeFile, null) + charsToReplace;
             return nomeFile;
 
         }
@@ -627,7 +627,7 @@ namespace GT_NS_FRMGRAF
             // The data file is saved beside the executable with "_DATI_", a timestamp to the
             // millisecond and the title. Repeated saves therefore do not overwrite each other.
             var charsToReplace = "_DATI_" + DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff") + "_" + Title.Replace(".", "_") + ".txt";
-            nomeFile = nomeFile.Replace(".exe", charsToReplace);
+            nomeFile = Path.ChangeExtension(nomeFile, null) + charsToReplace;
             return nomeFile;
         }
         //==========================================================

@@ -148,7 +148,7 @@ namespace GT_NS_FRMTESTO
             var str = "_" + Text + "_" +                      //  _Frm_Testo_
                 DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff") +     //  2020-07-15-115036-068
                 ".txt";                                             //  .txt
-            NomeFileWRK = NomeFileWRK.Replace(".exe", str);
+            NomeFileWRK = Path.ChangeExtension(NomeFileWRK, null) + str;
             return NomeFileWRK;
         }
 

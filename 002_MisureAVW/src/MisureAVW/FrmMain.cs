@@ -1038,7 +1038,7 @@ namespace MisureAVW {
         private String W26A_RendiNomeFileStimaICC () {
             // The report file sits beside the executable and gets a timestamp to the millisecond,
             // so repeated estimates do not overwrite each other.
-            return Application.ExecutablePath.Replace ("MisureAVW.exe",
+            return System.IO.Path.Combine (System.IO.Path.GetDirectoryName (Application.ExecutablePath),
                 "STIMA_ICC_" + DateTime.Now.ToString ("yyyy-MM-dd-HHmmss-fff") + "_MisureAVW.txt");
         }
 
@@ -1062,9 +1062,9 @@ namespace MisureAVW {
         /// </summary>
         /// <returns></returns>
         private String W28A_RendiNomeFileHelp () {
-            // The help file is the executable path with ".exe" replaced by "_HELP.txt", in the
-            // same folder.
-            return Application.ExecutablePath.Replace (".exe", "_HELP.txt");
+            // The help file is the executable path with its extension replaced by "_HELP.txt", in
+            // the same folder.
+            return System.IO.Path.ChangeExtension (Application.ExecutablePath, null) + "_HELP.txt";
         }
 
         /// <summary>

@@ -149,7 +149,7 @@ namespace NS_MisureAvw_Opzioni
         {
             // Derives the file name from the executable path, so the options follow the
             // executable.
-            return Application.ExecutablePath.Replace(".exe", "_MAVW_Opzioni.cfg");
+            return Path.ChangeExtension(Application.ExecutablePath, null) + "_MAVW_Opzioni.cfg";
         }
 
         void W08_ScriviOpzioniSuFile()

@@ -426,12 +426,8 @@ namespace ZALDAVAN
         // W09_RendiNomeFileOpzioni:
         private string W09_RendiNomeFileOpzioni( int inp_NumIstanza ) {
             // Builds the per-instance file name beside the executable. Example: "C:\App\Prog.exe"
-            // with instance 7 becomes "C:\App\Prog_GT_GRAF_Opzioni.cfg" and then
-            // "C:\App\Prog_GT_GRAF_Opzioni_007.cfg". The first Replace is case-sensitive, so the
-            // ".exe" must match exactly, and both Replace calls act on every occurrence in the
-            // path.
-            return Application.ExecutablePath.Replace(".exe","_GT_GRAF_Opzioni.cfg").
-                                              Replace(".cfg","_" + inp_NumIstanza.ToString("000") + ".cfg");
+            // with instance 7 becomes "C:\App\Prog_GT_GRAF_Opzioni_007.cfg".
+            return Path.ChangeExtension(Application.ExecutablePath, null) + "_GT_GRAF_Opzioni_" + inp_NumIstanza.ToString("000") + ".cfg";
         }
         // W10_ColoreDaNome:
         private static Color W10_ColoreDaNome( string inp_Nome ) {

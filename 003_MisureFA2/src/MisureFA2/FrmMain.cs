@@ -722,8 +722,8 @@ namespace MisureFA2
 
         private string W28A_RendiNomeFileHelp()
         {
-            // The help file sits next to the executable with "_HELP.txt" in place of ".exe".
-            var nomeHelp = Application.ExecutablePath.Replace(".exe", "_HELP.txt");
+            // The help file sits next to the executable with "_HELP.txt" in place of its extension.
+            var nomeHelp = Path.ChangeExtension(Application.ExecutablePath, null) + "_HELP.txt";
 
             return nomeHelp;
         }

@@ -168,7 +168,7 @@ namespace NS_MisureFa2_Opzioni
     private string W07A_W08A_RendiNomeFileOpzioni()
     {
       // The options file sits next to the executable, named after it.
-      return (Application.ExecutablePath.Replace(".exe", "_MFFA2_Opzioni.cfg"));
+      return (Path.ChangeExtension(Application.ExecutablePath, null) + "_MFFA2_Opzioni.cfg");
     }
 
     private void W08_ScriviOpzioniSuFile()

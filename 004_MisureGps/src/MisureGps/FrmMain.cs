@@ -582,7 +582,7 @@ namespace MisureGps
 		{
 			string exe = Application.ExecutablePath;  //compreso path e nome dell'eseguibile in esecuzione
 			// For example, "C:\x\MisureGps.exe" becomes "C:\x\MisureGps_HELP.txt".
-			return exe.Replace(".exe", "_HELP.txt");
+			return Path.ChangeExtension(exe, null) + "_HELP.txt";
 		}
 
 		private void W32_ResetCompleto()

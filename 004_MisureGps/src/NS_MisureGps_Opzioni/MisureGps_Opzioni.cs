@@ -103,9 +103,8 @@ namespace NS_MisureGps_Opzioni
 
         private string W07A_W08A_RendiNomeFileOpzioni()
           {
-            // This replaces every ".exe" in the full path, not only the extension. For example,
-            // C:\App\Gps.exe becomes C:\App\Gps_Opzioni.cfg.
-            string wNomFil = System.Windows.Forms.Application.ExecutablePath.Replace(".exe", "_Opzioni.cfg");
+            // For example, C:\App\Gps.exe becomes C:\App\Gps_Opzioni.cfg.
+            string wNomFil = Path.ChangeExtension(System.Windows.Forms.Application.ExecutablePath, null) + "_Opzioni.cfg";
             return wNomFil;
           } //  Fine funzione   W07A_W08A_RendiNomeFileOpzioni
 

@@ -379,7 +379,7 @@ namespace ZALDAVAN {
     }
     private string W09_RendiNomeFileOpzioni(int inp_NumIstanza) {
       //{{{
-      return System.Windows.Forms.Application.ExecutablePath.Replace(".exe", "_" + "GT_GRAF_Opzioni" + ".cfg").Replace(".cfg", "_" + inp_NumIstanza.ToString("000") + ".cfg");
+      return System.IO.Path.ChangeExtension(System.Windows.Forms.Application.ExecutablePath, null) + "_" + "GT_GRAF_Opzioni" + "_" + inp_NumIstanza.ToString("000") + ".cfg";
       //}}}
     }
     private static System.Drawing.Color W10_RendiColoreDaNome(string inp_Nome) {

@@ -237,8 +237,8 @@ namespace ELSALIA
         {
             // The date and time use only the characters - and digits, so the name is valid as a
             // file name.
-            return System.Windows.Forms.Application.ExecutablePath.Replace(".exe", "_Traccia_" + 
-                                                    DateTime.Now.ToString("yyyy-MM-dd--HH-mm-ss") + ".txt");
+            return Path.ChangeExtension(System.Windows.Forms.Application.ExecutablePath, null) + "_Traccia_" + 
+                                                    DateTime.Now.ToString("yyyy-MM-dd--HH-mm-ss") + ".txt";
         }
 
         #endregion

@@ -857,8 +857,7 @@ namespace GT_NS_FRMGRAF
             // "app_<yyyy-MM-dd-HHmmss-fff>_Title.png" in the exe folder. Dots in the title become
             // '_' so only ".png" reads as the extension.
             daggiungere = "_" + DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff") + "_" + daggiungere + ".png";
-            // This replaces every ".exe" in the path, including any in folder names.
-            NomeFileSalvataggio = NomeFileSalvataggio.Replace(".exe", daggiungere);
+            NomeFileSalvataggio = Path.ChangeExtension(NomeFileSalvataggio, null) + daggiungere;
             return NomeFileSalvataggio;
         }
 
@@ -927,7 +926,7 @@ namespace GT_NS_FRMGRAF
             string NomeFileSalvataggio = Application.ExecutablePath;
             string daggiungere = "_DATI_" + DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff") + "_" + Title.Replace(".", "_");
             daggiungere += ".txt";
-            NomeFileSalvataggio = NomeFileSalvataggio.Replace(".exe", daggiungere);
+            NomeFileSalvataggio = Path.ChangeExtension(NomeFileSalvataggio, null) + daggiungere;
             return NomeFileSalvataggio;
         }
 
@@ -1907,7 +1906,7 @@ namespace GT_NS_FRMGRAF
             string NomeFileSalvataggio = Application.ExecutablePath;
             string daggiungere = "_SELETTIVITA_" + DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff") + "_" + Title.Replace(".", "_");
             daggiungere += ".txt";
-            NomeFileSalvataggio = NomeFileSalvataggio.Replace(".exe", daggiungere);
+            NomeFileSalvataggio = Path.ChangeExtension(NomeFileSalvataggio, null) + daggiungere;
             return NomeFileSalvataggio;
         }
 

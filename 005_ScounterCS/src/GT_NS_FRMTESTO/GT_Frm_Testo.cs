@@ -114,9 +114,7 @@ namespace GT_NS_FRMTESTO
             // a separate file.
             string RetVal = System.Windows.Forms.Application.ExecutablePath;
             string Suffix = "_" + this.Text + "_" + DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff") + ".txt";
-            // Every ".exe" in the path is replaced, so a folder name containing ".exe" is changed
-            // too.
-            RetVal = RetVal.Replace(".exe", Suffix);
+            RetVal = Path.ChangeExtension(RetVal, null) + Suffix;
             return (RetVal);
         }
         private void W12_MostraTesto()

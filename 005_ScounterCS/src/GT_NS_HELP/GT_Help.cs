@@ -66,9 +66,8 @@ namespace GT_NS_HELP
         }
         string W01_RendiNomeFileHelp()
         {
-            // The help file sits next to the executable, e.g. App.exe becomes App_HELP.txt;
-            // Replace acts on every ".exe" in the path.
-            return Application.ExecutablePath.Replace(".exe","_HELP.txt");
+            // The help file sits next to the executable, e.g. App.exe becomes App_HELP.txt.
+            return Path.ChangeExtension(Application.ExecutablePath, null) + "_HELP.txt";
         }
     }
 }

@@ -435,10 +435,8 @@ namespace JALROBEX
 
         private string W10_RendiNomeFileOpzioni()
         {
-            // The configuration file sits next to the executable. Replace acts on every ".exe" in
-            // the path, and matching is case-sensitive, so a path with ".EXE" is returned
-            // unchanged.
-            return Application.ExecutablePath.Replace(".exe", "_GT_DSP_Opzioni.cfg");
+            // The configuration file sits next to the executable.
+            return Path.ChangeExtension(Application.ExecutablePath, null) + "_GT_DSP_Opzioni.cfg";
         }
         #endregion
 

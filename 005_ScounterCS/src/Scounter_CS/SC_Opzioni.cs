@@ -316,9 +316,8 @@ namespace Scounter_CS
         private string W07A_W08A_RendiNomeFileOpzioni()
         {
             // The file sits beside the executable, e.g. "C:\App\Scounter.exe" becomes
-            // "C:\App\Scounter_SC_Opzioni.cfg". Every ".exe" in the path is replaced, not only the
-            // extension.
-            return Application.ExecutablePath.Replace(".exe", "_SC_Opzioni.cfg");
+            // "C:\App\Scounter_SC_Opzioni.cfg".
+            return Path.ChangeExtension(Application.ExecutablePath, null) + "_SC_Opzioni.cfg";
         }
 
         private void W08_ScriviOpzioniSuFile()

@@ -394,9 +394,7 @@ namespace Scounter_CS
         {
             string VE_NomeBase = Application.ExecutablePath;
             string VE_Data = "_" + DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff") + "_Spettro.png";
-            // If the path has no ".exe", nothing is replaced and the returned name is the
-            // executable path itself.
-            return VE_NomeBase.Replace(".exe", VE_Data);
+            return Path.ChangeExtension(VE_NomeBase, null) + VE_Data;
 
         }
 
