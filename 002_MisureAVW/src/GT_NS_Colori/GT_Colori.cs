@@ -208,7 +208,7 @@ namespace GT_NS_Colori {
     }
     /// <summary>
     /// This fills out_col from inp_ind_da to inp_ind_a inclusive, interpolating each byte linearly.
-    /// The range must have nonzero width. Both indices must lie inside out_col.
+    /// A range of zero width takes the start colour. Both indices must lie inside out_col.
     /// </summary>
     private void D_Prepara_Sfumandoli_Parte_Dei_Colori(int inp_ind_da, int inp_ind_a, int inp_col_da, int inp_col_a, ref int[] out_col) {
       int wCol;
@@ -229,9 +229,9 @@ namespace GT_NS_Colori {
       for (int k1 = inp_ind_da; k1 <= inp_ind_a; k1++) {
         // Multiplying before dividing keeps the precision, and the integer division truncates
         // toward zero. For example, going from 0 to 255 over 4 steps, index 1 gives 255*1/4 = 63.
-        wColR = wColR0 + (wColR1 - wColR0) * Math.Abs(k1 - inp_ind_da) / Math.Abs(inp_ind_a - inp_ind_da);
-        wColG = wColG0 + (wColG1 - wColG0) * Math.Abs(k1 - inp_ind_da) / Math.Abs(inp_ind_a - inp_ind_da);
-        wColB = wColB0 + (wColB1 - wColB0) * Math.Abs(k1 - inp_ind_da) / Math.Abs(inp_ind_a - inp_ind_da);
+        wColR = wColR0 + (wColR1 - wColR0) * Math.Abs(k1 - inp_ind_da) / Math.Max(1, Math.Abs(inp_ind_a - inp_ind_da));
+        wColG = wColG0 + (wColG1 - wColG0) * Math.Abs(k1 - inp_ind_da) / Math.Max(1, Math.Abs(inp_ind_a - inp_ind_da));
+        wColB = wColB0 + (wColB1 - wColB0) * Math.Abs(k1 - inp_ind_da) / Math.Max(1, Math.Abs(inp_ind_a - inp_ind_da));
         // This packs the bytes back in the layout that W01_Rendi_Componente_Da_Colore reads: byte
         // 2 times 65536, plus byte 1 times 256, plus byte 0.
         wCol = 65536 * wColR + 256 * wColG + wColB;
