@@ -672,9 +672,8 @@ namespace ZALDAVAN
                 resizeRect.X = W14_RendiXGrafDaValX( inp_AreaEvid.Valore, false );
                 resizeRect.Y = this.DimGraf.hTN;
                 resizeRect.Height =  this.DimGraf.hY;
-                // Width is the band as a fraction of the visible X span; this span equals the
-                // visible range only when XValMin is zero.
-                resizeRect.Width = this.DimGraf.wX * (float)(inp_AreaEvid.BandaX / (this.XValMax * this.XRelMax - this.XValMax * this.XRelMin));
+                // Width is the band as a fraction of the visible X span.
+                resizeRect.Width = this.DimGraf.wX * (float)(inp_AreaEvid.BandaX / (W31_RendiMaxValXVisibile() - W30_RendiMinValXVisibile()));
                 if (resizeRect.Width < 2 && inp_AreaEvid.Valore != 0) { resizeRect.Width = 2; }
                 resizeRect.X = resizeRect.X - (resizeRect.Width / 2);
             }//end: if
