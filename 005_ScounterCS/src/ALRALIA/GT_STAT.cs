@@ -72,6 +72,7 @@ namespace ALRALIA
             MOD_IndUltElemOK++;
             W02_SeServeRidimensionaArray(ref MOD_TabValori, ref MOD_AETabDevStd, ref MOD_AETabMedia, ref MOD_AETabVarianza, MOD_IndUltElemOK);
             MOD_TabValori[MOD_IndUltElemOK] = inp_NewElem;
+            Array.Clear(MOD_TabValoriSel, 0, MOD_TabValoriSel.Length);
             // This must run after the value is stored, because W01 reads the new element from the
             // table at this index.
             W01_AggiornaProprAE(MOD_TabValori, MOD_IndUltElemOK);
@@ -112,6 +113,7 @@ namespace ALRALIA
             MOD_TabValori = new double[LEN_TAB];
             MOD_AEMediaSomma = 0;
             MOD_AEVarianzaSomma = 0;
+            Array.Clear(MOD_TabValoriSel, 0, MOD_TabValoriSel.Length);
             MOD_AETabDevStd = new double[LEN_TAB];
             MOD_AETabMedia = new double[LEN_TAB];
             MOD_AETabVarianza = new double[LEN_TAB];
@@ -127,6 +129,7 @@ namespace ALRALIA
             Array.Copy(inp_NewTabVal, TabVal, TabVal.Length);
             MOD_TabValori = TabVal;
             MOD_IndUltElemOK = MOD_TabValori.Length - 1;
+            Array.Clear(MOD_TabValoriSel, 0, MOD_TabValoriSel.Length);
             MOD_AEMediaSomma = 0;
             MOD_AEVarianzaSomma = 0;
             for (int k = 0; k <= MOD_IndUltElemOK; k++)
@@ -180,8 +183,7 @@ namespace ALRALIA
         {
             double aa_Mediana = 0;
 
-            // The sorted table is built only once, so MOD_TabValoriSel may hold the order from an
-            // earlier set of values.
+            // The sorted table is built once for each set of values; a change to them clears it.
             W12_CreaTabValoriSel();
 
             int aa_N = MOD_TabValoriSel.Length / 2;
