@@ -154,6 +154,9 @@ public class MisureGpsTests : IDisposable
         Assert.Equal("COM9", next.PortName);
         Assert.Equal(22, next.PrnDiCuiGrafSec);
         Assert.False(next.SerialeEventDriven);
+        string file = Path.ChangeExtension(Application.ExecutablePath, null) + "_Opzioni.cfg";
+        File.WriteAllLines(file, File.ReadAllLines(file).Take(3));             // a cut file: the rest keeps its defaults
+        Assert.Equal("COM9", new MisureGps_Opzioni().PortName);
     }
 
     [Fact]

@@ -131,6 +131,8 @@ namespace Filter
             string MyStringa;
             //
             MyStream = new StreamReader(NomeTutti, Encoding.ASCII);
+            try
+            {
             MyStringa = MyStream.ReadLine();
             // Lines are read in the same order W08 writes them, and each must be at least 25
             // characters long. Convert tolerates the trailing padding spaces; the label after the
@@ -145,6 +147,13 @@ namespace Filter
             //
             MyStringa = MyStream.ReadLine();
             ZAsyncMeglioFalse = Convert.ToBoolean(MyStringa.Substring(0, 25));
+            }
+            catch (Exception)
+            {
+                // A missing or short line leaves the values not read as they were, as a missing file does.
+                MyStream.Close();
+                return;
+            }
             //
             MyStream.Close();
             MyStream.Dispose();

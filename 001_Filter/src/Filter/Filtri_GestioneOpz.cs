@@ -1771,6 +1771,8 @@ namespace Filter
 
             // apre lo stream in lettura
             StreamReader fsOpz = new StreamReader(fileName, Encoding.ASCII);
+            try
+            {
 
             // le opzioni verranno lette in ordine e non per campo letto
 
@@ -1886,6 +1888,14 @@ namespace Filter
             buffer = fsOpz.ReadLine();
             opzLette.ContourLarghBanda = Convert.ToDouble(buffer.Substring(0, 25));
 
+            }
+            catch (Exception)
+            {
+                // A missing or short line puts the defaults, as a missing file does.
+                fsOpz.Close();
+                MettiOpzioniDiDefault();
+                return;
+            }
             // chiude il file
             fsOpz.Close();
             // Close already releases the stream, so the Dispose after it has no further effect.

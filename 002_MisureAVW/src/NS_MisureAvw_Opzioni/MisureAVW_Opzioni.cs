@@ -116,6 +116,8 @@ namespace NS_MisureAvw_Opzioni
             }
 
             StreamReader inp_fopz = new StreamReader(nomefileopz, Encoding.ASCII);
+            try
+            {
             string strin = inp_fopz.ReadLine();
 
             // Each line holds the value in a fixed 25-character field followed by a label. Lines
@@ -141,6 +143,13 @@ namespace NS_MisureAvw_Opzioni
             strin = inp_fopz.ReadLine();
             UsaScalaUnica = Convert.ToBoolean(strin.Substring(0, 25));
 
+            }
+            catch (Exception)
+            {
+                // A missing or short line leaves the values not read as they were, as a missing file does.
+                inp_fopz.Close();
+                return;
+            }
             inp_fopz.Close();
             inp_fopz.Dispose();
         }

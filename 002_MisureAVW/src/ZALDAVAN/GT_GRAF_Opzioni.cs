@@ -324,6 +324,8 @@ namespace ZALDAVAN
             // Uses ASCII, so characters in titles or notes outside ASCII are written and read back
             // as '?'.
             StreamReader r; r = new StreamReader(inp_NomeFile, System.Text.Encoding.ASCII ); 
+            try
+            {
             // Each line holds its value in the first 25 characters, followed by a field name that
             // is only there for a person reading the file. The order of these reads must match the
             // order of the writes in W08_ScriviOpzioniSuFile line for line. A line shorter than 25
@@ -372,6 +374,13 @@ namespace ZALDAVAN
             ss = r.ReadLine(); YStepIniziale  = Convert.ToDouble(ss.Substring(0,25));
             ss = r.ReadLine(); YValMaxIniziale= Convert.ToDouble(ss.Substring(0,25));
             ss = r.ReadLine(); YValMinIniziale= Convert.ToDouble(ss.Substring(0,25));
+            }
+            catch (Exception)
+            {
+                // A missing or short line leaves the values not read as they were, as a missing file does.
+                r.Close();
+                return;
+            }
             r.Close(); r.Dispose();
         }
         // W08_ScriviOpzioniSuFile:

@@ -85,6 +85,8 @@ namespace NS_MisureGps_Opzioni
           
             StreamReader wStrmRd = new StreamReader(wNomFil, Encoding.ASCII);
             string wCurStr;
+            try
+            {
 
             // Each line must be at least 25 characters long, or Substring throws. The writer pads
             // every value to 25, so files written by this class meet that.
@@ -97,6 +99,13 @@ namespace NS_MisureGps_Opzioni
             wCurStr = wStrmRd.ReadLine();    SerialeEventDriven = Convert.ToBoolean(wCurStr.Substring(0, 25));
             wCurStr = wStrmRd.ReadLine();    UsaScalaUnica    = Convert.ToBoolean(wCurStr.Substring(0, 25));
 
+            }
+            catch (Exception)
+            {
+                // A missing or short line leaves the values not read as they were, as a missing file does.
+                wStrmRd.Close();
+                return;
+            }
             wStrmRd.Close();
             wStrmRd.Dispose();
           } // Fine     funzione   W07_LeggiOpzioniDaFile

@@ -262,6 +262,8 @@ namespace Scounter_CS
             // leggi valori vari da file
 
             Reader = new StreamReader(NomeFile, Encoding.ASCII);
+            try
+            {
             // Values are read by position, not by label: this order must match the write order in
             // W08_ScriviOpzioniSuFile line for line, or each value lands in the wrong setting.
             Riga = Reader.ReadLine();
@@ -308,6 +310,13 @@ namespace Scounter_CS
             SRPerWindows = Convert.ToInt32(Riga.Substring(0, 25));
             Riga = Reader.ReadLine();
             ZAsyncMeglioFalse = Convert.ToBoolean(Riga.Substring(0, 25));
+            }
+            catch (Exception)
+            {
+                // A missing or short line leaves the values not read as they were, as a missing file does.
+                Reader.Close();
+                return;
+            }
             Reader.Close();
             Reader.Dispose();
             return;
