@@ -764,7 +764,7 @@ namespace GT_NS_FRMGRAF
             Double tempoSottoIlMouse = GraGt.RendiValXDaXGraf(inp_AscMouse, true);
             // The X value under the mouse is turned into a 0..1 fraction of the full range, which
             // is the unit used by XRelMin and XRelMax.
-            Double posRelXSottoIlMouse = tempoSottoIlMouse / (XValMax - XValMin);
+            Double posRelXSottoIlMouse = (tempoSottoIlMouse - XValMin) / (XValMax - XValMin);
 
             // calcola XRelMax e XRelMin corrispondenti al fattZoom
             Double addAsc = inp_FattZoom / 2;
@@ -874,10 +874,11 @@ namespace GT_NS_FRMGRAF
 
             // calcolo nuovi estremi
             Double delta = (GraGt.OpzGraf.YValMaxIniziale - GraGt.OpzGraf.YValMinIniziale) / 2 * inp_FattZoom;
+            Double vecchioRange = GraGt.YValMax - GraGt.YValMin;
             GraGt.YValMax = valYSottoIlMouse + delta;
             GraGt.YValMin = valYSottoIlMouse - delta;
 
-            if (!GraGt.OpzGraf.YEstremiAuto) GraGt.YStep *= inp_FattZoom;
+            if (!GraGt.OpzGraf.YEstremiAuto) GraGt.YStep *= (2 * delta) / vecchioRange;
         }
 
         //===================================================
@@ -1329,8 +1330,11 @@ namespace GT_NS_FRMGRAF
             W90_LeggiTutteTabYeDatiDaFile(inp_NomeFileDue, false, ref tabDue, ref newT2, ref newT3, ref newT4);
 
             // Both operands must have equal length, because W40B indexes the second table by the
-            // first one's indices.
+            // first one's indices. W91 also puts the other table's extremes in the first two
+            // elements, which the operation must not see.
+            Double[] tabUnoOrig = (Double[])tabUno.Clone();
             W91_UniformaDueTabelle(ref tabUno, ref tabDue);
+            Array.Copy(tabUnoOrig, tabUno, Math.Min(2, tabUno.Length));
 
             // effettua l'operazione
             MOD_TabY = W40B_RendiTabRisultOper(tabUno, tabDue, tipoOper);
