@@ -978,12 +978,12 @@ built if necessary
             bool inp_OKSoloSeMaggiori)
         {
             double[] RetVal = new double[inp_TabDaModif.Length];	//tabella da restituire
-            // Starts at the first index whose guide value passes, and that element is the one
-            // repeated until a failing element is found.
+            // Starts at the first index whose guide value does not pass, and that element is the
+            // one repeated until a failing element is found.
             int nRipeti = 0;		//indica da quale elemento devo ripetere per il criterio esposto
             for (int i = 0; i < inp_TabDaModif.Length; i++)
-            {	//metto nRipeti al primo elemento passabile la condiz in tabGuida
-                if (W20A_RendiSeElemTabGuidaOK(inp_TabGuida, i, inp_ValGuidaLimite, inp_OKSoloSeMaggiori))
+            {	//metto nRipeti al primo elemento che non passa la condiz in tabGuida
+                if (!W20A_RendiSeElemTabGuidaOK(inp_TabGuida, i, inp_ValGuidaLimite, inp_OKSoloSeMaggiori))
                 {
                     nRipeti = i;	//agirò sull'elemento dt
                     break;
