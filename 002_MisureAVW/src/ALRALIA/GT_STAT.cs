@@ -765,8 +765,8 @@ built if necessary
                 iStart += nPasso;
                 i++;
             } while (iStart < inp_LenOkTabVal - 2 * nPasso);
-            // i is the number of pairs summed. With only one pair the divisor is zero.
-            double retVal = stDevSigma / (2 * (i - 1));
+            // i is the number of pairs summed, each adding one squared difference.
+            double retVal = stDevSigma / (2 * i);
             return retVal;
         }
 
