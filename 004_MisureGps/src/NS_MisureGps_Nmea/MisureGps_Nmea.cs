@@ -299,6 +299,7 @@ namespace NS_MisureGps_Nmea
 
             inp_RigaLetta = inp_RigaLetta.Replace(',', '@');
             inp_RigaLetta = inp_RigaLetta.Replace('.', ',');
+            NumberFormatInfo wNfi = new NumberFormatInfo { NumberDecimalSeparator = "," };
 
             wDatiGSA = new Dati_GSA();
             wTabStr  = inp_RigaLetta.Split(wArSep);
@@ -320,9 +321,9 @@ namespace NS_MisureGps_Nmea
               }
 
             float wFloat;
-            if (float.TryParse(wTabStr[15], out wFloat))
+            if (float.TryParse(wTabStr[15], NumberStyles.Float, wNfi, out wFloat))
                 wDatiGSA.posDOP = wFloat;
-            if (float.TryParse(wTabStr[16], out wFloat))
+            if (float.TryParse(wTabStr[16], NumberStyles.Float, wNfi, out wFloat))
                 wDatiGSA.horDOP = wFloat;
 
             // The last field still has "*" and the checksum attached, so they are cut off before
@@ -330,7 +331,7 @@ namespace NS_MisureGps_Nmea
             int wPosAst = wTabStr[17].IndexOf('*');
             if (wPosAst >= 0)
                 wTabStr[17] = wTabStr[17].Substring(0, wPosAst);
-            if (float.TryParse(wTabStr[17], out wFloat))
+            if (float.TryParse(wTabStr[17], NumberStyles.Float, wNfi, out wFloat))
                 wDatiGSA.verDOP = wFloat;
             
             return wDatiGSA;
