@@ -196,14 +196,14 @@ namespace MisureFA2
             // character around the number; a line shorter than six characters throws here.
             string strNum = inp_RigaLetta.Substring(5, inp_RigaLetta.Length - 6);
 
-            // The decimal point is swapped for a comma so TryParse, which uses the current
-            // culture, reads the value under a culture with a comma decimal separator; under a
-            // culture with a point separator the number is misread or rejected.
+            // The decimal point is swapped for a comma, which TryParse reads as the decimal
+            // separator whatever the culture.
             strNum = strNum.Replace('.', ',');
+            System.Globalization.NumberFormatInfo nfi = new System.Globalization.NumberFormatInfo { NumberDecimalSeparator = "," };
             double dblNum;
-            if (double.TryParse(strNum, out dblNum))
+            if (double.TryParse(strNum, System.Globalization.NumberStyles.Float, nfi, out dblNum))
             {
-                double.TryParse(strNum, out returnValue.Freq);
+                double.TryParse(strNum, System.Globalization.NumberStyles.Float, nfi, out returnValue.Freq);
             }
             else
             {
