@@ -143,196 +143,196 @@ public class GT_SEGNADSP
 	//
 	private double[] B_RendiSegnaleComposito(double inp_Ampiezza, int inp_LenBuffer, double inp_SampleRate)
 	{
-		double[] W02;
+		double[] wSegnale;
 
         // Built at 0.9 of the requested amplitude, though the following rescale sets the final
         // peak anyway.
-        W02 = B07_RendiSegnVeroCW(0.9 * inp_Ampiezza, inp_LenBuffer, inp_SampleRate);
+        wSegnale = B07_RendiSegnVeroCW(0.9 * inp_Ampiezza, inp_LenBuffer, inp_SampleRate);
 
 		// Rescales so the largest absolute sample equals B_AMP_MAX, whatever the noise and the
 		// keying added.
-		W02 = W98_RendiBufferStandardLevel(W02, B_AMP_MAX);
+		wSegnale = W98_RendiBufferStandardLevel(wSegnale, B_AMP_MAX);
 
 
-		return W02;
+		return wSegnale;
 
 	}
 	private double[] B01_RendiSegnProvaNR(double inp_Ampiezza, int inp_LenBuffer, double inp_SampleRate)
 	{
-		double[] W02, W03, W04, W05, W06;
+		double[] wSegnale, wRumore, wTono1000, wTono440, wTono1760;
 
-		W03 = W02_RendiNoise(inp_Ampiezza, inp_LenBuffer);
+		wRumore = W02_RendiNoise(inp_Ampiezza, inp_LenBuffer);
 		// Each tone uses its own phase slot (1, 2, 3) so the phases stay continuous from one call
 		// to the next.
-		W04 = W01_RendiSinusoide(1000, (inp_Ampiezza / 4), inp_SampleRate,inp_LenBuffer, 1);
-		W02 = W90_RendiSegnaleMixato(W04, W03);
+		wTono1000 = W01_RendiSinusoide(1000, (inp_Ampiezza / 4), inp_SampleRate,inp_LenBuffer, 1);
+		wSegnale = W90_RendiSegnaleMixato(wTono1000, wRumore);
 
-		W05 = W01_RendiSinusoide(440, (inp_Ampiezza / 6), inp_SampleRate,inp_LenBuffer, 2);
-		W02 = W90_RendiSegnaleMixato(W05, W02);
-		W06 = W01_RendiSinusoide(1760, (inp_Ampiezza / 8), inp_SampleRate,inp_LenBuffer, 3);
-		W02 = W90_RendiSegnaleMixato(W06, W02);
+		wTono440 = W01_RendiSinusoide(440, (inp_Ampiezza / 6), inp_SampleRate,inp_LenBuffer, 2);
+		wSegnale = W90_RendiSegnaleMixato(wTono440, wSegnale);
+		wTono1760 = W01_RendiSinusoide(1760, (inp_Ampiezza / 8), inp_SampleRate,inp_LenBuffer, 3);
+		wSegnale = W90_RendiSegnaleMixato(wTono1760, wSegnale);
 
-		return W02;
+		return wSegnale;
 
 	}
 	private double[] B02_RendiSegnProvaANL(double inp_Ampiezza, int inp_LenBuffer, double inp_SampleRate)
 	{
-		double[] W02, W03, W04;
+		double[] wTono, wScariche, wSegnale;
 
-		W02 = W01_RendiSinusoide(1000, (inp_Ampiezza / 10), inp_SampleRate,inp_LenBuffer, 4);
+		wTono = W01_RendiSinusoide(1000, (inp_Ampiezza / 10), inp_SampleRate,inp_LenBuffer, 4);
 		// Ten times the amplitude so the bursts stand well above the tone, e.g. amplitude 0.1
 		// gives a 0.01 tone and bursts peaking at 1.0.
-		W03 = W05_RendiScariche(5, (10 * inp_Ampiezza), inp_SampleRate, inp_LenBuffer);
-		W04 = W90_RendiSegnaleMixato(W02, W03);
-		return W04;
+		wScariche = W05_RendiScariche(5, (10 * inp_Ampiezza), inp_SampleRate, inp_LenBuffer);
+		wSegnale = W90_RendiSegnaleMixato(wTono, wScariche);
+		return wSegnale;
 
 	}
 	private double[] B03_RendiSegnProvaNotchMan(double inp_Ampiezza, int inp_LenBuffer, double inp_SampleRate)
 	{
-		double[] W02, W03, W04, W06;
+		double[] wSegnale, wTriang, wRumoreModulato, wTono;
 
-		W02 = W02_RendiNoise((inp_Ampiezza / 10), inp_LenBuffer);
-		W03 = W03_RendiOndaTriang(10, (inp_Ampiezza / 10), 0, inp_SampleRate, inp_LenBuffer);
-		W04 = W91_RendiSegnModulAmp(W02, W03);
-		W06 = W01_RendiSinusoide(500, inp_Ampiezza / 10, inp_SampleRate,inp_LenBuffer, 6);
-		W02 = W90_RendiSegnaleMixato(W04, W06);
+		wSegnale = W02_RendiNoise((inp_Ampiezza / 10), inp_LenBuffer);
+		wTriang = W03_RendiOndaTriang(10, (inp_Ampiezza / 10), 0, inp_SampleRate, inp_LenBuffer);
+		wRumoreModulato = W91_RendiSegnModulAmp(wSegnale, wTriang);
+		wTono = W01_RendiSinusoide(500, inp_Ampiezza / 10, inp_SampleRate,inp_LenBuffer, 6);
+		wSegnale = W90_RendiSegnaleMixato(wRumoreModulato, wTono);
 		// Two strong tones only 39 Hz apart (1100 and 1139).
-		W06 = W01_RendiSinusoide(1100, inp_Ampiezza - (0.05), inp_SampleRate,inp_LenBuffer, 7);
-		W02 = W90_RendiSegnaleMixato(W02, W06);
-		W06 = W01_RendiSinusoide(1139, inp_Ampiezza, inp_SampleRate,inp_LenBuffer, 8);
-		W02 = W90_RendiSegnaleMixato(W02, W06);
+		wTono = W01_RendiSinusoide(1100, inp_Ampiezza - (0.05), inp_SampleRate,inp_LenBuffer, 7);
+		wSegnale = W90_RendiSegnaleMixato(wSegnale, wTono);
+		wTono = W01_RendiSinusoide(1139, inp_Ampiezza, inp_SampleRate,inp_LenBuffer, 8);
+		wSegnale = W90_RendiSegnaleMixato(wSegnale, wTono);
 
 
-		return W02;
+		return wSegnale;
 
 	}
 	private double[] B04_RendiSegnProvaNotchAuto(double inp_Ampiezza, int inp_LenBuffer, double inp_SampleRate)
 	{
-		double[] W02, W03, W04, W06, W07;
+		double[] wSegnale, wTriang, wRumoreModulato, wTono, wSinusModul;
 
-		W02 = W02_RendiNoise((inp_Ampiezza / 10), inp_LenBuffer);
-		W03 = W03_RendiOndaTriang(60, (inp_Ampiezza / 10), 0, inp_SampleRate, inp_LenBuffer);
-		W04 = W91_RendiSegnModulAmp(W02, W03);
-		W06 = W01_RendiSinusoide(1300, inp_Ampiezza / 10, inp_SampleRate,inp_LenBuffer, 9);
-		W02 = W90_RendiSegnaleMixato(W04, W06);
+		wSegnale = W02_RendiNoise((inp_Ampiezza / 10), inp_LenBuffer);
+		wTriang = W03_RendiOndaTriang(60, (inp_Ampiezza / 10), 0, inp_SampleRate, inp_LenBuffer);
+		wRumoreModulato = W91_RendiSegnModulAmp(wSegnale, wTriang);
+		wTono = W01_RendiSinusoide(1300, inp_Ampiezza / 10, inp_SampleRate,inp_LenBuffer, 9);
+		wSegnale = W90_RendiSegnaleMixato(wRumoreModulato, wTono);
 		// A 0.01 Hz sine used as a slowly varying modulator for the frequency sweep below.
-		W06 = W01_RendiSinusoide(0.01, inp_Ampiezza, inp_SampleRate,inp_LenBuffer, 22);
+		wTono = W01_RendiSinusoide(0.01, inp_Ampiezza, inp_SampleRate,inp_LenBuffer, 22);
 		// Swings 1000 Hz by up to 25 Hz per unit of the modulator.
-		W07 = W92_RendiSinusModulFreq(1000, (inp_Ampiezza / 100), 25, inp_SampleRate, inp_LenBuffer, W06, 1);
-		W02 = W90_RendiSegnaleMixato(W02, W07);
+		wSinusModul = W92_RendiSinusModulFreq(1000, (inp_Ampiezza / 100), 25, inp_SampleRate, inp_LenBuffer, wTono, 1);
+		wSegnale = W90_RendiSegnaleMixato(wSegnale, wSinusModul);
 
-		return W02;
+		return wSegnale;
 
 	}
 	private double[] B05_RendiSegnProvaContour(double inp_Ampiezza, int inp_LenBuffer, double inp_SampleRate)
 	{
-		double[] W02, W03;
+		double[] wSegnale, wTono;
 
-		W02 = W02_RendiNoise(inp_Ampiezza / 10 , inp_LenBuffer);
-		W03 = W01_RendiSinusoide(2500, inp_Ampiezza, inp_SampleRate,inp_LenBuffer, 9);
-		W02 = W90_RendiSegnaleMixato(W02, W03);
-		return W02;
+		wSegnale = W02_RendiNoise(inp_Ampiezza / 10 , inp_LenBuffer);
+		wTono = W01_RendiSinusoide(2500, inp_Ampiezza, inp_SampleRate,inp_LenBuffer, 9);
+		wSegnale = W90_RendiSegnaleMixato(wSegnale, wTono);
+		return wSegnale;
 
 	}
 	private double[] B06_RendiSegnTipoCW(double inp_Ampiezza, int inp_LenBuffer, double inp_SampleRate)
 	{
-		double[] W02, W03, W04, W05;
+		double[] wOndaMorse, wTono, wSegnale, wDisturbo;
 
-		W02 = W07_RendiOndaMorse(20, inp_Ampiezza, inp_Ampiezza, inp_SampleRate, inp_LenBuffer,49);
-		W03 = W01_RendiSinusoide(600, inp_Ampiezza, inp_SampleRate,inp_LenBuffer, 10);
-		W04 = W91_RendiSegnModulAmp( W02, W03);
-		W05 = W02_RendiNoise(inp_Ampiezza / 5, inp_LenBuffer);
-		W04 = W90_RendiSegnaleMixato(W05, W04);
-		W05 = W05_RendiScariche(5, inp_Ampiezza, inp_SampleRate, inp_LenBuffer);
-		W04 = W90_RendiSegnaleMixato(W05, W04);
+		wOndaMorse = W07_RendiOndaMorse(20, inp_Ampiezza, inp_Ampiezza, inp_SampleRate, inp_LenBuffer,49);
+		wTono = W01_RendiSinusoide(600, inp_Ampiezza, inp_SampleRate,inp_LenBuffer, 10);
+		wSegnale = W91_RendiSegnModulAmp( wOndaMorse, wTono);
+		wDisturbo = W02_RendiNoise(inp_Ampiezza / 5, inp_LenBuffer);
+		wSegnale = W90_RendiSegnaleMixato(wDisturbo, wSegnale);
+		wDisturbo = W05_RendiScariche(5, inp_Ampiezza, inp_SampleRate, inp_LenBuffer);
+		wSegnale = W90_RendiSegnaleMixato(wDisturbo, wSegnale);
 
-		return W04;
+		return wSegnale;
 
 	}
 	private double[] B07_RendiSegnVeroCW(double inp_Ampiezza, int inp_LenBuffer, double inp_SampleRate)
 	{
-		double[] W02, W03, W04;
+		double[] wPortante, wDaCombinare, wSegnale;
 
 		// 600 Hz carrier at half amplitude; multiplying it by the keying (0 or inp_Ampiezza)
 		// switches it on and off.
-		W02 = W01_RendiSinusoide(600, inp_Ampiezza / 2, inp_SampleRate,inp_LenBuffer, 11);
+		wPortante = W01_RendiSinusoide(600, inp_Ampiezza / 2, inp_SampleRate,inp_LenBuffer, 11);
 
-		W03 = B07A_RendiModulanteCW(inp_Ampiezza, inp_LenBuffer);
+		wDaCombinare = B07A_RendiModulanteCW(inp_Ampiezza, inp_LenBuffer);
 
-		W04 = W91_RendiSegnModulAmp(W03, W02);
+		wSegnale = W91_RendiSegnModulAmp(wDaCombinare, wPortante);
 		// Noise as strong as the keying amplitude, so the keyed tone is partly buried in it.
-		W03 = W02_RendiNoise(inp_Ampiezza, inp_LenBuffer);
-		W04 = W90_RendiSegnaleMixato(W03, W04);
-		return W04;
+		wDaCombinare = W02_RendiNoise(inp_Ampiezza, inp_LenBuffer);
+		wSegnale = W90_RendiSegnaleMixato(wDaCombinare, wSegnale);
+		return wSegnale;
 
 
 	}
 	private double[] B07A_RendiModulanteCW(double inp_Ampiezza, int inp_LenBuffer)
 	{
-        Random W08 = new Random();
-		double[] W04 = new double[inp_LenBuffer];
+        Random wCasuale = new Random();
+		double[] wModulante = new double[inp_LenBuffer];
 		//
-		int W06;   
+		int wIndCarattere;   
 		// Steps through 72 positions of the text below, one character per call, then wraps around.
-		W06 = MOD_B07_Ctr % 72; MOD_B07_Ctr++;
+		wIndCarattere = MOD_B07_Ctr % 72; MOD_B07_Ctr++;
 		//
-		String[] W05;
+		String[] wTabMorse;
 
-        String W01 = "ffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffff";
+        String wTesto = "ffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffffff";
 
-        GTGT_CharTrasm = W01.Substring(W06, 1); W05 = Morse_NS_Code.Morse_Code.RendiTabMorseDaTesto(GTGT_CharTrasm);
+        GTGT_CharTrasm = wTesto.Substring(wIndCarattere, 1); wTabMorse = Morse_NS_Code.Morse_Code.RendiTabMorseDaTesto(GTGT_CharTrasm);
 
 		// Each entry is a duration in samples; its sign says whether the key is down (positive) or
 		// up.
-		double[] W02 = MOD_TX.RendiTabDurateDaTabMorse(W05, 600, 2);
+		double[] wTabDurate = MOD_TX.RendiTabDurateDaTabMorse(wTabMorse, 600, 2);
 
-		int W03 = 0;
+		int wInizio = 0;
 
-		for (int W00 = 0; W00 < W02.Length; W00++)
+		for (int wIndDurata = 0; wIndDurata < wTabDurate.Length; wIndDurata++)
 		{
-			int W07 = W03;
+			int wDa = wInizio;
 			// Run end; the last sample of each run stays 0, leaving a one-sample gap between
 			// elements. Elements that would reach the end of the buffer are dropped, so the buffer
 			// has to hold the whole character.
-			int W09 = W07 + (int)Math.Abs(W02[W00]) - 1; if (W09 >= W04.Length)  break;
+			int wA = wDa + (int)Math.Abs(wTabDurate[wIndDurata]) - 1; if (wA >= wModulante.Length)  break;
 
-			for (int I00 = W07; I00 < W09; I00++)
+			for (int wIx = wDa; wIx < wA; wIx++)
 			{
 				// Key down gives inp_Ampiezza, key up gives 0.
-				W04[I00] = W02[W00] > 0 ? inp_Ampiezza : 0;
+				wModulante[wIx] = wTabDurate[wIndDurata] > 0 ? inp_Ampiezza : 0;
 			}
 
-			W03 = W03 + (int)Math.Abs(W02[W00]);
+			wInizio = wInizio + (int)Math.Abs(wTabDurate[wIndDurata]);
 		}
 
-		return W04;
+		return wModulante;
 
 	}
 	//
 	private double[] W01_RendiSinusoide(double inp_Freq, double inp_Ampiezza, double inp_SampleRate, int inp_LenBuffer, int inp_Num)
 	{
-		double[] W02 = new double[inp_LenBuffer];
+		double[] wBuffer = new double[inp_LenBuffer];
 
         // Phase step per sample in radians, e.g. 600 Hz at 48000 Hz gives 2*pi*600/48000 ≈ 0.0785.
-        double W03 = 2 * Math.PI * inp_Freq / inp_SampleRate;
+        double wPassoFase = 2 * Math.PI * inp_Freq / inp_SampleRate;
 		// Starts from the phase left by the last call on this slot, so consecutive buffers join
 		// without a jump.
-		double W04 = MOD_W01_SaveFase[inp_Num];
+		double wFase = MOD_W01_SaveFase[inp_Num];
 
-		for (int I01 = 0; I01 < W02.Length; I01++)
+		for (int wIx = 0; wIx < wBuffer.Length; wIx++)
 		{
-			W04 = W04 + W03;
+			wFase = wFase + wPassoFase;
 			// Subtracts only one 2*pi per sample; this is enough while the frequency stays below
 			// the sample rate.
-			if (W04 > 2 * Math.PI)
-				W04 = W04 - 2 * Math.PI;
+			if (wFase > 2 * Math.PI)
+				wFase = wFase - 2 * Math.PI;
 
-			W02[I01] = inp_Ampiezza * Math.Sin(W04); 
+			wBuffer[wIx] = inp_Ampiezza * Math.Sin(wFase); 
 		}
 
-		MOD_W01_SaveFase[inp_Num] = W04;
+		MOD_W01_SaveFase[inp_Num] = wFase;
 
-		return W02;
+		return wBuffer;
 
 	}
 	//
@@ -342,17 +342,17 @@ public class GT_SEGNADSP
 	{
 		// A new Random each call is seeded from the clock, so two calls very close together can
 		// give the same sequence.
-		Random W03 = new Random();
+		Random wCasuale = new Random();
 
-		double[] W02 = new double[inp_LenBuffer];
+		double[] wBuffer = new double[inp_LenBuffer];
 
-		for (int I02 = 0; I02 < W02.Length; I02++)
+		for (int wIx = 0; wIx < wBuffer.Length; wIx++)
 		{
 			// Uniform values in [-inp_Ampiezza, +inp_Ampiezza).
-			W02[I02] = 2 * inp_Ampiezza * (W03.NextDouble() - 0.5);
+			wBuffer[wIx] = 2 * inp_Ampiezza * (wCasuale.NextDouble() - 0.5);
 		}
 
-		return W02;
+		return wBuffer;
 
 	}
 	//
@@ -362,39 +362,39 @@ public class GT_SEGNADSP
 							double inp_Offset,  double inp_SampleRate,  int inp_LenBuffer, 
 							int inp_Num = NUM_SAVE-1)
 	{
-		double[] W02 = new double[inp_LenBuffer];
-        double W03 = 1.0 / inp_Freq;
-        double W05 = 1.0 / inp_SampleRate;
-        double W07 = 0.0;
+		double[] wBuffer = new double[inp_LenBuffer];
+        double wPeriodo = 1.0 / inp_Freq;
+        double wPassoTempo = 1.0 / inp_SampleRate;
+        double wValore = 0.0;
 
-		for (int I03 = 0; I03 < W02.Length; I03++)
+		for (int wIx = 0; wIx < wBuffer.Length; wIx++)
 		{
-            // Fraction of the period elapsed: elapsed seconds divided by the period W03.
-            double W04 = (MOD_W03_TabSave[inp_Num] / W03);
-            double W06 = Math.Floor(W04);
-            double W08 = W04 - W06;
+            // Fraction of the period elapsed: elapsed seconds divided by the period wPeriodo.
+            double wPeriodiTrascorsi = (MOD_W03_TabSave[inp_Num] / wPeriodo);
+            double wPeriodiInteri = Math.Floor(wPeriodiTrascorsi);
+            double wFrazPeriodo = wPeriodiTrascorsi - wPeriodiInteri;
 
 			// Rises 0..A in the first quarter, falls A..-A in the middle half, and rises -A..0 in
 			// the last quarter.
-			if ( W08 <= 0.25)
+			if ( wFrazPeriodo <= 0.25)
 			{
-				W07 = inp_Ampiezza * W08 / 0.25;
+				wValore = inp_Ampiezza * wFrazPeriodo / 0.25;
 			}
-			else if (W08 > 0.25 && W08 <= 0.75 )
+			else if (wFrazPeriodo > 0.25 && wFrazPeriodo <= 0.75 )
 			{
-				W07 = inp_Ampiezza * (0.5 - W08) / 0.25;  
+				wValore = inp_Ampiezza * (0.5 - wFrazPeriodo) / 0.25;  
 			}
 			else
 			{
-				W07 = inp_Ampiezza * ((W08 - 0.75) / 0.25 - 1);
+				wValore = inp_Ampiezza * ((wFrazPeriodo - 0.75) / 0.25 - 1);
 			}
 
-			W02[I03] = W07 + inp_Offset ;
+			wBuffer[wIx] = wValore + inp_Offset ;
 
-			MOD_W03_TabSave[inp_Num] += W05;
+			MOD_W03_TabSave[inp_Num] += wPassoTempo;
 		}
 
-		return W02;
+		return wBuffer;
 
 	}
 	//
@@ -408,26 +408,26 @@ public class GT_SEGNADSP
 		if (inp_Freq > inp_SampleRate / 16)
 			inp_Freq = inp_SampleRate / 16;
 
-		double[] W02 = new double[inp_LenBuffer];
+		double[] wBuffer = new double[inp_LenBuffer];
         // Samples per period; e.g. 8000 / 500 = 16 samples, step 4*A/16 = A/4 per sample.
-        double W03 = inp_SampleRate / inp_Freq;
-        double W04 = 4 * inp_Ampiezza / W03;
-        double W06 = MOD_W03OE_TabSave[inp_Num];
+        double wCampPerPeriodo = inp_SampleRate / inp_Freq;
+        double wPasso = 4 * inp_Ampiezza / wCampPerPeriodo;
+        double wLivello = MOD_W03OE_TabSave[inp_Num];
 
-		for (int I03 = 0; I03 < W02.Length; I03++)
+		for (int wIx = 0; wIx < wBuffer.Length; wIx++)
 		{
 			// The sign flips once the level reaches ±A, so a peak can overshoot by up to one step.
-			if (Math.Abs(W06) >= inp_Ampiezza)
+			if (Math.Abs(wLivello) >= inp_Ampiezza)
 				MOD_W03OE_Segno = -MOD_W03OE_Segno;
 
-			W06 = W06 + MOD_W03OE_Segno * W04;
-			W02[I03] = W06 + inp_Offset;
+			wLivello = wLivello + MOD_W03OE_Segno * wPasso;
+			wBuffer[wIx] = wLivello + inp_Offset;
 			
 		}
 
-		MOD_W03OE_TabSave[inp_Num] = W06;
+		MOD_W03OE_TabSave[inp_Num] = wLivello;
 
-		return W02;
+		return wBuffer;
 
 	}
 	//
@@ -436,33 +436,33 @@ public class GT_SEGNADSP
 	private double[] W04_RendiOndaQuadra(double inp_Freq, double inp_Ampiezza, 
 						double inp_Offset, double inp_SampleRate, int inp_LenBuffer, int inp_Num = NUM_SAVE-1)
 	{
-		double[] W02 = new double[inp_LenBuffer];
-        double W01 = 1.0 / inp_Freq;
-        double W03 = 1.0 / inp_SampleRate;
-        double W05 = 0.0;
+		double[] wBuffer = new double[inp_LenBuffer];
+        double wPeriodo = 1.0 / inp_Freq;
+        double wPassoTempo = 1.0 / inp_SampleRate;
+        double wSegno = 0.0;
 
-		for (int I03 = 0; I03 < W02.Length; I03++)
+		for (int wIx = 0; wIx < wBuffer.Length; wIx++)
 		{
             // Fraction of the period elapsed; the first half is +1 and the second half -1.
-            double W04 = MOD_W04_TabSave[inp_Num] / W01;
-            double W07 = Math.Floor(W04);
+            double wPeriodiTrascorsi = MOD_W04_TabSave[inp_Num] / wPeriodo;
+            double wPeriodiInteri = Math.Floor(wPeriodiTrascorsi);
 
-			if ((W04 - W07) < 0.5)
+			if ((wPeriodiTrascorsi - wPeriodiInteri) < 0.5)
 			{
-				W05 =1;
+				wSegno =1;
 			}
 			else
 			{
-				W05 = -1;
+				wSegno = -1;
 
 			}
 
-			W02[I03] = W05 * inp_Ampiezza + inp_Offset;
-			MOD_W04_TabSave[inp_Num] += W03;
+			wBuffer[wIx] = wSegno * inp_Ampiezza + inp_Offset;
+			MOD_W04_TabSave[inp_Num] += wPassoTempo;
 
 		}
 
-		return W02;
+		return wBuffer;
 
 	}
 	//
@@ -471,19 +471,19 @@ public class GT_SEGNADSP
 	private double[] W05_RendiScariche(int inp_NumScariche,  double inp_Ampiezza,
 								double inp_SampleRate, int inp_LenBuffer, int inp_Num = NUM_SAVE-1)
 	{
-		double[] W02 = new double[inp_LenBuffer];
+		double[] wBuffer = new double[inp_LenBuffer];
         // Samples between bursts, using integer division; e.g. 1000 samples with 5 bursts gives
         // 200. inp_NumScariche must not be zero.
-        double W03 = inp_LenBuffer / inp_NumScariche;
+        double wSpaziatura = inp_LenBuffer / inp_NumScariche;
 
-		for (int I03 = 0; I03 < W02.Length; I03++)
+		for (int wIx = 0; wIx < wBuffer.Length; wIx++)
 		{
 
 			MOD_W05_TabSave[inp_Num]++;
 
 			// With an integer spacing and a counter stepping by 1, this is true exactly when the
-			// counter is a multiple of W03.
-			if (MOD_W05_TabSave[inp_Num] % W03 < 0.1)
+			// counter is a multiple of wSpaziatura.
+			if (MOD_W05_TabSave[inp_Num] % wSpaziatura < 0.1)
 			{
 				MOD_W05_ImpRimasti[inp_Num] = 10;
 			}
@@ -492,10 +492,10 @@ public class GT_SEGNADSP
 			{
 				// Decays linearly over 10 samples, from full amplitude down to one tenth, with the
 				// sign alternating sample by sample.
-				W02[I03] = inp_Ampiezza * MOD_W05_ImpRimasti[inp_Num] / 10;
-				if (I03 % 2 == 0)
+				wBuffer[wIx] = inp_Ampiezza * MOD_W05_ImpRimasti[inp_Num] / 10;
+				if (wIx % 2 == 0)
 				{
-					W02[I03] = -W02[I03];
+					wBuffer[wIx] = -wBuffer[wIx];
 				}
 
 				MOD_W05_ImpRimasti[inp_Num]--;
@@ -503,7 +503,7 @@ public class GT_SEGNADSP
 			}
 		}
 
-		return W02;
+		return wBuffer;
 
 	}
 	//
@@ -513,31 +513,31 @@ public class GT_SEGNADSP
 						int inp_LenBuffer, double inp_Offset, int inp_Num )
 	{
 
-		double[] W02 = new double[inp_LenBuffer];
-        double W03 = 1.0 / inp_Freq;
-        double W05 = 1.0 / inp_SampleRate;
-        double W07 = -inp_Ampiezza;
+		double[] wBuffer = new double[inp_LenBuffer];
+        double wPeriodo = 1.0 / inp_Freq;
+        double wPassoTempo = 1.0 / inp_SampleRate;
+        double wValore = -inp_Ampiezza;
 
-		for (int I03 = 0; I03 < W02.Length; I03++)
+		for (int wIx = 0; wIx < wBuffer.Length; wIx++)
 		{
-            double W04 = MOD_W06_TabSave[inp_Num] / W03;
-            double W06 = Math.Floor(W04);
-            double W08 = W04 - W06;
+            double wPeriodiTrascorsi = MOD_W06_TabSave[inp_Num] / wPeriodo;
+            double wPeriodiInteri = Math.Floor(wPeriodiTrascorsi);
+            double wFrazPeriodo = wPeriodiTrascorsi - wPeriodiInteri;
 
 			// A ramp from -A up toward +A over each period.
-			W07 = -inp_Ampiezza + 2 * inp_Ampiezza * W08;
+			wValore = -inp_Ampiezza + 2 * inp_Ampiezza * wFrazPeriodo;
 
-            if (W08 >= 1.0)
+            if (wFrazPeriodo >= 1.0)
 			{
-				W07 = -inp_Ampiezza;
+				wValore = -inp_Ampiezza;
 
 			}
 
-			W02[I03] = W07 + inp_Offset;
-			MOD_W06_TabSave[inp_Num] += W05;
+			wBuffer[wIx] = wValore + inp_Offset;
+			MOD_W06_TabSave[inp_Num] += wPassoTempo;
 
 		}
-		return W02;
+		return wBuffer;
 
 	}
 	//
@@ -547,57 +547,57 @@ public class GT_SEGNADSP
 									double inp_SampleRate, int inp_LenBuffer, int inp_Num = NUM_SAVE-1)
 	{
 
-		double[] W02 = new double[inp_LenBuffer];
+		double[] wBuffer = new double[inp_LenBuffer];
         // Duty cycle: the fraction of each period spent at +1.
-        double W06 = 0.5;
-        double W03 = 1.0 / inp_Freq;
-        double W04 = 1.0 / inp_SampleRate;
-        double W07 = 0.0;
-        Random W09 = new Random();
+        double wDuty = 0.5;
+        double wPeriodo = 1.0 / inp_Freq;
+        double wPassoTempo = 1.0 / inp_SampleRate;
+        double wSegno = 0.0;
+        Random wCasuale = new Random();
 
-		for (int I03 = 0; I03 < W02.Length; I03++)
+		for (int wIx = 0; wIx < wBuffer.Length; wIx++)
 		{
             // Uses the square wave's time table, so a call on the same slot also moves the timing
             // of W04_RendiOndaQuadra.
-            double W05 = MOD_W04_TabSave[inp_Num] / W03;
-            double W09a = Math.Floor(W05);
+            double wPeriodiTrascorsi = MOD_W04_TabSave[inp_Num] / wPeriodo;
+            double wPeriodiInteri = Math.Floor(wPeriodiTrascorsi);
 
-			if ((W05 - W09a) < W06)
+			if ((wPeriodiTrascorsi - wPeriodiInteri) < wDuty)
 			{
-				W07 = 1;
+				wSegno = 1;
 			}
 			else
 			{
-				W07 = -1;
+				wSegno = -1;
 
 			}
 
 			// Every 400 samples the duty is randomly set to 0.3 or 0.7, and at multiples of 1700
 			// it is forced to 0.1. Both steps run on sample 0, so each buffer starts at 0.1.
-			if (I03 % 400 == 0)
+			if (wIx % 400 == 0)
 			{
-				if (W09.NextDouble() < 0.5)
+				if (wCasuale.NextDouble() < 0.5)
 				{
-					W06 = 0.3;
+					wDuty = 0.3;
 				}
 				else
 				{
-					W06 = 0.7;
+					wDuty = 0.7;
 				}
 
 			}
 
-			if (I03 % 1700 == 0)
+			if (wIx % 1700 == 0)
 			{
-				W06 = 0.1;
+				wDuty = 0.1;
 			}
 
-			W02[I03] = W07 * inp_Ampiezza + inp_Offset;
-			MOD_W04_TabSave[inp_Num] += W04;
+			wBuffer[wIx] = wSegno * inp_Ampiezza + inp_Offset;
+			MOD_W04_TabSave[inp_Num] += wPassoTempo;
 
 		}
 
-		return W02;
+		return wBuffer;
 
 	}
 	//
@@ -605,29 +605,29 @@ public class GT_SEGNADSP
 	{
 
 		// Output length follows the first buffer; the second must be at least as long.
-		double[] W02 = new double[inp_BufferUno.Length];
+		double[] wBuffer = new double[inp_BufferUno.Length];
 
-		for (int I02 = 0; I02 < W02.Length; I02++)
+		for (int wIx = 0; wIx < wBuffer.Length; wIx++)
 		{
-			W02[I02] = inp_BufferUno[I02];
-			W02[I02] += inp_BufferDue[I02];
+			wBuffer[wIx] = inp_BufferUno[wIx];
+			wBuffer[wIx] += inp_BufferDue[wIx];
 		}
 
 
-		return W02;
+		return wBuffer;
 
 	}
 	private double[] W91_RendiSegnModulAmp(double[] inp_BufferUno, double[] inp_BufferDue)
 	{
-		double[] W02 = new double[inp_BufferUno.Length];
+		double[] wBuffer = new double[inp_BufferUno.Length];
 
-		for (int I02 = 0; I02 < W02.Length; I02++)
+		for (int wIx = 0; wIx < wBuffer.Length; wIx++)
 		{
-			W02[I02] = inp_BufferUno[I02];
-			W02[I02] *= inp_BufferDue[I02];
+			wBuffer[wIx] = inp_BufferUno[wIx];
+			wBuffer[wIx] *= inp_BufferDue[wIx];
 		}
 
-		return W02;
+		return wBuffer;
 
 	}
 	/// <summary>
@@ -639,67 +639,67 @@ public class GT_SEGNADSP
 							double[] inp_BuffModulante, int inp_Num)
 	{
 
-		double[] W02 = new double[inp_LenBuffer];
+		double[] wBuffer = new double[inp_LenBuffer];
 
 		//
-		// W03 in funzione della frequenza con cui la var modulante viene accoppiata, 
+		// wFase in funzione della frequenza con cui la var modulante viene accoppiata, 
 		// per esempio se la var modulante e' uguale a 0 da 0 a 1000 e' uguale a 1 
-		// da 1000 a 2000, W03 coincide colla var incrementale della sinusoide in tale intervallo, 
+		// da 1000 a 2000, wFase coincide colla var incrementale della sinusoide in tale intervallo, 
 		// e se stiamo facendo una modula di 2 kHz avremo che nel suo buffer stanno 2000 var modulanti.
 		//
-		// W04 = la frequenza moltiplicata per tabsave non va bene se ci sono vari escursioni
+		// wAngolo = la frequenza moltiplicata per tabsave non va bene se ci sono vari escursioni
 		// intere della sinusoide occorse nei vari giri del loop di chiamata
 		// springitur sempre piu spesso spesso verso la fine  o all'inizio del buffer inviato
 		//
-		double W03 = MOD_W92_TabSave[inp_Num];
+		double wFase = MOD_W92_TabSave[inp_Num];
 
-		for (int I03 = 0; I03 < W02.Length; I03++)
+		for (int wIx = 0; wIx < wBuffer.Length; wIx++)
 		{
-            double W01 = inp_FreqCentrale + (inp_BuffModulante[I03] * inp_DevMax);
+            double wFreqIst = inp_FreqCentrale + (inp_BuffModulante[wIx] * inp_DevMax);
             // Phase is the running sum of the instantaneous frequency, kept within one turn.
-            W03 = (W03 + 2 * Math.PI * W01 / inp_SampleRate) % (2 * Math.PI);
-            double W04 = W03;
-            W02[I03] = inp_Ampiezza * Math.Sin(W04);
+            wFase = (wFase + 2 * Math.PI * wFreqIst / inp_SampleRate) % (2 * Math.PI);
+            double wAngolo = wFase;
+            wBuffer[wIx] = inp_Ampiezza * Math.Sin(wAngolo);
         }
 
-		MOD_W92_TabSave[inp_Num] = W03;
+		MOD_W92_TabSave[inp_Num] = wFase;
 
-		return W02;
+		return wBuffer;
 
 	}
 	//
 	private double W97_RendiMaxValAbsInBuffer(double[] inp_Buffer)
 	{
         // Largest absolute value. An empty buffer throws in Max().
-        double W01 = inp_Buffer.Max();
+        double wMaxAbs = inp_Buffer.Max();
 
-        if (inp_Buffer.Min() < -W01)
-            W01 = -(inp_Buffer.Min());
+        if (inp_Buffer.Min() < -wMaxAbs)
+            wMaxAbs = -(inp_Buffer.Min());
 
-        return W01;
+        return wMaxAbs;
 
 	}
     private double[] W98_RendiBufferStandardLevel(double[] inp_Buffer, double inp_StandardLevel)
     {
-        double W03 = W97_RendiMaxValAbsInBuffer(inp_Buffer);
+        double wMaxAbs = W97_RendiMaxValAbsInBuffer(inp_Buffer);
 
 
         // Works on a copy, so the caller's buffer is left unchanged.
-        double[] W02 = (double[])inp_Buffer.Clone();
+        double[] wBuffer = (double[])inp_Buffer.Clone();
 
         // An all-zero buffer gives a peak of 0, so the gain is infinite and the samples become
         // NaN.
-        double W01 = inp_StandardLevel / W03;
+        double wGuadagno = inp_StandardLevel / wMaxAbs;
 
-        if (W01 == 1)
-            return W02;
+        if (wGuadagno == 1)
+            return wBuffer;
 
-        for (int W00 = 0; W00 < W02.Length; W00++)
+        for (int wIx = 0; wIx < wBuffer.Length; wIx++)
         {
-            W02[W00] = W02[W00] * W01;
+            wBuffer[wIx] = wBuffer[wIx] * wGuadagno;
         }
 
-        return W02;
+        return wBuffer;
 
     }
 }
