@@ -15,41 +15,41 @@ namespace GT_NS_HELP
         //
         public void MostraHelp()
         {
-            string W05;
-            W05 = A_RendiTestoHelp();
+            string wTestoHelp;
+            wTestoHelp = A_RendiTestoHelp();
 
-            GT_NS_FRMTESTO.GT_Frm_Testo W06 = new GT_NS_FRMTESTO.GT_Frm_Testo
+            GT_NS_FRMTESTO.GT_Frm_Testo wFrmHelp = new GT_NS_FRMTESTO.GT_Frm_Testo
             {
                 ReadOnly = false,
                 NomeFileSalva = W01_RendiNomeFileHelp(),
                 StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen,
-                Testo = W05,
+                Testo = wTestoHelp,
                 Titolo = "HELP di " + System.Windows.Forms.Application.ProductName,
                 WindowState = System.Windows.Forms.FormWindowState.Maximized
             };
 
-            W06.Show();
+            wFrmHelp.Show();
         }
         //
         private string A_RendiTestoHelp()
         {
-            string W03 = W01_RendiNomeFileHelp();
-            if (!File.Exists(W03))
+            string wNomeFile = W01_RendiNomeFileHelp();
+            if (!File.Exists(wNomeFile))
             {
                 // A missing file is reported as help text instead of an exception.
-                return "*** ATTENZIONE *** IL FILE " + CRLF + W03 + CRLF + "NON ESISTE";
+                return "*** ATTENZIONE *** IL FILE " + CRLF + wNomeFile + CRLF + "NON ESISTE";
             }
 
             // Encoding.Default with BOM detection, and a 32 KB buffer.
-            StreamReader W02 = new StreamReader(W03, Encoding.Default, true, 32 * 1024);
-            string W04;
+            StreamReader wFile = new StreamReader(wNomeFile, Encoding.Default, true, 32 * 1024);
+            string wTesto;
 
-            W04 = W02.ReadToEnd();
+            wTesto = wFile.ReadToEnd();
 
-            W02.Close();
-            W02.Dispose();
+            wFile.Close();
+            wFile.Dispose();
 
-            return W04;
+            return wTesto;
 
         }
         //

@@ -34,100 +34,100 @@ namespace GT_NS_MAT
         // 
         private static double[] W01_RendiTabDerivata(double[] inp_TabVal, int inp_DeltaPunti, double inp_ValPunto, bool inp_ParteDaElemZero)
         {
-            double[] W03;
-            double W04;
-            int W05;
+            double[] wTabDerivata;
+            double wDelta;
+            int wIndUltimo;
 
-            W03 =   new double [inp_TabVal.Length];
+            wTabDerivata =   new double [inp_TabVal.Length];
 
             // Forward difference divided by (distance × step); e.g. values 2 and 5 with distance 1
             // and step 0.5 give 6.
-            for (int W06 = 0; W06 <= W03.Length - inp_DeltaPunti - 1; W06++)
+            for (int wIx = 0; wIx <= wTabDerivata.Length - inp_DeltaPunti - 1; wIx++)
             {
-                W04 = inp_TabVal[W06 + inp_DeltaPunti] - inp_TabVal[W06];
+                wDelta = inp_TabVal[wIx + inp_DeltaPunti] - inp_TabVal[wIx];
                 if (inp_ParteDaElemZero)
                 {
-                    W03[W06] = W04 / (inp_DeltaPunti * inp_ValPunto);
+                    wTabDerivata[wIx] = wDelta / (inp_DeltaPunti * inp_ValPunto);
                 }
                 else
                 {
                     // Stored one position later, so element 0 stays 0.
-                    W03[W06 + 1] = W04 / (inp_DeltaPunti * inp_ValPunto);
+                    wTabDerivata[wIx + 1] = wDelta / (inp_DeltaPunti * inp_ValPunto);
                 }
             }
 
             // Last index of the computed range. Each later element copies it, to fill the tail
             // the difference cannot reach.
-            W05 = checked((int)(W03.Length - inp_DeltaPunti - 1 + (inp_ParteDaElemZero ? 0 : +1)));
-            if (W05 < 0)
-                W05 = 0;
+            wIndUltimo = checked((int)(wTabDerivata.Length - inp_DeltaPunti - 1 + (inp_ParteDaElemZero ? 0 : +1)));
+            if (wIndUltimo < 0)
+                wIndUltimo = 0;
 
-            for (int I08 = W05 + 1; I08 < W03.Length; I08++)
+            for (int wIxCoda = wIndUltimo + 1; wIxCoda < wTabDerivata.Length; wIxCoda++)
             {
-                W03[I08] = W03[W05];
+                wTabDerivata[wIxCoda] = wTabDerivata[wIndUltimo];
             }
 
 
-            return W03;
+            return wTabDerivata;
 
         }
         //
         // 
         private static double[] W02_RendiTabIntegrale(double[] inp_TabVal, double inp_DeltaX, double inp_Costante)
         {
-            double[] W03;
+            double[] wTabIntegrale;
 
-            W03 = new double[inp_TabVal.Length];
+            wTabIntegrale = new double[inp_TabVal.Length];
 
-            for (int I09 = 0; I09 < inp_TabVal.Length; I09++)
+            for (int wIx = 0; wIx < inp_TabVal.Length; wIx++)
             {
-                if (I09 > 0)
+                if (wIx > 0)
                 {
-                    double W06 = inp_TabVal[I09 - 1];
-                    double W07 = inp_TabVal[I09];
+                    double wMinore = inp_TabVal[wIx - 1];
+                    double wMaggiore = inp_TabVal[wIx];
 
-                    // Orders the pair so W06 <= W07 before choosing among the three trapezoid
+                    // Orders the pair so wMinore <= wMaggiore before choosing among the three trapezoid
                     // cases.
-                    if (W06 > inp_TabVal[I09])
+                    if (wMinore > inp_TabVal[wIx])
                     {
-                        W06 = inp_TabVal[I09];
-                        W07 = inp_TabVal[I09 - 1];
+                        wMinore = inp_TabVal[wIx];
+                        wMaggiore = inp_TabVal[wIx - 1];
                     }
 
-                    if (W06 >= 0 && W07 >= 0)
+                    if (wMinore >= 0 && wMaggiore >= 0)
                     {
-                        W03[I09] = inp_DeltaX * W06;
-                        W03[I09] = W03[I09] + inp_DeltaX * (W07 - W06) / 2;
+                        wTabIntegrale[wIx] = inp_DeltaX * wMinore;
+                        wTabIntegrale[wIx] = wTabIntegrale[wIx] + inp_DeltaX * (wMaggiore - wMinore) / 2;
                     }
-                    else if (W06 < 0 && W07 < 0)
+                    else if (wMinore < 0 && wMaggiore < 0)
                     {
-                        W03[I09] = inp_DeltaX * W07;
-                        W03[I09] = W03[I09] + inp_DeltaX * (W06 - W07) / 2;
+                        wTabIntegrale[wIx] = inp_DeltaX * wMaggiore;
+                        wTabIntegrale[wIx] = wTabIntegrale[wIx] + inp_DeltaX * (wMinore - wMaggiore) / 2;
                     }
                     else
                     {
-                        // The segment crosses zero: W04 is the x where it does, and the two
+                        // The segment crosses zero: wXZero is the x where it does, and the two
                         // triangles are summed with their signs. E.g. dx = 1, values -1 and 1 give
                         // 0.
-                        double W04 = inp_DeltaX * Math.Abs(W06) / (W07 - W06);
-                        double W05 = W04 * W06 / 2;
-                        double W08 = (inp_DeltaX - W04) * W07 / 2;
-                        W03[I09] = W05 + W08;
+                        double wXZero = inp_DeltaX * Math.Abs(wMinore) / (wMaggiore - wMinore);
+                        double wAreaSotto = wXZero * wMinore / 2;
+                        double wAreaSopra = (inp_DeltaX - wXZero) * wMaggiore / 2;
+                        wTabIntegrale[wIx] = wAreaSotto + wAreaSopra;
                     }
 
                     // Running sum, so each element is the integral from element 0; element 0 stays
                     // 0 before the constant is added.
-                    W03[I09] = W03[I09] + W03[I09 - 1];
+                    wTabIntegrale[wIx] = wTabIntegrale[wIx] + wTabIntegrale[wIx - 1];
 
                 }
             }
 
-            for (int I10 = 0; I10 < inp_TabVal.Length; I10++)
+            for (int wIxCost = 0; wIxCost < inp_TabVal.Length; wIxCost++)
             {
-                W03[I10] = W03[I10] + inp_Costante;
+                wTabIntegrale[wIxCost] = wTabIntegrale[wIxCost] + inp_Costante;
             }
 
-            return W03;
+            return wTabIntegrale;
 
         }
         //
@@ -135,45 +135,45 @@ namespace GT_NS_MAT
         // 
         private static double[] W03_RendiTabDeltaPerc(double[] inp_TabVal, int inp_DeltaPunti, bool inp_ParteDaElemZero)
         {
-            double[] W03;
-            double W04;
-            int W05;
+            double[] wTabPerc;
+            double wDelta;
+            int wIndUltimo;
 
-            W03 = new double[inp_TabVal.Length];
+            wTabPerc = new double[inp_TabVal.Length];
 
-            for (int W06 = 0; W06 <= W03.Length - inp_DeltaPunti - 1; W06++)
+            for (int wIx = 0; wIx <= wTabPerc.Length - inp_DeltaPunti - 1; wIx++)
             {
-                W04 = inp_TabVal[W06 + inp_DeltaPunti] - inp_TabVal[W06];
+                wDelta = inp_TabVal[wIx + inp_DeltaPunti] - inp_TabVal[wIx];
 
-                double W07 = inp_TabVal[W06];
+                double wDivisore = inp_TabVal[wIx];
 
                 // Divides by the absolute value of the previous sample, and by 1 when that sample is
                 // 0, to avoid dividing by zero.
-                W07 = (W07 == 0 ? 1 : Math.Abs(W07));
+                wDivisore = (wDivisore == 0 ? 1 : Math.Abs(wDivisore));
 
                 if (inp_ParteDaElemZero)
                 {
-                    W03[W06] = 100 * W04 / W07;
+                    wTabPerc[wIx] = 100 * wDelta / wDivisore;
                 }
                 else
                 {
-                    W03[W06 + 1] = 100 * W04 / W07;
+                    wTabPerc[wIx + 1] = 100 * wDelta / wDivisore;
                 }
 
             }
 
-            W05 = checked((int)(W03.Length - inp_DeltaPunti - 1 + (inp_ParteDaElemZero ? 0 : 1)));
+            wIndUltimo = checked((int)(wTabPerc.Length - inp_DeltaPunti - 1 + (inp_ParteDaElemZero ? 0 : 1)));
 
-            if (W05 < 0)
-                W05 = 0;
+            if (wIndUltimo < 0)
+                wIndUltimo = 0;
 
-            for (int I08 = W05 + 1; I08 < W03.Length; I08++)
+            for (int wIxCoda = wIndUltimo + 1; wIxCoda < wTabPerc.Length; wIxCoda++)
             {
-                W03[I08] = W03[W05];
+                wTabPerc[wIxCoda] = wTabPerc[wIndUltimo];
             }
 
 
-            return W03;
+            return wTabPerc;
 
         }
 

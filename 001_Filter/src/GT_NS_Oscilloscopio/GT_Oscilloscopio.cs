@@ -142,7 +142,7 @@ namespace GT_NS_Oscilloscopio
             // PER CUI LA PRIMA VOLTA NON VIENE VISUALIZZATO NEANCHE UN VALORE
             // E BISOGNA RICLICCARE IL TASTO PER ESSERCI
             //
-            bool W00 = false;
+            bool wChecked = false;
 
             // Relativo sempre alla nota sopra
             //
@@ -155,7 +155,7 @@ namespace GT_NS_Oscilloscopio
                 this.MOD_PrimaCallMostraFast = false;
                 //
                 //
-                C_MostraOscilloscopio(inp_Buffer, false, ref MOD_FrmScope, ref W00);
+                C_MostraOscilloscopio(inp_Buffer, false, ref MOD_FrmScope, ref wChecked);
             }
             //
             if (this.Title != "")
@@ -164,7 +164,7 @@ namespace GT_NS_Oscilloscopio
             }
             //
             //
-            C_MostraOscilloscopio(inp_Buffer, false, ref MOD_FrmScope, ref W00);
+            C_MostraOscilloscopio(inp_Buffer, false, ref MOD_FrmScope, ref wChecked);
         }
         //
         //==================================================================
@@ -207,16 +207,16 @@ namespace GT_NS_Oscilloscopio
                 return;  
             }
             //
-            double[] W05 = PrinoVel.GT_Array.RendiPreserveArrayGenRedim<double>(inp_Buffer, inp_Buffer.Length);
+            double[] wTabY = PrinoVel.GT_Array.RendiPreserveArrayGenRedim<double>(inp_Buffer, inp_Buffer.Length);
 
             // Y limits are set from the data unless the buffer spans exactly -1..+1.
-            if (W05.Max() != 1 || W05.Min() != -1)
+            if (wTabY.Max() != 1 || wTabY.Min() != -1)
             {
-                io_FrmScope.GraGt.YValMax = W05.Max();
-                io_FrmScope.GraGt.YValMin = W05.Min();
+                io_FrmScope.GraGt.YValMax = wTabY.Max();
+                io_FrmScope.GraGt.YValMin = wTabY.Min();
             }
             //
-            io_FrmScope.TabY = W05;
+            io_FrmScope.TabY = wTabY;
             //
             if (Tab2 != null)
             {
@@ -237,7 +237,7 @@ namespace GT_NS_Oscilloscopio
             //
             if (!io_FrmScope.Visible)
             {
-                io_FrmScope.XValMax = W05.Length;
+                io_FrmScope.XValMax = wTabY.Length;
                 io_FrmScope.XValMin = 0;
 
                 // Checked again after the Y and X setup to avoid calling Show on a disposed form.
