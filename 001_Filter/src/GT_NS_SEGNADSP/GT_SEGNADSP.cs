@@ -641,16 +641,6 @@ public class GT_SEGNADSP
 
 		double[] wBuffer = new double[inp_LenBuffer];
 
-		//
-		// wFase in funzione della frequenza con cui la var modulante viene accoppiata, 
-		// per esempio se la var modulante e' uguale a 0 da 0 a 1000 e' uguale a 1 
-		// da 1000 a 2000, wFase coincide colla var incrementale della sinusoide in tale intervallo, 
-		// e se stiamo facendo una modula di 2 kHz avremo che nel suo buffer stanno 2000 var modulanti.
-		//
-		// wAngolo = la frequenza moltiplicata per tabsave non va bene se ci sono vari escursioni
-		// intere della sinusoide occorse nei vari giri del loop di chiamata
-		// springitur sempre piu spesso spesso verso la fine  o all'inizio del buffer inviato
-		//
 		double wFase = MOD_W92_TabSave[inp_Num];
 
 		for (int wIx = 0; wIx < wBuffer.Length; wIx++)
@@ -658,8 +648,7 @@ public class GT_SEGNADSP
             double wFreqIst = inp_FreqCentrale + (inp_BuffModulante[wIx] * inp_DevMax);
             // Phase is the running sum of the instantaneous frequency, kept within one turn.
             wFase = (wFase + 2 * Math.PI * wFreqIst / inp_SampleRate) % (2 * Math.PI);
-            double wAngolo = wFase;
-            wBuffer[wIx] = inp_Ampiezza * Math.Sin(wAngolo);
+            wBuffer[wIx] = inp_Ampiezza * Math.Sin(wFase);
         }
 
 		MOD_W92_TabSave[inp_Num] = wFase;
