@@ -39,8 +39,6 @@ namespace GT_NS_Colori {
       wTab_Col_RGB_A[3] = wTab_Col_RGB_Da[2];
       wTab_Col_RGB_Da[3] = 16777215; // HFFFFFF
 
-      // The requested count must leave the last segment wider than one index, or the interpolation
-      // divides by zero. With 4 segments this means at least 5 elements.
       wTab_Out_RGB = COLORI_Rendi_Tabella_Colori_Sfumati(wTab_Col_RGB_A, wTab_Col_RGB_Da, inp_num_elem_tab_out);
       
       COLORI_Trasforma_Tab_Da_RGB_A_Color(wTab_Out_RGB, out out_Tab_Color);
@@ -55,7 +53,6 @@ namespace GT_NS_Colori {
       int[] wTab_Col_RGB_Da = new int[2];
       int[] wTab_Col_RGB_A = new int[2];
 
-      // With two segments, at least 3 elements are needed so that neither segment has zero width.
       wTab_Col_RGB_A[0] = 96;        // H000060
       wTab_Col_RGB_Da[0] = 53456;    // H00D0D0
       wTab_Col_RGB_A[1] = wTab_Col_RGB_Da[0];
@@ -98,7 +95,6 @@ namespace GT_NS_Colori {
       int[] wTab_Col_RGB_Da = new int[2];
       int[] wTab_Col_RGB_A = new int[2];
 
-      // With two segments, at least 3 elements are needed.
       wTab_Col_RGB_A[0] = 4194304;
       wTab_Col_RGB_Da[0] = 14540032;
       wTab_Col_RGB_A[1] = wTab_Col_RGB_Da[0];
