@@ -162,6 +162,10 @@ built if necessary
             // length.
             MOD_IndUltElemOK = MOD_TabValori.Length - 1;
             Array.Clear(MOD_TabValoriSel, 0, MOD_TabValoriSel.Length);
+            MOD_AEMediaSomma = 0;
+            MOD_AEVarianzaSomma = 0;
+            for (int k = 0; k <= MOD_IndUltElemOK; k++)
+                W01_AggiornaProprAE(MOD_TabValori, k);
         }
 
         /// <summary>Method RendiDatiAllan to which pass request interval</summary>
@@ -291,11 +295,10 @@ built if necessary
             double Media;
             double RetValElem;
             double acc = 0;
-            // Uses the whole TabValori array, not just the valid count, so unused cells after
-            // AEAddElem are included.
-            double[] RetVal = new double[TabValori.Length];
+            // Uses the valid count, so the unused tail of a table grown by AEAddElem is not read.
+            double[] RetVal = new double[MOD_IndUltElemOK + 1];
 
-            for (int i = 0; i < TabValori.Length; i++)
+            for (int i = 0; i <= MOD_IndUltElemOK; i++)
             {
                 acc += TabValori[i];
                 Media = acc / (i + 1);
@@ -318,8 +321,8 @@ built if necessary
         /// <summary>Differenza tra vettore preso e valuiamo nominale, krlato a Trend in generale</summary>
         public double[] RendiTabErroriDaTabValoriENominale(double inp_ValNominale)
         {
-            double[] RetVal = new double[TabValori.Length];
-            for (int i = 0; i < TabValori.Length; i++)
+            double[] RetVal = new double[MOD_IndUltElemOK + 1];
+            for (int i = 0; i <= MOD_IndUltElemOK; i++)
             {
                 RetVal[i] = TabValori[i] - inp_ValNominale;
             }
@@ -331,9 +334,9 @@ built if necessary
         {
             double Acc = 0;
             double Media;
-            double[] RetVal = new double[TabValori.Length];
+            double[] RetVal = new double[MOD_IndUltElemOK + 1];
 
-            for (int i = 0; i < TabValori.Length; i++)
+            for (int i = 0; i <= MOD_IndUltElemOK; i++)
             {
                 Acc += TabValori[i];
                 // Example: {2, 4, 9} gives {2, 3, 5}.
@@ -353,12 +356,12 @@ built if necessary
             int mMax;
             int nIni;
             int nFin;
-            double[] RetVal = new double[TabValori.Length];
+            double[] RetVal = new double[MOD_IndUltElemOK + 1];
             // Half window, rounded down: 5 gives 2, so each group covers n-2..n+2. An even size
             // such as 4 gives 2 and the groups then overlap by one element.
             num = inp_NumInMed / 2;	//0 1 num/2
             nIni = num;
-            nFin = TabValori.Length + num;	//0 1 num/2
+            nFin = (MOD_IndUltElemOK + 1) + num;	//0 1 num/2
             // n steps by the group size, so each group's mean is written to all its cells; the
             // last group may be short.
             for (int n = nIni; n < nFin; n = n + inp_NumInMed)
@@ -370,7 +373,7 @@ built if necessary
                 {
                     // The last group is cut at the end of the table and averaged over the elements
                     // actually present.
-                    if (n + m >= TabValori.Length)
+                    if (n + m >= MOD_IndUltElemOK + 1)
                     {
                         break;
                     }
@@ -380,7 +383,7 @@ built if necessary
                 mMax = num;
                 for (int m = mMin; m <= mMax; m++)
                 {
-                    if (n + m >= TabValori.Length)
+                    if (n + m >= MOD_IndUltElemOK + 1)
                     {
                         break;
                     }
@@ -394,7 +397,9 @@ built if necessary
         /// <summary>Rende tabella di medie mobili </summary>
         public double[] RendiTabMedieMobili(int inp_NumInMed)
         {
-            double[] RetTabVal = RendiTabMedieMobili(TabValori, inp_NumInMed);
+            double[] TabVal = new double[MOD_IndUltElemOK + 1];
+            Array.Copy(TabValori, TabVal, MOD_IndUltElemOK + 1);
+            double[] RetTabVal = RendiTabMedieMobili(TabVal, inp_NumInMed);
             return RetTabVal;
         }
 
