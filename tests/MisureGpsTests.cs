@@ -46,6 +46,9 @@ public class MisureGpsTests : IDisposable
         return (tab, last);
     }
 
+    /// <summary>The polling loop ends when closing is asked for.</summary>
+    void EndPolling() => typeof(MisureGps.FrmMain).GetField("MOD_ChiestaFine", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(_form, true);
+
     [Fact]
     public void PollingModeReadsTheReceiverOnceTheWindowIsShown()
     {
@@ -57,8 +60,7 @@ public class MisureGpsTests : IDisposable
             _form.Shown += (s, e) => shown = true;
             using (var stop = new Timer { Interval = 4000 })
             {
-                // the polling loop ends when closing is asked for
-                stop.Tick += (s, e) => { stop.Stop(); shownWhileReading = shown; typeof(MisureGps.FrmMain).GetField("MOD_ChiestaFine", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(_form, true); };
+                stop.Tick += (s, e) => { stop.Stop(); shownWhileReading = shown; EndPolling(); };
                 stop.Start();
                 _form.Show();
                 Device.Pump(() => !stop.Enabled, 10);
@@ -80,7 +82,7 @@ public class MisureGpsTests : IDisposable
             _form = new MisureGps.FrmMain();
             // as the error box says: the port in the options, then Reset seriale
             reset.Tick += (s, e) => { reset.Stop(); Priv.Get<MisureGps_Opzioni>(_form, "MOD_Opzioni").PortName = "COM5"; Priv.Menu(_form, "menuFileResetSeriale"); };
-            stop.Tick += (s, e) => { stop.Stop(); typeof(MisureGps.FrmMain).GetField("MOD_ChiestaFine", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(_form, true); };
+            stop.Tick += (s, e) => { stop.Stop(); EndPolling(); };
             reset.Start();
             stop.Start();
             Priv.AcceptDialogs(() => _form.Show());
