@@ -67,6 +67,9 @@ public class FrmGrafTests : IDisposable
         string doubled = SavedData();                                               // a wider range than the first file
         Priv.AcceptDialogs(() => Priv.Call(combined, "W40_CombinaDueFileDati", file, doubled), "-");
         Assert.Equal(_graf.TabY.Select(y => -y / 2), combined.TabY);
+        Priv.Call(compared, "W14_ConfrontaPiuFileDati", (object)new[] { file, doubled });
+        Assert.Equal(shown.TabY, compared.TabY);                                    // the first curve keeps its samples
+        Assert.Equal(800, compared.GraGt.OpzGraf.YValMaxIniziale);                  // and its scale reaches the second's
     }
 
     [Fact]

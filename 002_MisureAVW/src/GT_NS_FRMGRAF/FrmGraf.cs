@@ -58,6 +58,8 @@ namespace GT_NS_FRMGRAF
         bool MOD_MostraMenuNormalizz;
         bool MOD_MostraMenuSelett;
         Double[] MOD_TabY;
+        // Max and min of the tables compared with TabY (W91): they widen its Y scale so all curves fit.
+        Double[] MOD_EstremiConfronto = new Double[0];
         Double[] MOD_TabY_2;
         Double[] MOD_TabY_3;
         Double[] MOD_TabY_4;
@@ -162,7 +164,7 @@ namespace GT_NS_FRMGRAF
         public Double[] TabY
         {
             get { return MOD_TabY; }
-            set { MOD_TabY = value; }
+            set { MOD_TabY = value; MOD_EstremiConfronto = new Double[0]; }
         }
         public Double[] TabY_2
         {
@@ -323,8 +325,8 @@ namespace GT_NS_FRMGRAF
 
             GraGt.OpzGraf.XValMinIniziale = XValMin;
             GraGt.OpzGraf.XValMaxIniziale = XValMax;
-            GraGt.OpzGraf.YValMaxIniziale = TabY.Max();
-            GraGt.OpzGraf.YValMinIniziale = TabY.Min();
+            GraGt.OpzGraf.YValMaxIniziale = TabY.Concat(MOD_EstremiConfronto).Max();
+            GraGt.OpzGraf.YValMinIniziale = TabY.Concat(MOD_EstremiConfronto).Min();
 
             GraGt.StringaFormatX = StringaFormatX;
             GraGt.StringaFormatY = StringaFormatY;
@@ -1330,14 +1332,11 @@ namespace GT_NS_FRMGRAF
             W90_LeggiTutteTabYeDatiDaFile(inp_NomeFileDue, false, ref tabDue, ref newT2, ref newT3, ref newT4);
 
             // Both operands must have equal length, because W40B indexes the second table by the
-            // first one's indices. W91 also puts the other table's extremes in the first two
-            // elements, which the operation must not see.
-            Double[] tabUnoOrig = (Double[])tabUno.Clone();
+            // first one's indices.
             W91_UniformaDueTabelle(ref tabUno, ref tabDue);
-            Array.Copy(tabUnoOrig, tabUno, Math.Min(2, tabUno.Length));
 
             // effettua l'operazione
-            MOD_TabY = W40B_RendiTabRisultOper(tabUno, tabDue, tipoOper);
+            TabY = W40B_RendiTabRisultOper(tabUno, tabDue, tipoOper);
             MOD_TabY_2 = null;
             MOD_TabY_3 = null;
             MOD_TabY_4 = null;
@@ -1702,7 +1701,7 @@ namespace GT_NS_FRMGRAF
 
             // Parameters are read only when asked. Applying them for a second file would overwrite
             // the titles and X range of the first.
-            if (inp_UsaParametri) W90B_ImpostaParametriDaArray(tabRighe);
+            if (inp_UsaParametri) { W90B_ImpostaParametriDaArray(tabRighe); MOD_EstremiConfronto = new Double[0]; }
         }
         //===================================================
         private void W90A_MettiDatiInTabXXIndicata(string[] inp_TabRighe, int inp_NumTabOK, ref Double[] io_TabOK)
@@ -1815,9 +1814,8 @@ namespace GT_NS_FRMGRAF
                 io_TabUNO = GT_Array.RendiPreserveArrayGenRedim(io_TabUNO, io_TabDUE.Length);
             }
 
-            // calcola max e min tra i due e li riscrive in primo campo inutilizzato
-            if (io_TabDUE.Max() > io_TabUNO.Max()) io_TabUNO[0] = io_TabDUE.Max();
-            if (io_TabDUE.Min() < io_TabUNO.Min()) io_TabUNO[1] = io_TabDUE.Min();
+            // calcola max e min tra i due, che allargano la scala Y (A01)
+            MOD_EstremiConfronto = MOD_EstremiConfronto.Concat(new[] { io_TabDUE.Max(), io_TabDUE.Min() }).ToArray();
         }
         //===================================================
         private String W92_RendiSenzaParteTraCancelletti(String inp_StrOrig)

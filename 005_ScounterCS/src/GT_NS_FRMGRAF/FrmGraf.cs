@@ -70,6 +70,8 @@ namespace GT_NS_FRMGRAF
         private bool MOD_MostraMenuNormalizz;
         private bool MOD_MostraMenuSelett;
         private double[] MOD_TabY;
+        // Max and min of the tables compared with TabY (W91): they widen its Y scale so all curves fit.
+        private double[] MOD_EstremiConfronto = new double[0];
         private double[] MOD_TabY_2;
         private double[] MOD_TabY_3;
         private double[] MOD_TabY_4;
@@ -333,6 +335,7 @@ namespace GT_NS_FRMGRAF
             set
             {
                 MOD_TabY = value;
+                MOD_EstremiConfronto = new double[0];
             }
         }
 
@@ -579,8 +582,8 @@ namespace GT_NS_FRMGRAF
             GraGt.OpzGraf.TitleCenter = Title;
             GraGt.OpzGraf.XValMinIniziale = XValMin;
             GraGt.OpzGraf.XValMaxIniziale = XValMax;
-            GraGt.OpzGraf.YValMaxIniziale = TabY.Max();
-            GraGt.OpzGraf.YValMinIniziale = TabY.Min();
+            GraGt.OpzGraf.YValMaxIniziale = TabY.Concat(MOD_EstremiConfronto).Max();
+            GraGt.OpzGraf.YValMinIniziale = TabY.Concat(MOD_EstremiConfronto).Min();
             GraGt.StringaFormatX = StringaFormatX;
             GraGt.StringaFormatY = StringaFormatY;
             GraGt.WidthLegY = WidthLegYFrm;
@@ -985,8 +988,8 @@ namespace GT_NS_FRMGRAF
             // The snapshot comes before truncation, so the moving averages start from the full
             // data read from the files.
             W16_SalvaContenutiTabelle();
-            // Every table is trimmed to a common length against TabY, and TabY gets the extremes
-            // of the others so autoscale shows all curves.
+            // Every table is trimmed to a common length against TabY, and TabY's Y scale gets the
+            // extremes of the others so autoscale shows all curves.
             W91_UniformaDueTabelle(ref MOD_TabY, ref MOD_TabY_2);
             if (TabY_3 != null)
             {
@@ -1607,9 +1610,7 @@ namespace GT_NS_FRMGRAF
             double[] TabUno = new double[1]; double[] TabDue = new double[1];
             W90_LeggiTutteTabYeDatiDaFile(inp_NomeFileUno, true, ref TabUno, ref dummy, ref dummy, ref dummy);
             W90_LeggiTutteTabYeDatiDaFile(inp_NomeFileDue, false, ref TabDue, ref dummy, ref dummy, ref dummy);
-            double[] TabUnoOrig = (double[])TabUno.Clone();
             W91_UniformaDueTabelle(ref TabUno, ref TabDue);
-            Array.Copy(TabUnoOrig, TabUno, Math.Min(2, TabUno.Length));
             TabY = W40B_RendiTabRisultOper(TabUno, TabDue, valOper);
             TabY_2 = null; TabY_3 = null; TabY_4 = null;
             W16_SalvaContenutiTabelle();
@@ -1929,6 +1930,7 @@ namespace GT_NS_FRMGRAF
             if (inp_UsaParametri)
             {
                 W90B_ImpostaParametriDaArray(RigheSuArray);
+                MOD_EstremiConfronto = new double[0];
             }
         }
 
@@ -2030,18 +2032,8 @@ namespace GT_NS_FRMGRAF
                 io_TabUNO = GT_Array.RendiPreserveArrayGenRedim(io_TabUNO, io_TabDUE.Length);
             }
 
-            // The first two items of TabUNO take the other table's max and min. This widens
-            // TabUNO's own range, which sets the Y autoscale, so both curves fit. It needs TabUNO
-            // to have at least 2 items.
-            if (io_TabDUE.Max() > io_TabUNO.Max())
-            {
-                io_TabUNO[0] = io_TabDUE.Max();
-            }
-
-            if (io_TabDUE.Min() < io_TabUNO.Min())
-            {
-                io_TabUNO[1] = io_TabDUE.Min();
-            }
+            // The other table's max and min widen the Y autoscale (A01), so both curves fit.
+            MOD_EstremiConfronto = MOD_EstremiConfronto.Concat(new[] { io_TabDUE.Max(), io_TabDUE.Min() }).ToArray();
         }
 
         private string W92_RendiSenzaParteTraCancelletti(string inp_StrOrig)
