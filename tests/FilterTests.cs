@@ -43,7 +43,11 @@ public class FilterTests
         short[] s = Output(2);
         Assert.InRange(Wav.Level(s, 0, Rate, 1000, Rate), 6000, 10000);
         Assert.InRange(Wav.Level(s, 0, Rate, 3000, Rate), 3000, 5000);
-        Assert.NotNull(((PictureBox)_form.Controls.Find("PicBSpettro", true)[0]).Image);
+        var spectrum = (PictureBox)_form.Controls.Find("PicBSpettro", true)[0];
+        System.Drawing.Image drawn = spectrum.Image;
+        _form.Width += 40;                                                  // a resize gives the spectrum a bitmap of the new size
+        Assert.Throws<ArgumentException>(() => drawn.Width);               // and releases the old one
+        Assert.Equal(spectrum.Width, spectrum.Image.Width);
     });
 
     [Fact]

@@ -126,9 +126,14 @@ namespace Filter
                 if (inp_PicMain.Visible)
                 {
                     // Nothing happens before the first draw or while the picture box is hidden; in
-                    // those cases the current bitmap stays as it is.
+                    // those cases the current bitmap stays as it is. The old one is released once
+                    // the picture box shows the new one.
+                    Bitmap bmpPrec = MOD_Bmp;
+                    MOD_Graphics.Dispose();
                     MOD_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
                     MOD_Graphics = Graphics.FromImage(MOD_Bmp);
+                    inp_PicMain.Image = MOD_Bmp;
+                    bmpPrec.Dispose();
                 }
             }
         }

@@ -99,9 +99,13 @@ namespace Scounter_CS
             // se non ho ancora mai reso visibile il Main Panel il Bmp non è stato ancora istanziato
             if (MOD_Bmp is object && inp_PicMain.Visible)
             {
-                // The previous bitmap and Graphics are replaced without being disposed here.
+                // The previous bitmap is released once the picture box shows the new one.
+                Bitmap bmpPrec = MOD_Bmp;
+                MOD_Graphics.Dispose();
                 MOD_Bmp = new Bitmap(inp_PicMain.Width, inp_PicMain.Height, PixelFormat.Format32bppRgb);
                 MOD_Graphics = Graphics.FromImage(MOD_Bmp);
+                inp_PicMain.Image = MOD_Bmp;
+                bmpPrec.Dispose();
             }
         }
 
