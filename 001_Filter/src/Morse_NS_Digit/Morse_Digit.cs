@@ -229,7 +229,8 @@ namespace Morse_NS_Digit
 
             //  A. Salto le samples che non indicano un cambio significativo
             int wk_IndxCont = 0;
-            double wk_MaxStacco = 0;
+            // Below any jump, so that a block with none (silence) takes the first one
+            double wk_MaxStacco = -1;
             // Jumps are measured across 32 zones' worth of sorted samples (16 each side); the step
             // size equals this spacing.
             int wk_SpazioAgg = 16 * LarghZone;
