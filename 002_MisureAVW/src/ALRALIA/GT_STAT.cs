@@ -1014,6 +1014,11 @@ built if necessary
         private static bool W20A_RendiSeElemTabGuidaOK(double[] inp_TabGuida, int inp_k, double inp_ValGuidaLimite, bool inp_OKSoloSeMaggiori)
         {
             bool RetVal = false;
+            // Past the end of a shorter guide the values are kept as they are.
+            if (inp_k >= inp_TabGuida.Length)
+            {
+                return RetVal;
+            }
             if (inp_OKSoloSeMaggiori)
             {
                 if (inp_TabGuida[inp_k] >= inp_ValGuidaLimite)

@@ -20,8 +20,8 @@ namespace ALRALIA
             int aa_k = 0;
             for (int i = 0; i < inp_TabDaModif.Length; i++)
             {
-                // The guide table is indexed with the same index as the table being modified, so
-                // it must be at least as long.
+                // The guide table is indexed with the same index as the table being modified.
+                // Past the end of a shorter guide the values are kept as they are.
                 if (!W20A_RendiSeElemTabGuidaOK(inp_TabGuida, i, inp_ValGuidaLimite, inp_OKSoloSeMaggiori))
                 {
                     aa_k = i;
@@ -50,6 +50,8 @@ namespace ALRALIA
         static bool W20A_RendiSeElemTabGuidaOK(double[] inp_TabGuida, int inp_k, double inp_ValGuidaLimite, bool inp_OKSoloSeMaggiori)
         {
             bool aa_RetVal = false;
+            if (inp_k >= inp_TabGuida.Length)
+                return aa_RetVal;
             if (inp_OKSoloSeMaggiori)
             {
                 if (inp_TabGuida[inp_k] >= inp_ValGuidaLimite)
