@@ -350,10 +350,11 @@ namespace ZALDAVAN
             ss = r.ReadLine(); MostraMin      = Convert.ToBoolean(ss.Substring(0,25));
             ss = r.ReadLine(); MostraTutti    = Convert.ToBoolean(ss.Substring(0,25));
             // Titles and notes are trimmed when read, so leading and trailing spaces are lost. The
-            // default " " comes back as an empty string.
-            ss = r.ReadLine(); NoteCenter     = ss.Substring(0,25).Trim();
-            ss = r.ReadLine(); NoteLeft       = ss.Substring(0,25).Trim();
-            ss = r.ReadLine(); NoteRight      = ss.Substring(0,25).Trim();
+            // default " " comes back as an empty string. They are read up to the field name, so a
+            // text longer than 25 characters comes back whole.
+            ss = r.ReadLine(); NoteCenter     = ss.Remove(ss.LastIndexOf(' ')).Trim();
+            ss = r.ReadLine(); NoteLeft       = ss.Remove(ss.LastIndexOf(' ')).Trim();
+            ss = r.ReadLine(); NoteRight      = ss.Remove(ss.LastIndexOf(' ')).Trim();
             ss = r.ReadLine(); ScalaLog       = Convert.ToBoolean(ss.Substring(0,25));
             // A value outside 1 to 3 is dropped by the SpessoreTracce setter, so the current
             // thickness is kept.
@@ -361,9 +362,9 @@ namespace ZALDAVAN
             // The enum is stored as its Int16 number, so changing the numeric values of
             // EnumTipoGrafico changes the meaning of files already saved.
             ss = r.ReadLine(); TipoGrafico    = (EnumTipoGrafico)Convert.ToInt16(ss.Substring(0,25));
-            ss = r.ReadLine(); TitleCenter    = ss.Substring(0,25).Trim();
-            ss = r.ReadLine(); TitleLeft      = ss.Substring(0,25).Trim();
-            ss = r.ReadLine(); TitleRight     = ss.Substring(0,25).Trim();
+            ss = r.ReadLine(); TitleCenter    = ss.Remove(ss.LastIndexOf(' ')).Trim();
+            ss = r.ReadLine(); TitleLeft      = ss.Remove(ss.LastIndexOf(' ')).Trim();
+            ss = r.ReadLine(); TitleRight     = ss.Remove(ss.LastIndexOf(' ')).Trim();
             ss = r.ReadLine(); XEstremiAuto   = Convert.ToBoolean(ss.Substring(0,25));
             ss = r.ReadLine(); XRelMaxIniziale= Convert.ToDouble(ss.Substring(0,25));
             ss = r.ReadLine(); XRelMinIniziale= Convert.ToDouble(ss.Substring(0,25));
@@ -387,8 +388,7 @@ namespace ZALDAVAN
         private void W08_ScriviOpzioniSuFile( string inp_NomeFile ) {
             // Overwrites any existing file. Each value is left-aligned and padded to 25 characters
             // so the reader can cut it at a fixed width. A value longer than 25 characters is not
-            // cut, so the field name shifts right and the reader keeps only the first 25
-            // characters.
+            // cut, so the field name shifts right; the reader takes titles and notes up to it.
             StreamWriter w; w = new StreamWriter(inp_NomeFile, false, System.Text.Encoding.ASCII );
             // The colour is stored by Name. Named colours read back through Color.FromName. A
             // colour built from ARGB stores a hex name, which the reader parses back to the

@@ -277,12 +277,13 @@ namespace ZALDAVAN {
       locGrOpz.MostraTutti = Convert.ToBoolean(selStr.Substring(0, 25).Trim());
       selStr = locStream.ReadLine();
       // Trim removes the padding, so the default " " titles and notes come back as empty strings,
-      // and leading or trailing spaces in any text are lost.
-      locGrOpz.NoteCenter = selStr.Substring(0, 25).Trim();
+      // and leading or trailing spaces in any text are lost. Texts are read up to the label, so
+      // one longer than 25 characters comes back whole.
+      locGrOpz.NoteCenter = selStr.Remove(selStr.LastIndexOf(' ')).Trim();
       selStr = locStream.ReadLine();
-      locGrOpz.NoteLeft = selStr.Substring(0, 25).Trim();
+      locGrOpz.NoteLeft = selStr.Remove(selStr.LastIndexOf(' ')).Trim();
       selStr = locStream.ReadLine();
-      locGrOpz.NoteRight = selStr.Substring(0, 25).Trim();
+      locGrOpz.NoteRight = selStr.Remove(selStr.LastIndexOf(' ')).Trim();
       selStr = locStream.ReadLine();
       locGrOpz.ScalaLog = Convert.ToBoolean(selStr.Substring(0, 25).Trim());
       selStr = locStream.ReadLine();
@@ -293,11 +294,11 @@ namespace ZALDAVAN {
       // The cast accepts any short, so a number not in EnumTipoGrafico is stored as it stands.
       locGrOpz.TipoGrafico = (EnumTipoGrafico)Convert.ToInt16(selStr.Substring(0, 25).Trim());
       selStr = locStream.ReadLine();
-      locGrOpz.TitleCenter = selStr.Substring(0, 25).Trim();
+      locGrOpz.TitleCenter = selStr.Remove(selStr.LastIndexOf(' ')).Trim();
       selStr = locStream.ReadLine();
-      locGrOpz.TitleLeft = selStr.Substring(0, 25).Trim();
+      locGrOpz.TitleLeft = selStr.Remove(selStr.LastIndexOf(' ')).Trim();
       selStr = locStream.ReadLine();
-      locGrOpz.TitleRight = selStr.Substring(0, 25).Trim();
+      locGrOpz.TitleRight = selStr.Remove(selStr.LastIndexOf(' ')).Trim();
       selStr = locStream.ReadLine();
       locGrOpz.XEstremiAuto = Convert.ToBoolean(selStr.Substring(0, 25).Trim());
       selStr = locStream.ReadLine();
@@ -334,7 +335,7 @@ namespace ZALDAVAN {
       //{{{
       var locStream = new System.IO.StreamWriter(inp_NomeFile, false, System.Text.Encoding.ASCII);
       // "{0,-25}" left-aligns the value in 25 columns, so a value of 25 characters or more pushes
-      // the label along and the reader keeps only its first 25 characters.
+      // the label along; the reader takes titles and notes up to the label.
       locStream.WriteLine(string.Format("{0,-25} ColAreaEvid[0]", this.ColAreaEvid[0].Name));
       locStream.WriteLine(string.Format("{0,-25} ColAreaEvid[1]", this.ColAreaEvid[1].Name));
       locStream.WriteLine(string.Format("{0,-25} ColAreaEvid[2]", this.ColAreaEvid[2].Name));
